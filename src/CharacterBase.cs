@@ -8,7 +8,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using TextPlate;
+using static TextPlate;
 
 public class CharacterBase : MonoBehaviour {
 	

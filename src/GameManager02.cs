@@ -53,7 +53,7 @@ public class GameManager02 : BaseGameManager
 
     private IEnumerator IStageClear() {
         yield return StartCoroutine(GetStageTextSend("ステージクリア"
-            ,textsendSpeed:0.035f,mask:true,endmethod:null,lastmethod:IStageClearEnd));
+            ,sendtime:0.035f,isend_uicoll:true,startmetod:null,endmetod:IStageClearEnd));
         GetStageGroup.IsObjColl = true;
         GetStageClear.EventStart();
     }
@@ -80,14 +80,14 @@ public class GameManager02 : BaseGameManager
             // The session flag makes each location's comment line play only on the first visit.
             if (!Session.GetBoolean("レストラン",false)) {
                 Session.SetBoolean("レストラン", true);
-                StartCoroutine(GetStageTextSend("レストラン", textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+                StartCoroutine(GetStageTextSend("レストラン", sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
             }
         }
         else if (GetStageGroup.Location.Contains("フロント")) {
             GetItem.ResonanceLight.Play(DollResonance.ColorType.Bag, 1.0f);
             if (!Session.GetBoolean("フロント", false)) {
                 Session.SetBoolean("フロント", true);
-                StartCoroutine(GetStageTextSend("フロント", textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+                StartCoroutine(GetStageTextSend("フロント", sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
             }
         }
         else {
@@ -148,7 +148,7 @@ public class GameManager02 : BaseGameManager
         };
 
         yield return StartCoroutine(GetStageTextSend(data
-            , textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
 
         GetUI.GetToolBar.IsToolBarInActive(ToolBar.Type.Bottom);
         GetStageGroup.IsObjColl = true;
@@ -166,7 +166,7 @@ public class GameManager02 : BaseGameManager
 
     private IEnumerator IConversationEvent() {
         yield return StartCoroutine(GetStageTextSend("エレベーターが到着する"
-            , textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
 
         GetUI.GetToolBar.IsToolBarInActive(ToolBar.Type.Bottom);
         // Object collision is re-enabled after every dialogue and fade, because each of those
@@ -188,7 +188,7 @@ public class GameManager02 : BaseGameManager
         GetStageGroup.IsObjColl = true;
 
         yield return StartCoroutine(GetStageTextSend("屋上の扉前での会話"
-            , textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
 
         GetUI.GetToolBar.IsToolBarInActive(ToolBar.Type.Bottom);
         GetStageGroup.IsObjColl = true;
@@ -209,7 +209,7 @@ public class GameManager02 : BaseGameManager
     private IEnumerator IInElevator()
     {
         yield return StartCoroutine(GetStageTextSend("エレベーターに再度乗る"
-            , textsendSpeed: 0.035f, mask: true, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: true, startmetod: null, endmetod: null));
 
         GetUI.GetToolBar.IsToolBarInActive(ToolBar.Type.Bottom);
         GetTextWindow.IsUICollid = false;
@@ -229,7 +229,7 @@ public class GameManager02 : BaseGameManager
         List<TextData.Data.Content.Line> data = GetStageText.GetText("体ゲット");
 
         yield return StartCoroutine(GetStageTextSend(data
-            , textsendSpeed: 0.035f, mask: true, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: true, startmetod: null, endmetod: null));
 
         GetStageGroup.IsObjColl = true;
 

@@ -111,7 +111,7 @@ public class GameManager03 : BaseGameManager
         GetUpScreen.OnUpScreenName("DollLefttArm");
 
         yield return StartCoroutine(GetStageTextSend("ステージクリア"
-            , textsendSpeed: 0.035f, mask: true, endmethod: null, lastmethod: IStageClearEnd));
+            , sendtime: 0.035f, isend_uicoll: true, startmetod: null, endmetod: IStageClearEnd));
 
         GetStageGroup.IsObjColl = true;
         GetStageClear.EventStart();
@@ -191,7 +191,7 @@ public class GameManager03 : BaseGameManager
     private IEnumerator IEventStrat()
     {
         yield return StartCoroutine(GetStageTextSend("ステージ開始イベント"
-            , textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
 
         GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.All);
     }
@@ -234,7 +234,7 @@ public class GameManager03 : BaseGameManager
 
     private IEnumerator IGetSoap() {
         yield return StartCoroutine(GetStageTextSend("石鹸ゲット"
-            , textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
 
         GetTextWindow.IsUICollid = false;
     }
@@ -253,7 +253,7 @@ public class GameManager03 : BaseGameManager
 
     private IEnumerator IGetClearCase() {
         yield return StartCoroutine(GetStageTextSend("透明ケースゲット"
-            , textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
 
         GetTextWindow.IsUICollid = false;
     }
@@ -276,7 +276,7 @@ public class GameManager03 : BaseGameManager
 
     private IEnumerator IGetSoapCase() {
         yield return StartCoroutine(GetStageTextSend("石鹸入りケースゲット"
-            , textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
 
         GetTextWindow.IsUICollid = false;
     }
@@ -364,12 +364,12 @@ public class GameManager03 : BaseGameManager
         StopSendMethod("ふで箱鍵アップ");
 
         yield return StartCoroutine(GetStageTextSend("鍵開く"
-            , textsendSpeed: 0.035f, mask: true, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: true, startmetod: null, endmetod: null));
 
         GetUpScreen.OnUpScreenName("PencilCase");
 
         yield return StartCoroutine(GetStageTextSend("ふで箱鍵解錠後アップ"
-            , textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
     }
     
     /// <summary>
@@ -390,7 +390,7 @@ public class GameManager03 : BaseGameManager
     private IEnumerator IGetCutter() {
         string _tag = Session.GetBoolean("枕調べた", false) ? "枕を調べた後のカッターゲット" : "カッターゲット";
         yield return StartCoroutine(GetStageTextSend(_tag
-            , textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
     }
 
     #endregion

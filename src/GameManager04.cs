@@ -73,7 +73,7 @@ public class GameManager04 : BaseGameManager
     private IEnumerator IEventStrat()
     {
         yield return StartCoroutine(GetStageTextSend("ステージ開始イベント"
-            , textsendSpeed: 0.035f, mask: true, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: true, startmetod: null, endmetod: null));
 
         GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.All);
 
@@ -87,7 +87,7 @@ public class GameManager04 : BaseGameManager
         GetUpScreen.OnUpScreenName("KeyBagInDoll");
 
         yield return StartCoroutine(GetStageTextSend("ステージクリア"
-            , textsendSpeed: 0.035f, mask: true, endmethod: null, lastmethod: IStageClearEnd));
+            , sendtime: 0.035f, isend_uicoll: true, startmetod: null, endmetod: IStageClearEnd));
 
         GetStageGroup.IsObjColl = true;
         GetStageClear.EventStart();
@@ -222,7 +222,7 @@ public class GameManager04 : BaseGameManager
         upobj.key_open.SetActive(true);
 
         yield return StartCoroutine(GetCommonTextSend("鍵開く"
-            , textsendSpeed: 0.035f, mask: true, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: true, startmetod: null, endmetod: null));
 
         GetUpScreen.OnUpScreenName("KeyBag");
 
@@ -231,7 +231,7 @@ public class GameManager04 : BaseGameManager
 
     private IEnumerator IFaild() {
         yield return StartCoroutine(GetStageTextSend("バッグ開かない"
-            , textsendSpeed: 0.035f, mask: false, endmethod: null, lastmethod: null));
+            , sendtime: 0.035f, isend_uicoll: false, startmetod: null, endmetod: null));
     }
 
     public void OnTissue() {

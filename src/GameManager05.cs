@@ -5,7 +5,7 @@ using UnityEngine;
 using System;
 using Game.UI;
 
-public class GameManager05 : BaseGameManager
+public partial class GameManager05 : BaseGameManager
 {
 	#region フィールド変数
 	[SerializeField] private Obj obj;

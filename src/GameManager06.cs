@@ -5,7 +5,7 @@ using UnityEngine;
 using System;
 using Game.UI;
 
-public class GameManager06 : BaseGameManager
+public partial class GameManager06 : BaseGameManager
 {
 	/// <summary>
 	/// タイマーが起動しているか

@@ -88,7 +88,7 @@ public class GameManager07 : BaseGameManager {
 	IEnumerator IStageClear () {
 		GetUI.GetToolBar.IsToolBarInActive(ToolBar.Type.All);
 		GetUpScreen.OnUpScreenName("Clock");
-		yield return StartCoroutine(GetStageTextSend("ステージクリア", isLast:true, end:IStageClearEnd));
+		yield return StartCoroutine(GetStageTextSend("ステージクリア", isend_uicoll:true, endmetod:IStageClearEnd));
 		GetStageGroup.IsObjColl = true;
 		GetStageClear.EventStart(null);
 	}
@@ -181,7 +181,7 @@ public class GameManager07 : BaseGameManager {
 	IEnumerator IGetAmulets () {
 		string _tag = Session.GetBoolean("ベッド確認") ? "(ベッド確認)" : string.Empty;
 		string texttag = PublicMethod.StringBuild("御札ゲット", _tag);
-		yield return StartCoroutine(GetStageTextSend(texttag, isLast:true));
+		yield return StartCoroutine(GetStageTextSend(texttag, isend_uicoll:true));
 		GetTextWindow.IsUICollid = false;
 	}
 	
@@ -218,7 +218,7 @@ public class GameManager07 : BaseGameManager {
 		StartCoroutine(IGetGlass());
 	}
 	IEnumerator IGetGlass () {
-		yield return StartCoroutine(GetStageTextSend("虫眼鏡ゲット", isLast:true));
+		yield return StartCoroutine(GetStageTextSend("虫眼鏡ゲット", isend_uicoll:true));
 		GetTextWindow.IsUICollid = false;
 	}
 	
@@ -277,7 +277,7 @@ public class GameManager07 : BaseGameManager {
 	
 	IEnumerator ISuccess () {
 		AudioController.Play("箱開ける音");
-		yield return StartCoroutine(GetCommonTextSend("鍵開く", isLast:true));
+		yield return StartCoroutine(GetCommonTextSend("鍵開く", isend_uicoll:true));
 		upobj.clock_open.SetActive(true);
 		StartCoroutine(IStageClear());
 	}

@@ -85,7 +85,7 @@ public class GameManager08 : BaseGameManager {
 	IEnumerator IStageClear () {
 		GetUI.GetToolBar.IsToolBarInActive(ToolBar.Type.All);
 		GetUpScreen.OnUpScreenName("CoffeeCanTop");
-		yield return StartCoroutine(GetStageTextSend("ステージクリア", isLast:true, end:IStageClearEnd));
+		yield return StartCoroutine(GetStageTextSend("ステージクリア", isend_uicoll:true, endmetod:IStageClearEnd));
 		GetStageGroup.IsObjColl = true;
 		GetStageClear.EventStart(null);
 	}

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using TextData;
+using static TextData;
 using UnityEngine;
 
 public class GameManager09 : BaseGameManager 

@@ -59,7 +59,7 @@ public class TextData
                 {
                     platename = _platename;
                     face = _face;
-                    platetype = _platetype == "有" ? TextPlate.PlateType.Plate : TextPlate.PlateType.None;
+                    platetype = _platetype == "有" ? TextPlate.PlateType.Icon : TextPlate.PlateType.Name;
                     pointtype = _pointtype == "左" ? TextPlate.PointType.Left : TextPlate.PointType.Right;
                     text = _text;
                 }

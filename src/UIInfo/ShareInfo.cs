@@ -49,7 +49,7 @@ namespace UIInfo
 			// chosen through the query string.
 			form.AddField( "com", 0 );
 
-			var texturl = PublicMethod.StringBuild( "share/str.php", "?os=android" );
+			var texturl = PublicMethod.StringBuild( ServerExamination.BaseURL, "share/str.php", "?os=android" );
 			using (WWW www = new WWW( texturl, form ))
 			{
 				yield return www;

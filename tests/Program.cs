@@ -1,0 +1,2 @@
+// xunit.console runs the tests; this entry point only lets `dotnet run` start it.
+static class Program { static void Main() { } }
