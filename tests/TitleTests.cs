@@ -42,9 +42,10 @@ public class TitleTests : IDisposable
 		Assert.Contains("music: タイトル", first);
 		// 広告オフ（既定）の時は下段バナーが出る
 		Assert.Contains("webview: 下段バナー shown", first);
-		var fade = GameObject.Find("Fade");
+		// フェードは黒（アルファ 1）から明るくなって消えている
+		var fade = Singleton<FadeManager>.Instance.transform.Find("Fade");
 		Assert.NotNull(fade);
-		Assert.False(fade.activeInHierarchy);
+		Assert.False(fade.gameObject.activeSelf);
 		Assert.Equal(0f, fade.GetComponent<UIWidget>().alpha);
 		Assert.Contains("Start", Taps(first));
 		Assert.Contains("Select", Taps(first));

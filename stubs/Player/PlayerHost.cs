@@ -11,7 +11,8 @@
 //   wait SECONDS      run that many simulated seconds
 //   pause / resume    OnApplicationPause(true / false)
 //   pref KEY VALUE    a PlayerPrefs setting: an integer VALUE is stored as int, a number with a '.' as
-//                     float, anything else (the rest of the line) as string; saved at once
+//                     float, anything else (the rest of the line) as string, "quoted" always as string
+//                     (without the quotes); saved at once
 //   page NAME MESSAGE hand MESSAGE to the web view on object NAME, as a tap inside its page would
 //   screen            print the whole view (all visible labels and tappable objects)
 //   quit              end (Program stops reading)
@@ -33,6 +34,7 @@ public class PlayerHost
 	readonly List<string> awaited = new List<string>();
 	readonly Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
 	GameServer server;
+	StreamWriter log;
 
 	public GameServer Server { get { return server; } }
 
@@ -40,6 +42,9 @@ public class PlayerHost
 	public string Start(string dataPath)
 	{
 		Directory.CreateDirectory(dataPath);
+		// the game's Debug lines go to a log in the data folder, not to the screen
+		log = new StreamWriter(Path.Combine(dataPath, "player.log"), true) { AutoFlush = true };
+		Host.DebugLog = TextWriter.Synchronized(log);
 		Host.DataPath = dataPath;
 		Host.Reset();
 		Host.Report -= OnReport;
@@ -66,6 +71,10 @@ public class PlayerHost
 			server.Stop();
 		server = null;
 		Host.Reset();
+		Host.DebugLog = Console.Error;
+		if (log != null)
+			log.Dispose();
+		log = null;
 	}
 
 	void OnReport(string line)
@@ -187,7 +196,7 @@ public class PlayerHost
 	static Vector2 ScreenPoint(GameObject go)
 	{
 		var cam = StageCamera();
-		var p = cam.WorldToScreenPoint(go.transform.position);
+		var p = cam != null ? cam.WorldToScreenPoint(go.transform.position) : go.transform.position;
 		return new Vector2(p.x, p.y);
 	}
 
@@ -195,6 +204,8 @@ public class PlayerHost
 	static Collider2D HitAt(GameObject go)
 	{
 		var cam = StageCamera();
+		if (cam == null)
+			return null;
 		var world = cam.ScreenToWorldPoint(ScreenPoint(go));
 		return Physics2D.OverlapPoint(world);
 	}
@@ -293,7 +304,9 @@ public class PlayerHost
 		string value = arg.Substring(sp + 1).Trim();
 		int i;
 		float f;
-		if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
+		if (value.Length >= 2 && value.StartsWith("\"") && value.EndsWith("\""))
+			PlayerPrefs.SetString(key, value.Substring(1, value.Length - 2));
+		else if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
 			PlayerPrefs.SetInt(key, i);
 		else if (value.Contains(".") && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out f))
 			PlayerPrefs.SetFloat(key, f);

@@ -2,7 +2,7 @@
 // game from the title. Commands come from standard input, one a line (see PlayerHost.cs); after each
 // the text renderer's output is printed. Ends at `quit` or end of input. The data folder (the
 // device's persistent data: PlayerPrefs, screenshots) is --data DIR, else $HOTEL_PLAYER_DATA, else
-// ./player-data.
+// ./player-data. The game's Debug lines go to player.log in that folder.
 using System;
 using System.IO;
 

@@ -47,7 +47,7 @@ public static class Scenes
 		Action build;
 		if (!Builders.TryGetValue(sceneName, out build))
 		{
-			Host.Say("scene: " + sceneName + " (not built: no such scene in the player)");
+			Host.Say("player: no scene " + sceneName + " to build");
 			return;
 		}
 		build();

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's Android bridge (AndroidJavaClass/Object/Runnable/Exception) and
 // Handheld, answering the Java calls the game makes from a plain device: display metrics from the
-// Host screen settings, the SDK level, a clipboard kept in Host.Clipboard, runOnUiThread running
-// the runnable at once. Any other call throws AndroidJavaException, as a missing method would.
+// Host screen settings, the SDK level, a clipboard kept in Host.Clipboard (and said as
+// "clipboard: TEXT"), runOnUiThread running the runnable at once. Any other call throws
+// AndroidJavaException, as a missing method would.
 using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -30,7 +31,6 @@ namespace UnityEngine
 				m_Fields["densityDpi"] = 0; m_Fields["widthPixels"] = 0; m_Fields["heightPixels"] = 0;
 				m_Fields["xdpi"] = 0f; m_Fields["ydpi"] = 0f; m_Fields["density"] = 0f; m_Fields["scaledDensity"] = 0f;
 			}
-			else if (className == "java.lang.String" && args.Length == 1) m_Value = args[0] as string;
 			else if (!(this is AndroidJavaClass)) throw Missing("class", className);
 		}
 		internal static AndroidJavaObject Make(string cls) { return new AndroidJavaObject { m_Class = cls }; }
@@ -48,7 +48,6 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) { Device.Call(this, methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return As<T>(Device.Call(this, methodName, args)); }
-		public void CallStatic(string methodName, params object[] args) { Device.CallStatic(m_Class, methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Device.CallStatic(m_Class, methodName, args)); }
 		public T Get<T>(string fieldName)
 		{
@@ -56,11 +55,7 @@ namespace UnityEngine
 			if (!m_Fields.TryGetValue(fieldName, out v)) throw Missing("field", m_Class + "." + fieldName);
 			return As<T>(v);
 		}
-		public void Set<T>(string fieldName, T val) { m_Fields[fieldName] = val; }
 		public T GetStatic<T>(string fieldName) { return As<T>(Device.GetStatic(m_Class, fieldName)); }
-		public void SetStatic<T>(string fieldName, T val) { throw Missing("field", m_Class + "." + fieldName); }
-		public IntPtr GetRawObject() { return IntPtr.Zero; }
-		public IntPtr GetRawClass() { return IntPtr.Zero; }
 		public void Dispose() { }
 	}
 
@@ -118,39 +113,34 @@ namespace UnityEngine
 				case "android.app.Activity#getSystemService":
 					if (args.Length == 1 && (args[0] as string) == "clipboard") return AndroidJavaObject.Make("android.content.ClipboardManager");
 					break;
-				case "android.app.Activity#getPackageName": return "jp.standin.hotel";
 				case "android.content.ClipboardManager#setPrimaryClip":
 				{
 					var clip = args.Length == 1 ? args[0] as AndroidJavaObject : null;
 					if (clip == null) break;
 					Host.Clipboard = clip.m_Value as string;
+					Host.Say("clipboard: " + Host.Clipboard);
 					return null;
 				}
 				case "android.content.ClipboardManager#setText":
 					if (args.Length != 1) break;
 					Host.Clipboard = args[0] == null ? null : args[0].ToString();
+					Host.Say("clipboard: " + Host.Clipboard);
 					return null;
-				case "android.content.ClipboardManager#getText": return Host.Clipboard;
-				case "android.content.ClipData#toString": return o.m_Value;
-				case "java.lang.String#toString": return o.m_Value;
 			}
 			throw AndroidJavaObject.Missing("method", o.m_Class + "." + method);
 		}
 	}
 
-	public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+	public enum AndroidActivityIndicatorStyle { DontShow = -1, Small = 2 }
 
-	// The activity indicator is remembered (Handheld.indicatorStyle / Host-visible state only).
+	// The activity indicator draws nothing; whether it is shown is remembered (IsActivityIndicatorShown).
 	public static class Handheld
 	{
 		static AndroidActivityIndicatorStyle style = AndroidActivityIndicatorStyle.DontShow;
 		static bool spinning;
 		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle s) { style = s; }
-		public static int GetActivityIndicatorStyle() { return (int)style; }
 		public static void StartActivityIndicator() { spinning = style != AndroidActivityIndicatorStyle.DontShow; }
 		public static void StopActivityIndicator() { spinning = false; }
 		public static bool IsActivityIndicatorShown { get { return spinning; } }
-		public static void Vibrate() { Host.Say("vibrate"); }
-		public static bool use32BitDisplayBuffer { get; set; }
 	}
 }

@@ -2,13 +2,11 @@
 // OnDisable it triggers), tags and layers, Find, SendMessage and the old component shortcuts.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public sealed class GameObject : Object
 	{
@@ -17,27 +15,19 @@ namespace UnityEngine
 		internal bool m_Live;          // activeInHierarchy as last seen by the lifecycle
 		internal bool m_Dying;         // being destroyed: counts as inactive
 		internal bool m_DontDestroy;
-		internal int m_Order;          // creation order
 		Transform m_Transform;
 		string m_Tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (var t in components) AddComponent(t);
-		}
-		internal GameObject(string name, bool register)
+		public GameObject(string name)
 		{
 			this.name = name;
 			m_Transform = new Transform();
 			m_Transform.m_GameObject = this;
 			m_Components.Add(m_Transform);
-			if (register) Host.Register(this);
-			m_Live = register && !Host.Building;
+			Host.Register(this);
+			m_Live = !Host.Building;
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return m_Transform; } }
 		public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
 		public int layer { get; set; }
@@ -51,9 +41,6 @@ namespace UnityEngine
 				return (object)p == null || p.gameObject.activeInHierarchy;
 			}
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public bool isStatic { get; set; }
-		public bool CompareTag(string t) { return m_Tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -61,37 +48,34 @@ namespace UnityEngine
 			m_ActiveSelf = value;
 			RefreshActive();
 		}
-		public void SetActiveRecursively(bool state)
-		{
-			m_ActiveSelf = state;
-			foreach (var t in m_Transform.ChildrenSnapshot()) t.gameObject.SetActiveRecursively(state);
-			RefreshActive();
-		}
 
 		// Runs Awake/OnEnable or OnDisable for every object below whose activeInHierarchy changed.
 		internal void RefreshActive()
 		{
 			if (m_Destroyed || Host.Building) return;
-			bool now = activeInHierarchy;
-			if (now != m_Live)
-			{
-				m_Live = now;
-				foreach (var c in m_Components.ToArray())
-				{
-					if (m_Live != now) break;
-					if (c.m_Destroyed) continue;
-					if (now) c.OnActivated(); else c.OnDeactivated();
-				}
-			}
+			RefreshSelf();
 			foreach (var t in m_Transform.ChildrenSnapshot()) t.gameObject.RefreshActive();
 		}
+		internal void RefreshSelf()
+		{
+			bool now = activeInHierarchy;
+			if (now == m_Live) return;
+			m_Live = now;
+			foreach (var c in m_Components.ToArray())
+			{
+				if (m_Live != now) break;
+				if (c.m_Destroyed) continue;
+				if (now) c.OnActivated(); else c.OnDeactivated();
+			}
+		}
 
+		// On an active object the new component wakes at once (Awake, OnEnable); required
+		// components ([RequireComponent]) are added first.
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var need in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (need != null && GetComponent(need) == null) AddComponent(need);
+				if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			var c = Component.Create(type);
 			Attach(c);
 			if (m_Live) c.OnActivated();
@@ -110,42 +94,15 @@ namespace UnityEngine
 			foreach (var c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (var c in m_Components) if (!c.m_Destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public T[] GetComponents<T>() { var l = new List<T>(); Collect(typeof(T), false, true, l); return l.ToArray(); }
-		public Component[] GetComponents(Type type) { var l = new List<Component>(); Collect(type, false, true, l); return l.ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-		public Component GetComponentInChildren(Type type, bool includeInactive)
+		// Without includeInactive only active objects count, as in Unity.
+		public T GetComponentInChildren<T>()
 		{
-			var l = new List<Component>(); Collect(type, true, includeInactive, l);
-			return l.Count > 0 ? l[0] : null;
+			var l = new List<T>(); Collect(typeof(T), true, false, l);
+			return l.Count > 0 ? l[0] : default(T);
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); Collect(typeof(T), true, includeInactive, l); return l.ToArray(); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { var l = new List<Component>(); Collect(type, true, includeInactive, l); return l.ToArray(); }
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-		public Component GetComponentInParent(Type type)
-		{
-			for (var t = m_Transform; (object)t != null; t = t.m_Parent)
-			{
-				if (!t.gameObject.activeInHierarchy) continue;
-				var c = t.gameObject.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
-		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var l = new List<T>();
-			for (var t = m_Transform; (object)t != null; t = t.m_Parent)
-				if (includeInactive || t.gameObject.activeInHierarchy) t.gameObject.Collect(typeof(T), false, true, l);
-			return l.ToArray();
-		}
 		void Collect<T>(Type type, bool children, bool includeInactive, List<T> into)
 		{
 			if (includeInactive || activeInHierarchy)
@@ -160,9 +117,8 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 
+		// To every script on an active object with a method of that name taking nothing or the value.
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
@@ -179,20 +135,8 @@ namespace UnityEngine
 			if (!got && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (var t = m_Transform; (object)t != null; t = t.m_Parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-			foreach (var t in m_Transform.ChildrenSnapshot()) t.gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-		}
 
-		// Active objects only; "a/b" paths name a parent chain ("/a/b": a is a root).
+		// Active objects only; "a/b" names a parent chain ("/a/b": a is a root).
 		public static GameObject Find(string name)
 		{
 			if (name == null) return null;
@@ -217,13 +161,6 @@ namespace UnityEngine
 		{
 			foreach (var go in Host.AllObjects()) if (go.activeInHierarchy && go.m_Tag == tag) return go;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var l = new List<GameObject>();
-			foreach (var go in Host.AllObjects()) if (go.activeInHierarchy && go.m_Tag == tag) l.Add(go);
-			return l.ToArray();
 		}
 	}
 }

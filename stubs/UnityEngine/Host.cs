@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 
 namespace UnityEngine.StandIn
 {
@@ -36,9 +35,14 @@ namespace UnityEngine.StandIn
 			{
 				if (resourcesPath == null)
 				{
+					// Beside the game's assembly (its original place, not a shadow copy), else the base directory.
 					string dir = AppDomain.CurrentDomain.BaseDirectory;
 					foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
-						if (a.GetName().Name == "Assembly-CSharp" && !string.IsNullOrEmpty(a.Location)) dir = Path.GetDirectoryName(a.Location);
+						if (a.GetName().Name == "Assembly-CSharp" && !a.IsDynamic)
+						{
+							var d = Path.GetDirectoryName(new Uri(a.CodeBase).LocalPath);
+							if (Directory.Exists(Path.Combine(d, "Resources"))) dir = d;
+						}
 					resourcesPath = Path.Combine(dir, "Resources");
 				}
 				return resourcesPath;
@@ -58,10 +62,9 @@ namespace UnityEngine.StandIn
 		static List<GameObject> objects = new List<GameObject>();
 		static List<MonoBehaviour> scripts = new List<MonoBehaviour>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
-		static int order;
 		internal static bool Building;
 
-		internal static void Register(GameObject go) { go.m_Order = ++order; objects.Add(go); }
+		internal static void Register(GameObject go) { objects.Add(go); }
 		internal static void Register(Component c) { var mb = c as MonoBehaviour; if (mb != null) scripts.Add(mb); }
 		internal static void AddCoroutine(Coroutine c) { coroutines.Add(c); }
 		internal static IEnumerable<GameObject> AllObjects()
@@ -71,8 +74,8 @@ namespace UnityEngine.StandIn
 		public static IEnumerable<GameObject> SceneObjects { get { return AllObjects(); } }
 
 		// ---- time ----
-		public const float FrameTime = 1f / 60f;
-		internal static int frameCount;
+		internal const float FrameTime = 1f / 60f;
+		internal static int frameCount;   // frames stepped since Reset
 		internal static double time, levelStart;
 
 		// ---- input ----
@@ -81,7 +84,7 @@ namespace UnityEngine.StandIn
 		public static void Touch(Vector2 screen, TouchPhase phase)
 		{
 			var t = new Touch();
-			t.m_Position = screen; t.m_Phase = phase; t.m_FingerId = 0; t.m_TapCount = 1;
+			t.m_Position = screen; t.m_Phase = phase;
 			queuedTouches.Add(t);
 		}
 
@@ -103,7 +106,6 @@ namespace UnityEngine.StandIn
 				if (!mb.m_Started && mb.m_EnabledLive && !mb.m_Destroyed) mb.RunStart();
 			foreach (var mb in scripts.ToArray())
 				if (mb.m_Started && mb.m_EnabledLive && !mb.m_Destroyed) mb.Call(mb.H.Update);
-			RunInvokes();
 			foreach (var c in coroutines.ToArray())
 				if (c.Ready()) c.Advance();
 			coroutines.RemoveAll(c => c.m_Done);
@@ -125,14 +127,13 @@ namespace UnityEngine.StandIn
 		}
 
 		// ---- destroy ----
-		struct Doomed { public Object obj; public double at; }
-		static List<Doomed> doomed = new List<Doomed>();
-		internal static void QueueDestroy(Object o, float t) { doomed.Add(new Doomed { obj = o, at = time + t }); }
+		static List<Object> doomed = new List<Object>();
+		internal static void QueueDestroy(Object o) { doomed.Add(o); }
 		static void RunDestroys()
 		{
-			var due = doomed.FindAll(d => d.at <= time + 1e-6);
-			doomed.RemoveAll(d => d.at <= time + 1e-6);
-			foreach (var d in due) if (d.obj) DestroyNow(d.obj);
+			var due = doomed.ToArray();
+			doomed.Clear();
+			foreach (var o in due) if (o) DestroyNow(o);
 		}
 
 		internal static void DestroyNow(Object o)
@@ -188,7 +189,7 @@ namespace UnityEngine.StandIn
 		{
 			foreach (var go in objects.ToArray())
 				if (!go.m_Destroyed && (object)go.transform.m_Parent == null && !go.m_DontDestroy) DestroyObject(go);
-			doomed.RemoveAll(d => !d.obj);
+			doomed.RemoveAll(o => !o);
 			loadedLevelName = name;
 			levelStart = time;
 			Say("scene: " + name);
@@ -198,11 +199,12 @@ namespace UnityEngine.StandIn
 				if (SceneBuilder != null) SceneBuilder(name);
 			}
 			finally { Building = false; }
-			// As after a scene load: every new object is awake before anything starts.
+			// As after a scene load: every new object is awake before anything starts. Objects wake in
+			// creation order; one deactivated by an earlier Awake stays asleep, as in Unity.
+			foreach (var go in objects.ToArray())
+				if (!go.m_Destroyed) go.RefreshSelf();
 			foreach (var go in objects.ToArray())
 				if (!go.m_Destroyed && (object)go.transform.m_Parent == null) go.RefreshActive();
-			foreach (var mb in scripts.ToArray())
-				if (mb.m_EnabledLive && !mb.m_Destroyed) mb.Call(mb.H.OnLevelWasLoaded, 0);
 		}
 
 		// ---- pause ----
@@ -212,38 +214,17 @@ namespace UnityEngine.StandIn
 				if (mb.m_EnabledLive && !mb.m_Destroyed) mb.Call(mb.H.OnApplicationPause, paused);
 		}
 
-		// ---- Invoke / InvokeRepeating ----
-		class Invocation { public MonoBehaviour mb; public string method; public double at; public float repeat; }
-		static List<Invocation> invokes = new List<Invocation>();
-		internal static void Schedule(MonoBehaviour mb, string method, float t, float repeat)
-		{
-			invokes.Add(new Invocation { mb = mb, method = method, at = time + t, repeat = repeat });
-		}
-		internal static void CancelInvokes(MonoBehaviour mb, string method) { invokes.RemoveAll(i => i.mb == (object)mb && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour mb, string method) { return invokes.Exists(i => i.mb == (object)mb && i.method == method); }
-		static void RunInvokes()
-		{
-			foreach (var i in invokes.ToArray())
-			{
-				if (i.at > time + 1e-6) continue;
-				if (!i.mb) { invokes.Remove(i); continue; }
-				if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
-				if (i.mb.m_EnabledLive) i.mb.Call(MonoBehaviour.FindMethod(i.mb.GetType(), i.method, 0));
-			}
-		}
-
 		// ---- reset ----
 		public static void Reset()
 		{
 			foreach (var go in objects.ToArray())
 				if (!go.m_Destroyed && (object)go.transform.m_Parent == null) DestroyObject(go);
-			objects.Clear(); scripts.Clear(); coroutines.Clear(); doomed.Clear(); invokes.Clear();
+			objects.Clear(); scripts.Clear(); coroutines.Clear(); doomed.Clear();
 			queuedTouches.Clear(); touches = new Touch[0];
 			pendingLoad = null; loadedLevelName = "";
 			frameCount = 0; time = 0; levelStart = 0;
 			Building = false;
 			Random.Reset();
-			Time.timeScale = 1f;
 			Resources.Clear();
 			PlayerPrefs.Reload();
 		}

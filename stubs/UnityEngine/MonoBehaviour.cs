@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's MonoBehaviour: the script lifecycle called by reflection (Awake,
 // OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationPause), coroutines and
-// their yield instructions, SendMessage receivers, Invoke.
+// their yield instructions, SendMessage receivers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,16 +16,8 @@ namespace UnityEngine
 		internal float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
+	// Resumes after LateUpdate of the same frame.
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
 
 	// A running coroutine. Nested IEnumerators yielded directly run inside it; a yielded Coroutine
 	// resumes this one as soon as it ends.
@@ -33,17 +25,16 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Routine;
-		internal string m_Method;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal bool m_Done;
-		internal object m_Wait;        // Coroutine, WWW, CustomYieldInstruction, WaitForEndOfFrame, or null for "next frame"
+		internal object m_Wait;        // Coroutine, WWW, WaitForEndOfFrame, or null for "next frame"
 		internal double m_WaitUntil;   // for WaitForSeconds
 		internal int m_WaitFrame;      // for "next frame"
 		internal readonly List<Coroutine> m_Waiters = new List<Coroutine>();
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			m_Owner = owner; m_Routine = routine; m_Method = method;
+			m_Owner = owner; m_Routine = routine;
 			m_Stack.Push(routine);
 		}
 
@@ -53,7 +44,6 @@ namespace UnityEngine
 			if (m_Wait is Coroutine) return false;
 			if (m_Wait is WaitForSeconds) return Host.time + 1e-6 >= m_WaitUntil;
 			if (m_Wait is WWW) { ((WWW)m_Wait).WaitDone(); return true; }
-			if (m_Wait is CustomYieldInstruction) return !((CustomYieldInstruction)m_Wait).keepWaiting;
 			if (m_Wait is WaitForEndOfFrame) return false;
 			return Host.frameCount > m_WaitFrame;
 		}
@@ -81,10 +71,10 @@ namespace UnityEngine
 					if (co.m_Done) continue;
 					m_Wait = co; co.m_Waiters.Add(this); return;
 				}
-				if (y is IEnumerator && !(y is CustomYieldInstruction)) { m_Stack.Push((IEnumerator)y); continue; }
+				if (y is IEnumerator) { m_Stack.Push((IEnumerator)y); continue; }
 				var ws = y as WaitForSeconds;
 				if (ws != null) { m_Wait = ws; m_WaitUntil = Host.time + ws.m_Seconds; return; }
-				if (y is WWW || y is CustomYieldInstruction || y is WaitForEndOfFrame) { m_Wait = y; return; }
+				if (y is WWW || y is WaitForEndOfFrame) { m_Wait = y; return; }
 				m_WaitFrame = Host.frameCount;
 				return;
 			}
@@ -108,7 +98,7 @@ namespace UnityEngine
 		// Per script type: the lifecycle methods it declares (private ones and base classes' too).
 		internal sealed class Hooks
 		{
-			public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy, OnApplicationPause, OnLevelWasLoaded;
+			public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationPause;
 		}
 		static readonly Dictionary<Type, Hooks> hooks = new Dictionary<Type, Hooks>();
 		internal Hooks H
@@ -121,7 +111,7 @@ namespace UnityEngine
 				{
 					h = new Hooks();
 					foreach (var f in typeof(Hooks).GetFields())
-						f.SetValue(h, FindMethod(type, f.Name, f.Name == "OnApplicationPause" ? 1 : f.Name == "OnLevelWasLoaded" ? 1 : 0));
+						f.SetValue(h, FindMethod(type, f.Name, f.Name == "OnApplicationPause" ? 1 : 0));
 					hooks[type] = h;
 				}
 				return h;
@@ -138,8 +128,8 @@ namespace UnityEngine
 		{
 			if (m == null) return null;
 			try { return m.Invoke(this, args); }
-			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e, this); }
-			catch (Exception e) { Debug.LogException(e, this); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+			catch (Exception e) { Debug.LogException(e); }
 			return null;
 		}
 
@@ -194,17 +184,14 @@ namespace UnityEngine
 			return false;
 		}
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Begin(routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine); }
+		public Coroutine StartCoroutine(string methodName)
 		{
-			var m = FindMethod(GetType(), methodName, value == null ? 0 : 1) ?? FindMethod(GetType(), methodName, 1);
+			var m = FindMethod(GetType(), methodName, 0);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			var r = Call(m, m.GetParameters().Length == 0 ? new object[0] : new[] { value }) as IEnumerator;
-			return Begin(r, methodName);
+			return Begin(Call(m) as IEnumerator);
 		}
-		Coroutine Begin(IEnumerator routine, string method)
+		Coroutine Begin(IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if ((object)m_GameObject == null || !m_GameObject.activeInHierarchy || m_Destroyed)
@@ -212,7 +199,7 @@ namespace UnityEngine
 				Debug.LogWarning("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine(this, routine, method);
+			var c = new Coroutine(this, routine);
 			m_Coroutines.Add(c);
 			Host.AddCoroutine(c);
 			c.Advance();
@@ -222,28 +209,10 @@ namespace UnityEngine
 		{
 			foreach (var c in m_Coroutines.ToArray()) if (c.m_Routine == routine) { c.Stop(); m_Coroutines.Remove(c); }
 		}
-		public void StopCoroutine(string methodName)
-		{
-			foreach (var c in m_Coroutines.ToArray()) if (c.m_Method == methodName) { c.Stop(); m_Coroutines.Remove(c); }
-		}
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine == null) return;
-			routine.Stop(); m_Coroutines.Remove(routine);
-		}
 		public void StopAllCoroutines()
 		{
 			foreach (var c in m_Coroutines) c.Stop();
 			m_Coroutines.Clear();
 		}
-
-		public void Invoke(string methodName, float time) { Host.Schedule(this, methodName, time, -1); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.Schedule(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Host.CancelInvokes(this, null); }
-		public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
-		public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
-
-		public bool useGUILayout { get; set; }
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -9,8 +9,6 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-	public class PlayerPrefsException : Exception { public PlayerPrefsException(string error) : base(error) { } }
-
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> prefs;
@@ -87,7 +85,5 @@ namespace UnityEngine
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { lock (gate) return key != null && Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { lock (gate) Prefs.Remove(key); Save(); }
-		public static void DeleteAll() { lock (gate) Prefs.Clear(); Save(); }
 	}
 }

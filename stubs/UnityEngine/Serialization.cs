@@ -90,7 +90,7 @@ namespace UnityEngine
 			if (t.IsPrimitive || t.IsEnum) return v;
 			if (t == typeof(string)) return v ?? "";
 			if (typeof(Object).IsAssignableFrom(t)) return v == null ? null : remap(v);
-			if (t == typeof(AnimationCurve)) return v == null ? new AnimationCurve() : new AnimationCurve(((AnimationCurve)v).keys);
+			if (t == typeof(AnimationCurve)) return new AnimationCurve(v == null ? new Keyframe[0] : (Keyframe[])((AnimationCurve)v).keys.Clone());
 			if (IsEngineValue(t)) return v;
 			if (t.IsArray)
 			{
@@ -302,14 +302,17 @@ namespace UnityEngine
 		}
 	}
 
+	// Instantiate: a copy of the whole hierarchy, each component's engine state and serialized
+	// fields copied, references into the copied hierarchy pointing at the copies; the copy is a root
+	// at the original's world position, and wakes at once if active.
 	internal static class Cloner
 	{
-		internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? pos, Quaternion? rot)
+		internal static Object Instantiate(Object original)
 		{
 			if ((object)original == null || original.m_Destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
 			var srcGo = original as GameObject;
 			if ((object)srcGo == null && original is Component) srcGo = ((Component)original).m_GameObject;
-			if ((object)srcGo == null) return CloneAsset(original);
+			if ((object)srcGo == null) throw new ArgumentException("Instantiate: cannot clone " + original.GetType());
 
 			var map = new Dictionary<object, object>(RefComparer.Instance);
 			var pairs = new List<KeyValuePair<Component, Component>>();
@@ -318,32 +321,22 @@ namespace UnityEngine
 			Func<object, object> remap = o => { object c; return o != null && map.TryGetValue(o, out c) ? c : o; };
 			foreach (var p in pairs)
 			{
-				p.Value.CopyFrom(p.Key, remap);
+				p.Value.CopyFrom(p.Key);
 				Serial.CopyFields(p.Key, p.Value, remap);
 			}
 
 			var src = srcGo.transform;
 			var t = root.transform;
-			if ((object)parent != null)
-			{
-				t.m_Parent = parent;
-				parent.m_Children.Add(t);
-				if (pos.HasValue) { t.position = pos.Value; t.rotation = rot.Value; }
-				else if (worldSpace) { t.position = src.position; t.rotation = src.rotation; }
-			}
-			else
-			{
-				t.localPosition = pos ?? src.position;
-				t.localRotation = rot ?? src.rotation;
-				t.localScale = src.lossyScale;
-			}
+			t.localPosition = src.position;
+			t.localRotation = src.rotation;
+			t.localScale = src.lossyScale;
 			root.RefreshActive();
 			return (Object)map[original];
 		}
 
 		static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
 		{
-			var go = new GameObject(src.name, true);
+			var go = new GameObject(src.name);
 			go.m_Live = false;
 			go.tag = src.tag; go.layer = src.layer; go.m_ActiveSelf = src.m_ActiveSelf;
 			map[src] = go;
@@ -363,24 +356,6 @@ namespace UnityEngine
 				go.transform.m_Children.Add(cg.transform);
 			}
 			return go;
-		}
-
-		static Object CloneAsset(Object original)
-		{
-			var so = original as ScriptableObject;
-			if (so != null)
-			{
-				var n = (ScriptableObject)Serial.NewInstance(original.GetType());
-				Serial.CopyFields(original, n, o => o);
-				n.name = original.name + "(Clone)";
-				n.Enable();
-				return n;
-			}
-			var tex = original as Texture2D;
-			if (tex != null) return new Texture2D(tex.width, tex.height) { name = tex.name + "(Clone)" };
-			var mat = original as Material;
-			if (mat != null) return new Material(mat) { name = mat.name + "(Clone)" };
-			throw new ArgumentException("Instantiate: cannot clone " + original.GetType());
 		}
 	}
 }

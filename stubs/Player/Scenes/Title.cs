@@ -15,10 +15,11 @@ static class TitleScene
 		var root = K.Obj("Title").transform;
 		var manager = K.Add<TitleManager>("TitleManager", root);
 
-		// アクト杯: the popup frame (hidden by ActPackage.Awake) with its web view area and close button
+		// アクト杯: the popup frame with its close button (hidden by ActPackage.Awake) and, beside it,
+		// the web view's area (its own object, so its Awake runs and the page can load before Display)
 		var act = K.Add<ActPackage>("ActPackage", root);
 		var frame = K.Obj("ActFrame", act.transform);
-		var view = K.Obj("ActWebView", frame.transform, pos: new Vector3(0f, 60f, 0f));
+		var view = K.Obj("ActWebView", act.transform, pos: new Vector3(0f, 60f, 0f));
 		K.Renderer(view, new Vector2(560f, 760f));
 		act.frame = frame;
 		act.actwebview = view.AddComponent<ActWebView>();
