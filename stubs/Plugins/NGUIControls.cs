@@ -1,6 +1,6 @@
 // Stand-in for NGUI's controls: UIEventTrigger and UIButton (answering NGUI's messages OnPress,
-// OnClick, OnDrag, OnDragEnd that a tap sends), UIInput, UIPopupList (a tap picks the next item)
-// and UIAnchor.
+// OnClick, OnDrag, OnDragEnd that a tap sends), UIInput (its text shown on its label), UIPopupList
+// (a tap picks the next item) and UIAnchor.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -66,13 +66,19 @@ public class UIButton : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
+	/// <summary>Label that shows the text (optional).</summary>
+	public UILabel label;
 	[SerializeField] string mValue = "";
 
-	/// <summary>The typed text.</summary>
+	/// <summary>The typed text; setting it shows it on label.</summary>
 	public string value
 	{
 		get { return mValue; }
-		set { mValue = value; }
+		set
+		{
+			mValue = value;
+			if (label != null) label.text = value;
+		}
 	}
 }
 

@@ -23,7 +23,6 @@ namespace UnityEngine
 	// resumes this one as soon as it ends.
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Routine;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal bool m_Done;
@@ -32,9 +31,9 @@ namespace UnityEngine
 		internal int m_WaitFrame;      // for "next frame"
 		internal readonly List<Coroutine> m_Waiters = new List<Coroutine>();
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+		internal Coroutine(IEnumerator routine)
 		{
-			m_Owner = owner; m_Routine = routine;
+			m_Routine = routine;
 			m_Stack.Push(routine);
 		}
 
@@ -84,7 +83,7 @@ namespace UnityEngine
 		{
 			m_Done = true;
 			foreach (var w in m_Waiters.ToArray())
-				if (w.m_Wait == this && !w.m_Done) w.Advance();
+				if ((object)w.m_Wait == this && !w.m_Done) w.Advance();
 			m_Waiters.Clear();
 		}
 		internal void Stop() { m_Done = true; }
@@ -199,7 +198,7 @@ namespace UnityEngine
 				Debug.LogWarning("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine(this, routine);
+			var c = new Coroutine(routine);
 			m_Coroutines.Add(c);
 			Host.AddCoroutine(c);
 			c.Advance();

@@ -77,6 +77,7 @@ namespace UnityEngine
 		internal float m_PixelsPerUnit;
 		Sprite() { }
 		public Texture2D texture { get; private set; }
+		public Rect rect { get { return m_Rect; } }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
 			return new Sprite { texture = texture, m_Rect = rect, m_PixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : "" };

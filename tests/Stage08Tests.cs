@@ -1,0 +1,69 @@
+// Job 10 (stage 8), played through the player stand-in as a user types it: the door sign turned over,
+// the can opener taken, up to 602 by the elevator, the fridge's word lock (a wrong word keeps it shut),
+// the coffee can inside and its lid opened with the can opener, to the clear panel.
+using System.Linq;
+using UnityEngine.StandIn;
+using Xunit;
+
+public class Stage08Tests
+{
+	[Fact]
+	public void LockWordOpensTheFridgeAndTheCanOpenerClears()
+	{
+		using (var play = new StagePlay())
+		{
+			play.Do("pref ステージ8_クリア 1");
+			play.Do("tap Select");
+			play.Do("tap Stage8");
+			play.Talk("ドアサイン");
+			play.Do("tap ドアサイン");
+			Assert.Contains("label DoorSign02: ドアサイン（裏）", play.Do("tap DoorSign01"));
+			play.Do("tap TextClose");
+			play.Do("tap UpScreenBg");
+			Assert.Contains("label UpCanOpener: UpCanOpener", play.Do("tap 缶切り"));
+			play.Do("tap TextClose");
+			play.Do("tap UpScreenBg");
+			play.Do("tap ArrowRight");
+			play.Do("tap ElevatorCall");
+			play.Do("tap エレベータ内");
+			play.Do("tap ElevatorPanel");
+			play.Do("tap 6F");
+			play.Until("ElevatorExit");
+			play.Do("tap ElevatorExit");
+			play.Do("tap ArrowRight");
+			Assert.Contains("label BackGround: 602号室 出入口", play.Do("tap Room2"));
+			Assert.Contains("St8DoorLock", play.Do("tap 冷蔵庫"));
+			play.Do("tap TextClose");
+			Assert.Contains("label UpLockInput: UpLockInput", play.Do("tap St8DoorLock"));
+			play.Do("tap TextClose");
+
+			// 違う言葉では開かない
+			Type("LockInput", "ビール");
+			Assert.Contains("label TextLabel: みそら: 鍵開かない", play.Do("tap LockInputOK"));
+			play.Do("tap TextClose");
+			Assert.DoesNotContain("KeyOpen", play.Taps);
+			Type("LockInput", "コーヒー");
+			Assert.Contains("label TextLabel: みそら: 鍵開く", play.Do("tap LockInputOK"));
+			Assert.Contains("St8CoffeeCan", play.Do("tap TextClose"));
+
+			// 缶コーヒー: 上から見て蓋、缶切りを選んで開ける
+			Assert.Contains("label UpCoffeeCan: UpCoffeeCan", play.Do("tap St8CoffeeCan"));
+			play.Do("tap TextClose");
+			play.Do("tap CanTop");
+			play.Do("tap TextClose");
+			Assert.Contains("CanLibOpen", play.Do("tap CanLibClose"));
+			play.Do("tap TextClose");
+			play.Do("tap Item2");
+			play.Do("tap CanLibOpen");
+			play.Talk("ClearButton");
+			Assert.Contains("clearstage=8", play.Log);
+			Assert.Contains("Next", play.Do("tap ClearButton"));
+		}
+	}
+
+	/// <summary>Types into a text field (the player has no typing command yet; see REQUESTS).</summary>
+	static void Type(string field, string text)
+	{
+		Host.SceneObjects.First(o => o.name == field && o.activeInHierarchy).GetComponent<UIInput>().value = text;
+	}
+}
