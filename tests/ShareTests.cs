@@ -1,16 +1,8 @@
 // Job 16 (screenshot, share panel, clipboard), played through the player stand-in from stage 2's menu.
-using System.Linq;
-using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 
 public class ShareTests
 {
-	static T Shown<T>(string name) where T : Component
-	{
-		return Host.SceneObjects.First(go => go.name == name && go.activeInHierarchy).GetComponent<T>();
-	}
-
 	[Fact]
 	public void MenuScreenShotFlashesShowsTheCaptureAndBringsTheBannerBack()
 	{
@@ -21,7 +13,7 @@ public class ShareTests
 			var shot = play.Do("tap ScreenShot");
 			Assert.Contains("sound: 撮影", shot);
 			Assert.Contains("label ScreenShotView: スクリーンショット", shot);
-			Assert.Equal(640, Shown<UI2DSprite>("ScreenShotImage").sprite2D.texture.width);
+			Assert.Contains("image ScreenShotImage: 326x580", shot);
 			Assert.Contains("webview: 下段バナー shown", play.Do("tap ShareClose"));
 			Assert.DoesNotContain("ShareClose", play.Taps);
 		}
@@ -37,9 +29,10 @@ public class ShareTests
 			var open = play.Do("tap ShareOpen");
 			Assert.Contains("webview: メニュー内レクタングル hidden", open);
 			Assert.Contains("server: POST /hotel/share/str.php?os=android [com=0]", open);
-			Assert.Equal("path=/hotel/share/str.php&os=android&com=0", Shown<UIInput>("ShareText").value);
-			Assert.Contains("sound: ボタン", play.Do("tap ShareTakeShot"));
-			Assert.Equal(1136, Shown<UITexture>("ShareImage").mainTexture.height);
+			Assert.Contains("label ShareText: path=/hotel/share/str.php&os=android&com=0", open);
+			var shot = play.Do("tap ShareTakeShot");
+			Assert.Contains("sound: ボタン", shot);
+			Assert.Contains("image ShareImage: 640x1136", shot);
 			Assert.Contains("webview: メニュー内レクタングル shown", play.Do("tap ShareClose"));
 		}
 	}
@@ -51,10 +44,10 @@ public class ShareTests
 		{
 			play.OpenStage2();
 			play.Do("tap MenuButton");
-			Assert.Contains("label CameraView: カメラ", play.Do("tap CameraShot"));
-			Assert.NotNull(Shown<UI2DSprite>("CameraImage").sprite2D);
-			play.Do("tap ClipBoard");
-			Assert.Equal("テスト1", Host.Clipboard);
+			var shot = play.Do("tap CameraShot");
+			Assert.Contains("label CameraView: カメラ", shot);
+			Assert.Contains("image CameraImage: 270x380", shot);
+			Assert.Contains("clipboard: テスト1", play.Do("tap ClipBoard"));
 			play.Do("tap CameraClose");
 			Assert.DoesNotContain("ClipBoard", play.Taps);
 		}

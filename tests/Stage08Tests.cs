@@ -1,8 +1,6 @@
 // Job 10 (stage 8), played through the player stand-in as a user types it: the door sign turned over,
 // the can opener taken, up to 602 by the elevator, the fridge's word lock (a wrong word keeps it shut),
 // the coffee can inside and its lid opened with the can opener, to the clear panel.
-using System.Linq;
-using UnityEngine.StandIn;
 using Xunit;
 
 public class Stage08Tests
@@ -38,11 +36,11 @@ public class Stage08Tests
 			play.Do("tap TextClose");
 
 			// 違う言葉では開かない
-			Type("LockInput", "ビール");
+			play.Do("type LockInput ビール");
 			Assert.Contains("label TextLabel: みそら: 鍵開かない", play.Do("tap LockInputOK"));
 			play.Do("tap TextClose");
 			Assert.DoesNotContain("KeyOpen", play.Taps);
-			Type("LockInput", "コーヒー");
+			play.Do("type LockInput コーヒー");
 			Assert.Contains("label TextLabel: みそら: 鍵開く", play.Do("tap LockInputOK"));
 			Assert.Contains("St8CoffeeCan", play.Do("tap TextClose"));
 
@@ -59,11 +57,5 @@ public class Stage08Tests
 			Assert.Contains("clearstage=8", play.Log);
 			Assert.Contains("Next", play.Do("tap ClearButton"));
 		}
-	}
-
-	/// <summary>Types into a text field (the player has no typing command yet; see REQUESTS).</summary>
-	static void Type(string field, string text)
-	{
-		Host.SceneObjects.First(o => o.name == field && o.activeInHierarchy).GetComponent<UIInput>().value = text;
 	}
 }

@@ -1,11 +1,13 @@
 // Stand-in for the Unity player: starts the game as Unity would (first scene "Title"), steps simulated
-// frames, turns typed commands into taps, drags, waits, pauses, settings and web-page messages, and
+// frames, turns typed commands into taps, drags, waits, pauses, settings, typing and web-page messages, and
 // gives back what the text renderer prints. Programmatic (the tests use it); Program.cs types to it.
 //
 // Commands (one a line; each is followed by two simulated seconds):
 //   tap NAME          press and release the active object of that name: UI through NGUI's messages
-//                     (OnPress(true), next frame OnPress(false) and OnClick), stage objects (those with
-//                     StageObjEvent) through a touch at their screen point (Began, next frame Ended)
+//                     (OnPress(true), next frame OnPress(false) and OnClick) to what NGUI's raycast
+//                     reaches at its point (a collider there of higher widget depth covers it), stage
+//                     objects (those with StageObjEvent) through a touch at their screen point (Began,
+//                     next frame Ended)
 //   drag NAME         the same, dragging: UI OnPress(true), OnDragStart, OnDrag, OnDragEnd, OnPress(false);
 //                     stage objects touch Began, Moved, Moved, Ended
 //   wait SECONDS      run that many simulated seconds
@@ -14,6 +16,7 @@
 //                     float, anything else (the rest of the line) as string, "quoted" always as string
 //                     (without the quotes); saved at once
 //   page NAME MESSAGE hand MESSAGE to the web view on object NAME, as a tap inside its page would
+//   type NAME TEXT    set the text of the input field (UIInput) on active object NAME, as typing would
 //   screen            print the whole view (all visible labels and tappable objects)
 //   quit              end (Program stops reading)
 using System;
@@ -32,7 +35,7 @@ public class PlayerHost
 
 	readonly List<string> reported = new List<string>();
 	readonly List<string> awaited = new List<string>();
-	readonly Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
+	readonly Dictionary<Component, string> shown = new Dictionary<Component, string>();
 	GameServer server;
 	StreamWriter log;
 
@@ -47,6 +50,7 @@ public class PlayerHost
 		Host.DebugLog = TextWriter.Synchronized(log);
 		Host.DataPath = dataPath;
 		Host.Reset();
+		AudioController.ResetVolumes();
 		Host.Report -= OnReport;
 		Host.Report += OnReport;
 		lock (reported)
@@ -116,11 +120,12 @@ public class PlayerHost
 				case "resume": Host.Pause(false); break;
 				case "pref": Pref(arg, errors); break;
 				case "page": Page(arg, errors); break;
+				case "type": TypeText(arg, errors); break;
 				case "screen": full = true; break;
 				case "quit": return string.Empty;
 				case "": break;
 				default:
-					errors.Add("error: unknown command '" + verb + "' (tap, drag, wait, pause, resume, pref, page, screen, quit)");
+					errors.Add("error: unknown command '" + verb + "' (tap, drag, wait, pause, resume, pref, page, type, screen, quit)");
 					break;
 			}
 			if (verb != "screen")
@@ -213,9 +218,52 @@ public class PlayerHost
 	static bool Blocked(GameObject go)
 	{
 		if (go.GetComponent<StageObjEvent>() == null)
-			return false;
+			return CoverOf(go) != null;
 		var hit = HitAt(go);
 		return hit == null || hit.gameObject != go;
+	}
+
+	/// <summary>NGUI's raycast depth: the object's widget depth, else the lowest of its children's (0 without widgets).</summary>
+	static int RaycastDepth(GameObject go)
+	{
+		var widget = go.GetComponent<UIWidget>();
+		if (widget != null)
+			return widget.depth;
+		var depths = go.GetComponentsInChildren<UIWidget>().Where(w => w.enabled).Select(w => w.depth).ToList();
+		return depths.Count > 0 ? depths.Min() : 0;
+	}
+
+	/// <summary>What NGUI's raycast reaches instead of a UI object: the collider at its point with the
+	/// highest raycast depth above the object's own (null when none is above it).</summary>
+	static GameObject CoverOf(GameObject go)
+	{
+		Vector3 p = go.transform.position;
+		GameObject cover = null;
+		int depth = RaycastDepth(go);
+		foreach (var other in Host.SceneObjects.ToList())
+		{
+			if (other == null || other == go || !other.activeInHierarchy || other.GetComponent<StageObjEvent>() != null)
+				continue;
+			var box = other.GetComponent<BoxCollider2D>();
+			if (box == null || !box.enabled)
+				continue;
+			Vector3 c = other.transform.position;
+			float sx = 1f, sy = 1f;
+			for (var t = other.transform; t != null; t = t.parent)
+			{
+				sx *= t.localScale.x;
+				sy *= t.localScale.y;
+			}
+			if (Math.Abs(p.x - c.x) > Math.Abs(box.size.x * sx) / 2f || Math.Abs(p.y - c.y) > Math.Abs(box.size.y * sy) / 2f)
+				continue;
+			int d = RaycastDepth(other);
+			if (d > depth)
+			{
+				cover = other;
+				depth = d;
+			}
+		}
+		return cover;
 	}
 
 	static GameObject FindActive(string name)
@@ -266,6 +314,13 @@ public class PlayerHost
 			Host.Touch(point, TouchPhase.Ended);
 			Step();
 			return;
+		}
+		// 上に重なった当たりがあれば、NGUI と同じくそちらが受け取る
+		var cover = CoverOf(go);
+		if (cover != null)
+		{
+			errors.Add("note: '" + name + "' is covered by '" + cover.name + "'");
+			go = cover;
 		}
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		Step();
@@ -324,6 +379,19 @@ public class PlayerHost
 			errors.Add("error: no visible web view on '" + name + "'");
 	}
 
+	static void TypeText(string arg, List<string> errors)
+	{
+		int sp = arg.IndexOf(' ');
+		string name = sp < 0 ? arg : arg.Substring(0, sp);
+		string text = sp < 0 ? string.Empty : arg.Substring(sp + 1).Trim();
+		var input = Host.SceneObjects.Where(go => go != null && go.name == name && go.activeInHierarchy)
+			.Select(go => go.GetComponent<UIInput>()).FirstOrDefault(c => c != null && c.enabled);
+		if (input == null)
+			errors.Add("error: no active input field '" + name + "'");
+		else
+			input.value = text;
+	}
+
 	// ---- text renderer ----
 
 	static string OneLine(string text)
@@ -337,8 +405,14 @@ public class PlayerHost
 			&& !string.IsNullOrEmpty(label.text) && label.alpha > 0f;
 	}
 
-	/// <summary>Reported lines since the last call, then the labels that appeared or changed (all of them
-	/// when full; "(grey)" after a greyed one), then "tap: " and the active tappable objects not covered.</summary>
+	static bool Visible(UIWidget widget)
+	{
+		return widget != null && widget.enabled && widget.alpha > 0f;
+	}
+
+	/// <summary>Reported lines since the last call, then the labels, filled item slots and images that
+	/// appeared or changed (all of them when full; "(grey)" after a greyed label), then "tap: " and the
+	/// active tappable objects not covered.</summary>
 	public string Render(bool full)
 	{
 		var sb = new StringBuilder();
@@ -351,21 +425,39 @@ public class PlayerHost
 		foreach (var line in lines)
 			sb.AppendLine(line);
 
-		var now = new Dictionary<UILabel, string>();
+		var now = new Dictionary<Component, string>();
 		var taps = new List<string>();
+		Action<Component, string> show = (c, line) => {
+			now[c] = line;
+			string before;
+			if (full || !shown.TryGetValue(c, out before) || before != line)
+				sb.AppendLine(line);
+		};
 		foreach (var go in Host.SceneObjects.ToList())
 		{
 			if (go == null || !go.activeInHierarchy)
 				continue;
 			foreach (var label in go.GetComponents<UILabel>())
 			{
-				if (!Visible(label))
-					continue;
-				string line = "label " + go.name + ": " + OneLine(label.text) + (label.color == Color.gray ? " (grey)" : string.Empty);
-				now[label] = line;
-				string before;
-				if (full || !shown.TryGetValue(label, out before) || before != line)
-					sb.AppendLine(line);
+				if (Visible(label))
+					show(label, "label " + go.name + ": " + OneLine(label.text) + (label.color == Color.gray ? " (grey)" : string.Empty));
+			}
+			// 持っているアイテム（空の枠は UI(アイテムボックス・オフ)）
+			foreach (var box in go.GetComponents<ItemBox>())
+			{
+				if (!string.IsNullOrEmpty(box.ItemName) && box.ItemName != "UI(アイテムボックス・オフ)")
+					show(box, "item " + go.name + ": " + box.ItemName);
+			}
+			// 撮った画像など、スクリプトが差し込んだ絵
+			foreach (var sprite in go.GetComponents<UI2DSprite>())
+			{
+				if (Visible(sprite) && sprite.sprite2D != null)
+					show(sprite, "image " + go.name + ": " + (int)sprite.sprite2D.rect.width + "x" + (int)sprite.sprite2D.rect.height);
+			}
+			foreach (var texture in go.GetComponents<UITexture>())
+			{
+				if (Visible(texture) && texture.mainTexture != null)
+					show(texture, "image " + go.name + ": " + texture.mainTexture.width + "x" + texture.mainTexture.height);
 			}
 			if (Tappable(go) && !Blocked(go) && !taps.Contains(go.name))
 				taps.Add(go.name);

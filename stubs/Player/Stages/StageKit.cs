@@ -119,18 +119,8 @@ public class StageKit
 			Wire(panel, f + "F", Del(UI, f < 8 ? "OnElevatorButton" + f + "F" : "OnElevatorButtonR"));
 		}
 
-		// 広告ビュー: CommonWebView over its base sprite, the store-link confirmation as its prefab
-		// (shown at start: no script calls CommonWebView.Show, so the scene had `automatic` on)
-		var web = K.Add<CommonWebView>("CommonWebView", root);
-		K.Set(web, "automatic", true);
-		K.Renderer(K.Obj("WebViewBase", web.transform), new Vector2(600f, 300f));
-		var confirm = K.Add<VeldeTroConfirmation>("VeldeTroConfirmation", prefabs);
-		K.Set(confirm, "bg", K.Add<UI2DSprite>("ConfirmBg", confirm.transform));
-		K.Button("ConfirmYes", confirm.transform, confirm, "OnYes");
-		K.Button("ConfirmClose", confirm.transform, confirm, "OnClose");
-		K.Set(web, "confirmation_prefab", confirm.gameObject);
-
 		Group("ホテル", "エレベーター内", "ElevatorPanel=UpElevatorButton ElevatorExit=OnElevatorOut");
+		StageShare.Build(this);
 	}
 
 	// ---- stage groups ----

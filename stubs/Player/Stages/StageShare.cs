@@ -67,7 +67,9 @@ public static class StageShare
 		K.Set(info, "obj", panel);
 		K.Set(info, "screenshot", K.Add<UITexture>("ShareImage", panel.transform));
 		var android = K.Hide(K.Obj("ShareAndroid", panel.transform, pos: new Vector3(0f, -300f, 0f)));
-		K.Set(info, "android_label", K.Add<UIInput>("ShareText", android.transform));
+		var text = K.Add<UIInput>("ShareText", android.transform);
+		text.label = text.gameObject.AddComponent<UILabel>();
+		K.Set(info, "android_label", text);
 		K.Set(info, "button", new ShareInfo.ShareButton { android = android });
 		K.Button("ShareLastShot", panel.transform, info, "OnShare", new Vector3(-120f, -420f, 0f));
 		K.Button("ShareTakeShot", panel.transform, info, "OnScreenShotShare", new Vector3(120f, -420f, 0f));
