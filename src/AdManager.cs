@@ -140,21 +140,18 @@ public class AdManager : Singleton<AdManager>
 		return views.TryGetValue( name, out view ) ? new[]{ view } : new T[0];
 	}
 
-	#region 広告ネットワークの画面
-
-	// ここから下は広告ネットワーク SDK の全画面広告の代わり（スタンドイン）。
-	// SDK はこのプロジェクトに無いので、出したことを知らせるだけ。
+	#region 広告ネットワークの画面（SDK が出す全画面広告）
 
 	/// <summary> インタースティシャル広告 </summary>
 	public void InterstitialShow()
 	{
-		AdNetworkShow( "interstitial" );
+		AdNetwork.Show( "interstitial" );
 	}
 
 	/// <summary> おすすめアプリ一覧 </summary>
 	public void MoreAppShow()
 	{
-		AdNetworkShow( "more apps" );
+		AdNetwork.Show( "more apps" );
 	}
 
 	/// <summary> 復帰時の広告（ゲーム自身が切り替えた後の復帰なら一度だけ出さない） </summary>
@@ -165,12 +162,7 @@ public class AdManager : Singleton<AdManager>
 			IsExclusion = false;
 			return;
 		}
-		AdNetworkShow( "good ad" );
-	}
-
-	static void AdNetworkShow( string screen )
-	{
-		UnityEngine.StandIn.Host.Say( "ad: " + screen );
+		AdNetwork.Show( "good ad" );
 	}
 
 	#endregion
