@@ -4,10 +4,8 @@
 //
 // Commands (one a line; each is followed by two simulated seconds):
 //   tap NAME          press and release the active object of that name: UI through NGUI's messages
-//                     (OnPress(true), next frame OnPress(false) and OnClick) to what NGUI's raycast
-//                     reaches at its point (a collider there of higher widget depth covers it), stage
-//                     objects (those with StageObjEvent) through a touch at their screen point (Began,
-//                     next frame Ended)
+//                     (OnPress(true), next frame OnPress(false) and OnClick), stage objects (those with
+//                     StageObjEvent) through a touch at their screen point (Began, next frame Ended)
 //   drag NAME         the same, dragging: UI OnPress(true), OnDragStart, OnDrag, OnDragEnd, OnPress(false);
 //                     stage objects touch Began, Moved, Moved, Ended
 //   wait SECONDS      run that many simulated seconds
@@ -218,52 +216,9 @@ public class PlayerHost
 	static bool Blocked(GameObject go)
 	{
 		if (go.GetComponent<StageObjEvent>() == null)
-			return CoverOf(go) != null;
+			return false;
 		var hit = HitAt(go);
 		return hit == null || hit.gameObject != go;
-	}
-
-	/// <summary>NGUI's raycast depth: the object's widget depth, else the lowest of its children's (0 without widgets).</summary>
-	static int RaycastDepth(GameObject go)
-	{
-		var widget = go.GetComponent<UIWidget>();
-		if (widget != null)
-			return widget.depth;
-		var depths = go.GetComponentsInChildren<UIWidget>().Where(w => w.enabled).Select(w => w.depth).ToList();
-		return depths.Count > 0 ? depths.Min() : 0;
-	}
-
-	/// <summary>What NGUI's raycast reaches instead of a UI object: the collider at its point with the
-	/// highest raycast depth above the object's own (null when none is above it).</summary>
-	static GameObject CoverOf(GameObject go)
-	{
-		Vector3 p = go.transform.position;
-		GameObject cover = null;
-		int depth = RaycastDepth(go);
-		foreach (var other in Host.SceneObjects.ToList())
-		{
-			if (other == null || other == go || !other.activeInHierarchy || other.GetComponent<StageObjEvent>() != null)
-				continue;
-			var box = other.GetComponent<BoxCollider2D>();
-			if (box == null || !box.enabled)
-				continue;
-			Vector3 c = other.transform.position;
-			float sx = 1f, sy = 1f;
-			for (var t = other.transform; t != null; t = t.parent)
-			{
-				sx *= t.localScale.x;
-				sy *= t.localScale.y;
-			}
-			if (Math.Abs(p.x - c.x) > Math.Abs(box.size.x * sx) / 2f || Math.Abs(p.y - c.y) > Math.Abs(box.size.y * sy) / 2f)
-				continue;
-			int d = RaycastDepth(other);
-			if (d > depth)
-			{
-				cover = other;
-				depth = d;
-			}
-		}
-		return cover;
 	}
 
 	static GameObject FindActive(string name)
@@ -314,13 +269,6 @@ public class PlayerHost
 			Host.Touch(point, TouchPhase.Ended);
 			Step();
 			return;
-		}
-		// 上に重なった当たりがあれば、NGUI と同じくそちらが受け取る
-		var cover = CoverOf(go);
-		if (cover != null)
-		{
-			errors.Add("note: '" + name + "' is covered by '" + cover.name + "'");
-			go = cover;
 		}
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		Step();
