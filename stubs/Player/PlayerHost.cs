@@ -49,6 +49,7 @@ public class PlayerHost
 		Host.DataPath = dataPath;
 		Host.Reset();
 		AudioController.ResetVolumes();
+		AdManager.IsExclusion = false;   // a fresh game starts with no app switch pending
 		Host.Report -= OnReport;
 		Host.Report += OnReport;
 		lock (reported)
