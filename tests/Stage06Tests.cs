@@ -34,12 +34,7 @@ public class Stage06Tests
 			Assert.Matches("label TimerLabel: 00:5\\d", play.Do("tap TextClose"));
 
 			// 間に合う: 2F へ降りて 204号室のユニットバスへ
-			play.Do("tap ElevatorCall");
-			play.Do("tap エレベータ内");
-			play.Do("tap ElevatorPanel");
-			play.Do("tap 2F");
-			play.Until("ElevatorExit");
-			play.Do("tap ElevatorExit");
+			play.Ride("2F");
 			play.Do("tap ArrowRight");
 			Assert.Contains("label TextLabel: クリス: クリスステージ6用", play.Do("tap Plate4"));
 			play.Do("tap TextClose");

@@ -16,12 +16,7 @@ public class Stage07Tests
 			play.Talk("ArrowRight");
 			Assert.Contains("label BackGround: 2F 廊下", play.Log);
 			play.Do("tap ArrowRight");
-			play.Do("tap ElevatorCall");
-			play.Do("tap エレベータ内");
-			play.Do("tap ElevatorPanel");
-			play.Do("tap 5F");
-			play.Until("ElevatorExit");
-			play.Do("tap ElevatorExit");
+			play.Ride("5F");
 			play.Do("tap ArrowRight");
 			play.Do("tap Room1");
 			Assert.Contains("label BackGround: 501号室 部屋", play.Do("tap ArrowRight"));

@@ -22,12 +22,7 @@ public class Stage08Tests
 			play.Do("tap TextClose");
 			play.Do("tap UpScreenBg");
 			play.Do("tap ArrowRight");
-			play.Do("tap ElevatorCall");
-			play.Do("tap エレベータ内");
-			play.Do("tap ElevatorPanel");
-			play.Do("tap 6F");
-			play.Until("ElevatorExit");
-			play.Do("tap ElevatorExit");
+			play.Ride("6F");
 			play.Do("tap ArrowRight");
 			Assert.Contains("label BackGround: 602号室 出入口", play.Do("tap Room2"));
 			Assert.Contains("St8DoorLock", play.Do("tap 冷蔵庫"));
