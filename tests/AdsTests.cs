@@ -18,7 +18,7 @@ public class AdsTests
 			Assert.Contains("webview: 下段バナー margins 0 1036 0 0", play.Log);
 			Assert.Contains("webview: メニュー内レクタングル margins 20 468 20 168", play.Log);
 			Assert.Contains("/hotel/webview/icon.php?os=android&aid=YOUR_AD_APP_ID&type=game&iconsize=40&bkcolor=FFFFFF", play.Log);
-			play.OpenStage2();
+			play.PlayStage2();
 			var open = play.Do("tap MenuButton");
 			Assert.Contains("webview: 下段バナー hidden", open);
 			Assert.Contains("webview: メニュー内レクタングル shown", open);
@@ -35,7 +35,7 @@ public class AdsTests
 	{
 		using (var play = new StagePlay())
 		{
-			play.OpenStage2();
+			play.PlayStage2();
 			play.Do("tap MenuButton");
 			Assert.Contains("url: mailto:", play.Do("tap MenuReport"));
 			play.Do("pause");
@@ -50,7 +50,7 @@ public class AdsTests
 	{
 		using (var play = new StagePlay())
 		{
-			play.OpenStage2();
+			play.PlayStage2();
 			Assert.Contains("label ConfirmationText:", play.Do("page CommonWebView market://details?id=hotel2"));
 			var yes = play.Do("tap Yes");
 			Assert.True(yes.IndexOf("sound: タップ") < yes.IndexOf("url: market://details?id=hotel2"));
@@ -66,7 +66,7 @@ public class AdsTests
 	{
 		using (var play = new StagePlay())
 		{
-			play.OpenStage2();
+			play.PlayStage2();
 			play.Do("page CommonWebView market://details?id=hotel2");
 			var close = play.Do("tap Close");
 			Assert.Contains("webview: CommonWebView hidden", close);

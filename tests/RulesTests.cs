@@ -3,6 +3,7 @@
 // no job takes, played through the player stand-in as a user types it (mostly stage 3: the 1F
 // restaurant and elevator hall, the 2F corridor with rooms 201 and 202).
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -114,6 +115,20 @@ public class RulesTests
 			Assert.DoesNotContain("label TextLabel: " + second, typing);
 			Assert.Contains("label TextLabel: " + second, play.Do("tap TextFrame"));
 			Assert.Contains("TextClose", play.Taps);
+		}
+	}
+
+	[Fact]
+	public void CoveredUIIsRefusedSoTheClearIsPostedOnce()
+	{
+		using (var play = new StagePlay())
+		{
+			play.SolveStage5Box();
+			play.Talk("ClearButton");
+			foreach (var eye in new[] { 3, 3, 3, 3 })
+				Assert.Contains("note: 'Eye03' is covered by 'ClearBgColl'", play.Do("tap Eye03"));
+			Assert.Single(Regex.Matches(play.Log, "clearstage=5"));
+			Assert.DoesNotContain("Eye03", play.Taps);
 		}
 	}
 

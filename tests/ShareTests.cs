@@ -8,7 +8,7 @@ public class ShareTests
 	{
 		using (var play = new StagePlay())
 		{
-			play.OpenStage2();
+			play.PlayStage2();
 			Assert.Contains("webview: 下段バナー hidden", play.Do("tap MenuButton"));
 			var shot = play.Do("tap ScreenShot");
 			Assert.Contains("sound: 撮影", shot);
@@ -24,7 +24,7 @@ public class ShareTests
 	{
 		using (var play = new StagePlay())
 		{
-			play.OpenStage2();
+			play.PlayStage2();
 			play.Do("tap MenuButton");
 			var open = play.Do("tap ShareOpen");
 			Assert.Contains("webview: メニュー内レクタングル hidden", open);
@@ -42,7 +42,7 @@ public class ShareTests
 	{
 		using (var play = new StagePlay())
 		{
-			play.OpenStage2();
+			play.PlayStage2();
 			play.Do("tap MenuButton");
 			var shot = play.Do("tap CameraShot");
 			Assert.Contains("label CameraView: カメラ", shot);

@@ -97,4 +97,12 @@ sealed class StagePlay : IDisposable
 		Do("tap Stage2");
 		Talk("TutorialNext");
 	}
+
+	/// <summary>Stage 2 with its tutorial closed, ready to play.</summary>
+	public void PlayStage2()
+	{
+		OpenStage2();
+		Do("tap TutorialNext");
+		Do("tap TutorialClose");
+	}
 }

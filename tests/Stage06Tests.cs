@@ -29,7 +29,7 @@ public class Stage06Tests
 			play.Do("wait 60");
 			play.Talk("GameOverRetry");
 			Assert.Contains("label GameOverLabel: ゲームオーバー", play.Log);
-			Assert.Contains("label GameOverRetry: リトライ", play.Do("tap TextClose"));
+			Assert.Contains("label GameOverRetry: リトライ", play.Log);
 			play.Do("tap GameOverRetry");
 			Assert.Matches("label TimerLabel: 00:5\\d", play.Do("tap TextClose"));
 

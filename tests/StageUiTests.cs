@@ -38,7 +38,7 @@ public class StageUiTests
 	{
 		using (var play = new StagePlay())
 		{
-			play.OpenStage2();
+			play.PlayStage2();
 			Assert.Contains("MenuClose", play.Do("tap MenuButton"));
 			Assert.Contains("webview: HintWebView shown", play.Do("tap Hint"));
 			Assert.Contains("webview: HintWebView hidden", play.Do("tap MenuClose"));
@@ -56,7 +56,7 @@ public class StageUiTests
 	{
 		using (var play = new StagePlay())
 		{
-			play.OpenStage2();
+			play.PlayStage2();
 			play.Do("tap MenuButton");
 			Assert.Contains(shown, play.Do("tap " + button));
 		}

@@ -91,12 +91,9 @@ public class TitleTests : IDisposable
 	[Fact]
 	public void ReviewOpensTheStore()
 	{
-		const string store = "https://play.google.com/store/apps/details?id=example.hotel";
-		player.Do("pref reviewurl " + store);
-		var output = ReloadTitle();
-		Assert.Contains("Review", Taps(output));
-		output = player.Do("tap Review");
-		Assert.Contains("url: " + store, output);
+		Assert.Contains("Review", Taps(first));
+		var output = player.Do("tap Review");
+		Assert.Contains("url: market://details?id=" + PlayerHost.PackageName, output);
 		Assert.Equal(1, PlayerPrefs.GetInt("レビュー", 0));
 		Assert.DoesNotContain("Review", Taps(output));
 		Assert.DoesNotContain("Later", Taps(output));

@@ -4,8 +4,10 @@
 //
 // Commands (one a line; each is followed by two simulated seconds):
 //   tap NAME          press and release the active object of that name: UI through NGUI's messages
-//                     (OnPress(true), next frame OnPress(false) and OnClick), stage objects (those with
-//                     StageObjEvent) through a touch at their screen point (Began, next frame Ended)
+//                     (OnPress(true), next frame OnPress(false) and OnClick) to what NGUI's raycast
+//                     reaches at its point (the collider there of the highest widget depth; a fully
+//                     transparent widget is not hit), stage objects (those with StageObjEvent) through a
+//                     touch at their screen point (Began, next frame Ended); a covered object is noted
 //   drag NAME         the same, dragging: UI OnPress(true), OnDragStart, OnDrag, OnDragEnd, OnPress(false);
 //                     stage objects touch Began, Moved, Moved, Ended
 //   wait SECONDS      run that many simulated seconds
@@ -30,6 +32,8 @@ using UnityEngine.StandIn;
 public class PlayerHost
 {
 	public const float AfterCommand = 2f;
+	/// <summary>The app's package name on the stand-in device (its store page is the review URL).</summary>
+	public const string PackageName = "jp.example.hotelescape";
 
 	readonly List<string> reported = new List<string>();
 	readonly List<string> awaited = new List<string>();
@@ -59,6 +63,9 @@ public class PlayerHost
 		server = new GameServer();
 		server.Start();
 		PlayerPrefs.SetString("serverurl", server.Url);
+		// レビューはゲームのストアページへ（pref で決めた値はそのまま）
+		if (!PlayerPrefs.HasKey("reviewurl"))
+			PlayerPrefs.SetString("reviewurl", "market://details?id=" + PackageName);
 		PlayerPrefs.Save();
 
 		Scenes.Hook();
@@ -217,9 +224,62 @@ public class PlayerHost
 	static bool Blocked(GameObject go)
 	{
 		if (go.GetComponent<StageObjEvent>() == null)
-			return false;
+			return FrontAt(go) != go;
 		var hit = HitAt(go);
 		return hit == null || hit.gameObject != go;
+	}
+
+	/// <summary>NGUI's raycast depth: the object's widget depth, else the lowest of its children's (0 without widgets).</summary>
+	static int RaycastDepth(GameObject go)
+	{
+		var widget = go.GetComponent<UIWidget>();
+		if (widget != null)
+			return widget.depth;
+		var depths = go.GetComponentsInChildren<UIWidget>().Where(w => w.enabled).Select(w => w.depth).ToList();
+		return depths.Count > 0 ? depths.Min() : 0;
+	}
+
+	/// <summary>Whether NGUI's raycast hits the UI object: its collider is on and its widget (else the nearest above it) is not fully transparent.</summary>
+	static bool Hittable(GameObject go)
+	{
+		var box = go.GetComponent<BoxCollider2D>();
+		if (box == null || !box.enabled || go.GetComponent<StageObjEvent>() != null)
+			return false;
+		for (var t = go.transform; t != null; t = t.parent)
+		{
+			var widget = t.GetComponent<UIWidget>();
+			if (widget != null)
+				return widget.alpha > 0.001f;
+		}
+		return true;
+	}
+
+	static bool Contains(GameObject go, Vector3 p)
+	{
+		var box = go.GetComponent<BoxCollider2D>();
+		Vector3 c = go.transform.position, s = go.transform.lossyScale;
+		return Math.Abs(p.x - c.x) <= Math.Abs(box.size.x * s.x) / 2f && Math.Abs(p.y - c.y) <= Math.Abs(box.size.y * s.y) / 2f;
+	}
+
+	/// <summary>What NGUI's raycast reaches at the UI object's point: the hittable collider there of the highest
+	/// raycast depth (the object itself unless another is above it); null when nothing there is hit.</summary>
+	static GameObject FrontAt(GameObject go)
+	{
+		Vector3 p = go.transform.position;
+		GameObject front = Hittable(go) ? go : null;
+		int depth = front != null ? RaycastDepth(go) : int.MinValue;
+		foreach (var other in Host.SceneObjects.ToList())
+		{
+			if (other == null || other == go || !other.activeInHierarchy || !Hittable(other) || !Contains(other, p))
+				continue;
+			int d = RaycastDepth(other);
+			if (d > depth)
+			{
+				front = other;
+				depth = d;
+			}
+		}
+		return front;
 	}
 
 	static GameObject FindActive(string name)
@@ -270,6 +330,15 @@ public class PlayerHost
 			Host.Touch(point, TouchPhase.Ended);
 			Step();
 			return;
+		}
+		// 上に重なった当たりがあれば、NGUI と同じくそちらが受け取る
+		var front = FrontAt(go);
+		if (front != go)
+		{
+			errors.Add("note: '" + name + "' is covered" + (front != null ? " by '" + front.name + "'" : string.Empty));
+			go = front;
+			if (go == null)
+				return;
 		}
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		Step();

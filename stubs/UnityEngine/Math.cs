@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's value types and maths: Vector2/3, Quaternion, Color, Rect,
-// Bounds, Mathf, Random (seeded, so runs repeat), AnimationCurve/Keyframe, LayerMask.
+// Bounds, Mathf, Random (a new seed each run), AnimationCurve/Keyframe, LayerMask.
 using System;
 
 namespace UnityEngine
@@ -148,11 +148,11 @@ namespace UnityEngine
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}
 
-	// Seeded at start and by Host.Reset, so runs repeat.
+	// Seeded anew at start and by Host.Reset, as the engine seeds each run.
 	public static class Random
 	{
-		static System.Random rng = new System.Random(0);
-		internal static void Reset() { rng = new System.Random(0); }
+		static System.Random rng = new System.Random();
+		internal static void Reset() { rng = new System.Random(); }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 	}

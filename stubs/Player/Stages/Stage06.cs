@@ -40,6 +40,7 @@ static class Stage06Scene
 				retry.GetComponent<UILabel>().alpha = 0f;
 				var fade = StageKit.Tween<TweenAlpha>(retry.gameObject);
 				fade.from = 0f;
+				StageKit.Layer(over, over.transform, 5);
 
 				// 回想: Chris's three faces and six memory panels (the fifth fades out through its child)
 				var rec = K.Hide(K.Obj("Recollection", (Transform)null, pos: Vector3.back));

@@ -2,7 +2,7 @@
 // stage scenes share (the manager with its Elevator and StageFade, the background effect, StageGroup with
 // its blocker and groups, UpScreenGroup with its close-ups and elevator buttons, UIManager's toolbar /
 // menu / tutorial, TextWindow, ItemManager, StageClear, InputEventTrigger, CommonWebView), wired as the
-// scripts look them up (see the shared SCENES.md). A stage file describes only its own part:
+// scripts look them up. A stage file describes only its own part:
 //
 //   StageKit.Build<GameManager02>(
 //       new[] { "ホテル | エレベーター内 イベント用", "1F | 1F フロント | オブジェ(光)=OnDollBodyGet" },  // groups
@@ -121,6 +121,7 @@ public class StageKit
 
 		Group("ホテル", "エレベーター内", "ElevatorPanel=UpElevatorButton ElevatorExit=OnElevatorOut");
 		StageShare.Build(this);
+		Layer((GameObject)K.Get(UI.GetMenu, "menubgcoll"), UI.GetMenu.transform, 20);
 	}
 
 	// ---- stage groups ----
@@ -309,9 +310,7 @@ public class StageKit
 		slide.from = new Vector3(0f, -Screen.y, 0f);
 		slide.duration = 0.25f;
 		K.Set(menu, "menuobj", window);
-		var bg = K.Hide(K.Obj("MenuBg", menu.transform, pos: Vector3.forward));
-		K.Collider(bg, Screen);
-		K.Set(menu, "menubgcoll", bg);
+		K.Set(menu, "menubgcoll", K.Hide(K.Obj("MenuBg", menu.transform, pos: Vector3.forward)));
 		K.Set(menu, "closebutton", K.Hide(K.Button("MenuClose", window.transform, UI, "OnMenuClose").gameObject));
 		K.Set(menu, "stage_label", K.Sprite("MenuStage", window.transform, string.Empty));
 		K.Button("Hint", window.transform, UI, "OnHint").onClick.Add(K.Call(menu, "OnHint"));
@@ -343,6 +342,8 @@ public class StageKit
 		fade.from = 0f;
 		fade.onFinished.Add(K.Call(tutorial, "DollFinish"));
 		K.Set(tutorial, "dollobj", fade);
+		Layer(pages, tutorial.transform, 40);
+		Layer(doll.gameObject, doll.transform, 40);
 		K.Set(UI, "tutorial", tutorial);
 	}
 
@@ -358,7 +359,8 @@ public class StageKit
 		K.Label("TextCloseLabel", close.transform, "閉じる");
 		K.Set(window, "closebtn", close);
 		K.Set(window, "next", K.Sprite("TextNextMark", frame.transform, string.Empty).gameObject);
-		K.Set(window, "ui_collbg", K.Obj("TextMask", window.transform));
+		var mask = K.Obj("TextMask", window.transform);
+		K.Set(window, "ui_collbg", mask);
 		foreach (var side in new[] { "Left", "Right" })
 		{
 			var plate = K.Add<CharacterPlate>("Plate" + side, frame.transform);
@@ -377,6 +379,7 @@ public class StageKit
 			}
 			K.AddTo(window, "textplate", plate);
 		}
+		Layer(mask, window.transform, 10);
 	}
 
 	void BuildItems(Transform root)
@@ -408,7 +411,6 @@ public class StageKit
 	{
 		var clear = K.Add<StageClear>("StageClear", root);
 		var bg = K.Hide(K.Obj("ClearBgColl", clear.transform, pos: Vector3.forward));
-		K.Collider(bg, Screen);
 		K.Set(clear, "bgcoll", bg);
 		var panel = K.Obj("ClearPanel", clear.transform);
 		var button = K.Button("ClearButton", panel.transform, clear, "OnClear");
@@ -426,6 +428,7 @@ public class StageKit
 			var p = buttons[i].Split('=');
 			K.Button(p[0], joint.transform, clear, p[1], new Vector3(0f, 200f - i * 80f, 0f));
 		}
+		Layer(bg, clear.transform, 50);
 	}
 
 	// ---- finish ----
@@ -441,6 +444,16 @@ public class StageKit
 	}
 
 	// ---- helpers ----
+
+	/// <summary>A blocker and the panel over it, as NGUI's depths stack them: the blocker covers the screen at
+	/// depth, every collider of the panel lies above it (the text window 10, menu 20, share and camera views 30,
+	/// tutorial and doll dialog 40, clear panel 50; a stage's own panels below the text window).</summary>
+	public static void Layer(GameObject blocker, Transform panel, int depth)
+	{
+		foreach (var c in panel.GetComponentsInChildren<Collider2D>(true))
+			K.Depth(c.gameObject, depth + 1);
+		K.Depth(K.Collider(blocker, Screen).gameObject, depth);
+	}
 
 	/// <summary>A tween on the object, stopped until a script plays it (a blank sprite shows its fade).</summary>
 	public static T Tween<T>(GameObject go) where T : UITweener

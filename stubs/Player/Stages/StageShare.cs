@@ -1,6 +1,6 @@
 // Stand-in for the parts of the Unity stage scenes that serve screenshots, sharing and the ad views
 // the scene itself carries (StageKit calls Build once the shared UI exists), wired as the scripts
-// expect (see the shared SCENES.md §14, §15, §17):
+// expect:
 // - the menu's "ScreenShot" (Share.OnScreenShot) with its view "ScreenShotView", "ShareOpen"
 //   (InfoObject.Init, which starts ShareInfo's download of the share text, then Share.OnSNS) with the
 //   panel "SharePanel", and the one "ShareClose" (Share.OnClose) on Share's input blocker;
@@ -45,7 +45,6 @@ public static class StageShare
 	{
 		var share = K.Add<Share>("Share", root);
 		var blocker = K.Hide(K.Obj("ShareBlocker", share.transform, pos: Vector3.back));
-		K.Collider(blocker, Screen);
 		K.Button("ShareClose", blocker.transform, share, "OnClose", new Vector3(250f, 500f, 0f));
 
 		var view = K.Label("ScreenShotView", share.transform, "スクリーンショット").gameObject;
@@ -81,6 +80,7 @@ public static class StageShare
 		K.Button("ScreenShot", window, share, "OnScreenShot", new Vector3(-150f, -300f, 0f));
 		var open = K.Button("ShareOpen", window, infos, "Init", new Vector3(0f, -300f, 0f));
 		open.onClick.Add(K.Call(share, "OnSNS"));
+		StageKit.Layer(blocker, share.transform, 30);
 	}
 
 	/// <summary>CameraObj: its own screenshot view with the clipboard copy.</summary>
@@ -93,6 +93,7 @@ public static class StageShare
 		K.Button("ClipBoard", view.transform, camera, "OnClipBoardCopy", new Vector3(-120f, -420f, 0f));
 		K.Button("CameraClose", view.transform, camera, "OnClose", new Vector3(120f, -420f, 0f));
 		K.Button("CameraShot", window, camera, "OnScreenShot", new Vector3(150f, -300f, 0f));
+		StageKit.Layer(view, camera.transform, 30);
 	}
 
 	/// <summary>CommonWebView over its base sprite; the confirmation is its prefab (instantiated under UIManager).</summary>
