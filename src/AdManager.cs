@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// 広告の管理
 /// ・設定（AdSetting）にあるバナー、レクタングル、アイコンの WebView を起動時に作り、
-///   スクリプトから渡された名前で表示・非表示を切り替える（名前が空なら、その種類すべて）
+///   スクリプトから渡された名前で表示・非表示を切り替える（名前が空なら、その種類すべて。
+///   ただしレクタングルの名前なし表示は、直前の名前なし非表示で消したものだけを戻す）
 /// ・シーンをまたいで残る。二つ目以降の AdManager は自分を消す
 /// </summary>
 public class AdManager : Singleton<AdManager>
@@ -36,6 +37,9 @@ public class AdManager : Singleton<AdManager>
 	Dictionary<string, AdWebViewBanner> banners    = new Dictionary<string, AdWebViewBanner>();
 	Dictionary<string, AdWebViewBanner> rectangles = new Dictionary<string, AdWebViewBanner>();
 	Dictionary<string, AdWebViewIcon>   icons      = new Dictionary<string, AdWebViewIcon>();
+
+	/// <summary> 名前なしの RectangleHide で消したレクタングル </summary>
+	List<AdWebViewBanner> hidden_rectangles = new List<AdWebViewBanner>();
 
 	#endregion
 
@@ -102,12 +106,14 @@ public class AdManager : Singleton<AdManager>
 
 	public void RectangleShow( string name = "" )
 	{
-		foreach( var view in Select( rectangles, name ) )
+		foreach( var view in string.IsNullOrEmpty( name ) ? hidden_rectangles : Select( rectangles, name ) )
 			view.Show();
 	}
 
 	public void RectangleHide( string name = "" )
 	{
+		if( string.IsNullOrEmpty( name ) )
+			hidden_rectangles = new List<AdWebViewBanner>( rectangles.Values ).FindAll( view => view.IsWebView );
 		foreach( var view in Select( rectangles, name ) )
 			view.Hide();
 	}

@@ -62,7 +62,7 @@ public class CharacterBase : MonoBehaviour {
 	public void CharacterColor(bool dark)
 	{
 		nameplate.PlateColor(dark);
-		character.color.SetColor(dark ? Color.gray : Color.white);
+		character.color = dark ? Color.gray : Color.white;
 	}
 	
 	/// <summary>

@@ -37,7 +37,7 @@ public class DataFile : MonoBehaviour
                     Debug.Log("ロード成功 : " + www.text);
                     if (!string.IsNullOrEmpty(www.text))
                     {
-                        string path = Application.persistentDataPath + "/StageData.txt";
+                        string path = Application.persistentDataPath + "/StageData/StageData.txt";
                         string dir = Path.GetDirectoryName(path);
                         if (!Directory.Exists(dir))
                         {

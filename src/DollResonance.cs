@@ -53,7 +53,7 @@ public class DollResonance : MonoBehaviour
 		Color resocolor = colortype == ColorType.Bag ? resonance_color[0] :
 			resonance_color[1];
 		// Relies on light_sprite having been fetched, which the IsActive check in Start does.
-		light_sprite.color.SetColor(resocolor);
+		light_sprite.color = resocolor;
 		
 		IsActive = true;
 		

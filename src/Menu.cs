@@ -227,6 +227,10 @@ public class Menu : MonoBehaviour
     public void OnTitle()
     {
         AudioController.Play("タップ");
+        if (Singleton<AdManager>.Instance != null)
+        {
+            Singleton<AdManager>.Instance.RectangleHide();
+        }
         StartCoroutine(Singleton<FadeManager>.Instance.Darkly("Title"));
     }
 

@@ -25,15 +25,6 @@ public static class MyExtention
 		sprite.color = color;
 	}
 
-	/// <summary> 色を写す </summary>
-	public static void SetColor( this Color self, Color color )
-	{
-		self.r = color.r;
-		self.g = color.g;
-		self.b = color.b;
-		self.a = color.a;
-	}
-
 	#endregion
 
 	#region Label

@@ -27,6 +27,8 @@ public class AdsTests
 			Assert.Contains("ad: interstitial", close);
 			Assert.Contains("webview: 下段バナー shown", close);
 			Assert.Contains("webview: アイテムアイコン shown", close);
+			play.Do("tap MenuButton");
+			Assert.Contains("webview: メニュー内レクタングル hidden", play.Do("tap MenuTitle"));
 		}
 	}
 

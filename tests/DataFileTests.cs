@@ -32,7 +32,7 @@ public class DataFileTests : IDisposable
 
 	#region DataFile
 
-	string Downloaded { get { return Path.Combine(datapath, "StageData.txt"); } }
+	string Downloaded { get { return Path.Combine(datapath, "StageData", "StageData.txt"); } }
 
 	void Download(string url)
 	{
@@ -47,7 +47,7 @@ public class DataFileTests : IDisposable
 		// GameServer の応答は path=/hotel/stage.php&stage1=open&stage2=lock
 		Download(server.Url + "stage.php?stage1=open&stage2=lock");
 
-		DataFile.DataLoad(Downloaded);
+		DataFile.DataLoad();
 
 		Assert.Equal(3, DataFile.GetDataCount());
 		Assert.Equal("open", DataFile.GetData("stage1"));
@@ -57,6 +57,7 @@ public class DataFileTests : IDisposable
 	[Fact]
 	public void FailedDownloadKeepsTheOldFile()
 	{
+		Directory.CreateDirectory(Path.GetDirectoryName(Downloaded));
 		File.WriteAllText(Downloaded, "stage1=open");
 		server.Stop();
 

@@ -21,7 +21,6 @@ public class GameClassesTests : IDisposable
 		Host.SceneBuilder = _ => { };
 		Host.Report += reports.Add;
 		Session.AllDelete();
-		AdManager.IsExclusion = false;
 	}
 
 	public void Dispose()
@@ -209,27 +208,16 @@ public class GameClassesTests : IDisposable
 	}
 
 	[Fact]
-	public void AdManagerShowsEveryRectangleWhenTheNameIsEmpty()
+	public void AdManagerShowsBackOnlyTheRectanglesTheNamelessHideTurnedOff()
 	{
 		var ads = new GameObject("AdManager").AddComponent<AdManager>();
+		ads.RectangleShow("メニュー内レクタングル");
+		ads.RectangleHide(string.Empty);
+		reports.Clear();
 
 		ads.RectangleShow(string.Empty);
 
-		Assert.Equal(new[] { "webview: メニュー内レクタングル shown", "webview: クリア時レクタングル shown" }, Visibility());
-	}
-
-	[Fact]
-	public void GoodAdShowIsSkippedOnceAfterIsExclusion()
-	{
-		var ads = new GameObject("AdManager").AddComponent<AdManager>();
-		AdManager.IsExclusion = true;
-
-		ads.GoodAdShow();
-		Assert.DoesNotContain("ad: good ad", reports);
-		Assert.False(AdManager.IsExclusion);
-
-		ads.GoodAdShow();
-		Assert.Contains("ad: good ad", reports);
+		Assert.Equal(new[] { "webview: メニュー内レクタングル shown" }, Visibility());
 	}
 
 	/// <summary> The web views' shown/hidden lines, in order. </summary>

@@ -33,7 +33,9 @@ public class ShareTests
 			var shot = play.Do("tap ShareTakeShot");
 			Assert.Contains("sound: ボタン", shot);
 			Assert.Contains("image ShareImage: 640x1136", shot);
-			Assert.Contains("webview: メニュー内レクタングル shown", play.Do("tap ShareClose"));
+			var close = play.Do("tap ShareClose");
+			Assert.Contains("webview: メニュー内レクタングル shown", close);
+			Assert.DoesNotContain("webview: クリア時レクタングル shown", close);
 		}
 	}
 
