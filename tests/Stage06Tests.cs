@@ -1,5 +1,6 @@
 // Job 8 (stage 6, the timed rescue), played through the player stand-in as a user types it: the menu
-// pauses the countdown, running out of time shows the game over whose retry starts the timer again,
+// pauses the countdown, running out of time shows the game over whose retry starts the timer again;
+// on the way the painting in 2F's elevator hall and 204's plate show Chris's line in place of their own,
 // and reaching 204's unit bath in time leads through the recollection to the clear panel.
 using Xunit;
 
@@ -35,6 +36,8 @@ public class Stage06Tests
 
 			// 間に合う: 2F へ降りて 204号室のユニットバスへ
 			play.Ride("2F");
+			Assert.Contains("label TextLabel: クリス: クリスステージ6用", play.Do("tap 絵画"));
+			play.Do("tap TextClose");
 			play.Do("tap ArrowRight");
 			Assert.Contains("label TextLabel: クリス: クリスステージ6用", play.Do("tap Plate4"));
 			play.Do("tap TextClose");

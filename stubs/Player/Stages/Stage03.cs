@@ -1,7 +1,8 @@
 // Stand-in for the Unity scene "Stage03": the shared stage parts (StageKit) plus stage 3's own: the soap
-// in the 1F restaurant, the dust box (clear case) and the pencil case in 201, the pillow in 202 (the
-// manager's `obj` stage objects), and the close-ups: the case the soap goes into, the pencil case with
-// its four-letter dial lock (Panel1..4, each showing its letter on a child label) and the cutter inside.
+// and a vase in the 1F restaurant, the dust box (clear case) and the pencil case in 201, the pillow in
+// 202 (the manager's `obj` stage objects), and the close-ups: the case the soap goes into, the pencil
+// case with its four-letter dial lock (Panel1..4, each showing its letter on a child label) and the
+// cutter inside.
 using System.Collections.Generic;
 using UnityEngine;
 using K = SceneKit;
@@ -13,7 +14,7 @@ static class Stage03Scene
 	{
 		StageKit.Build<GameManager03>(
 			new[] {
-				"1F | 1F レストラン | Soap=OnSoap",
+				"1F | 1F レストラン | Soap=OnSoap Vase=UpVase",
 				"1F | 1F エレベーター前",
 				"2F | 2F エレベーター前",
 				"2F | 2F 廊下 | Room1 Room2 Plate1 Plate2",

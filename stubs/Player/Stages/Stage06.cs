@@ -1,8 +1,8 @@
 // Stand-in for the Unity scene "Stage06": the shared stage parts (StageKit) plus stage 6's own: 401's
-// unit bath and entrance (the opening), 4F and the 2F corridor with 204's door and plate, 204's
-// entrance and unit bath (reached in time, the rescue), the timer label, the game-over panel with its
-// retry, Chris's recollection (faces and memory panels) and the resonance light that clears the stage.
-// Halls 1F and 3F are there because GameManager06 lights their elevator buttons.
+// unit bath and entrance (the opening), 4F, 2F's elevator hall with a painting and the 2F corridor with
+// 204's door and plate, 204's entrance and unit bath (reached in time, the rescue), the timer label, the
+// game-over panel with its retry, Chris's recollection (faces and memory panels) and the resonance light
+// that clears the stage. Halls 1F and 3F are there because GameManager06 lights their elevator buttons.
 using System.Collections.Generic;
 using UnityEngine;
 using K = SceneKit;
@@ -19,7 +19,7 @@ static class Stage06Scene
 				"401 | 401号室 ユニットバス",
 				"401 | 401号室 出入口",
 				"1F | 1F エレベーター前",
-				"2F | 2F エレベーター前",
+				"2F | 2F エレベーター前 | 絵画=UpPainting",
 				"2F | 2F 廊下 | Room4 Plate4",
 				"3F | 3F エレベーター前",
 				"204 | 204号室 出入口",

@@ -1,7 +1,8 @@
 // Stand-in for the Unity scene "Stage07": the shared stage parts (StageKit) plus stage 7's own: 501's
 // room with the clock (its red, green and yellow hands and the open clock) and the dish that hints at
-// their places, 504's room with the bed (ghost hands holding the magnifier) and the amulet, and the
-// front desk's stand with the O letters the magnifier shows. Halls 1F-5F: the lit elevator buttons.
+// their places, 504's room with the bed (ghost hands holding the magnifier; once it is taken, the common
+// under-bed close-up where a ghost may pop up) and the amulet, and the front desk's stand with the O
+// letters the magnifier shows. Halls 1F-5F: the lit elevator buttons.
 using UnityEngine;
 using K = SceneKit;
 
@@ -48,6 +49,9 @@ static class Stage07Scene
 					hand.parent = ghost;
 					StageKit.Tween<TweenAlpha>(hand.gameObject).to = 0f;
 				}
+
+				// ベッド下 once the magnifier is taken (the base UpUnderBed): a ghost may pop up as it opens
+				k.Ghost(k.Up("UnderBed", string.Empty));
 
 				K.Set(k.Manager, "obj", new GameManager07.Obj { amulets = k.Group("504号室 部屋").Find("御札").gameObject });
 			});

@@ -252,12 +252,11 @@ public class StageKit
 		return fridge;
 	}
 
-	/// <summary>A ghost that may pop up when the close-up opens (RandomGhost; its tweens chain through the finish methods).</summary>
+	/// <summary>A ghost (a label "幽霊") that may pop up when the close-up opens (RandomGhost; its tweens chain through the finish methods).</summary>
 	public RandomGhost Ghost(GameObject view)
 	{
 		var ghost = K.Add<RandomGhost>("RandomGhost", view.transform);
-		var image = K.Obj("GhostImage", ghost.transform);
-		image.AddComponent<UISprite>();
+		var image = K.Label("GhostImage", ghost.transform, "幽霊").gameObject;
 		Tween<TweenPosition>(image).onFinished.Add(K.Call(ghost, "TweenPosFinish"));
 		var alpha = Tween<TweenAlpha>(image);
 		alpha.from = 0f;
