@@ -242,7 +242,7 @@ public class PlayerHost
 	/// <summary>Whether NGUI's raycast hits the UI object: its collider is on and its widget (else the nearest above it) is not fully transparent.</summary>
 	static bool Hittable(GameObject go)
 	{
-		var box = go.GetComponent<BoxCollider2D>();
+		var box = go.GetComponent<Collider2D>();
 		if (box == null || !box.enabled || go.GetComponent<StageObjEvent>() != null)
 			return false;
 		for (var t = go.transform; t != null; t = t.parent)
@@ -254,23 +254,16 @@ public class PlayerHost
 		return true;
 	}
 
-	static bool Contains(GameObject go, Vector3 p)
-	{
-		var box = go.GetComponent<BoxCollider2D>();
-		Vector3 c = go.transform.position, s = go.transform.lossyScale;
-		return Math.Abs(p.x - c.x) <= Math.Abs(box.size.x * s.x) / 2f && Math.Abs(p.y - c.y) <= Math.Abs(box.size.y * s.y) / 2f;
-	}
-
 	/// <summary>What NGUI's raycast reaches at the UI object's point: the hittable collider there of the highest
 	/// raycast depth (the object itself unless another is above it); null when nothing there is hit.</summary>
 	static GameObject FrontAt(GameObject go)
 	{
-		Vector3 p = go.transform.position;
 		GameObject front = Hittable(go) ? go : null;
 		int depth = front != null ? RaycastDepth(go) : int.MinValue;
-		foreach (var other in Host.SceneObjects.ToList())
+		foreach (var c in Physics2D.OverlapPointAll(go.transform.position))
 		{
-			if (other == null || other == go || !other.activeInHierarchy || !Hittable(other) || !Contains(other, p))
+			var other = c.gameObject;
+			if (other == go || !Hittable(other))
 				continue;
 			int d = RaycastDepth(other);
 			if (d > depth)

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's 2D physics as the scripts query it: Collider2D/BoxCollider2D
-// (axis-aligned boxes) and Physics2D.OverlapPoint/Raycast, whose hit is the enabled collider on an
-// active object containing the point, lowest z first.
+// (axis-aligned boxes) and Physics2D.OverlapPoint/OverlapPointAll/Raycast, whose hit is the enabled
+// collider on an active object containing the point, lowest z first.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,6 +61,11 @@ namespace UnityEngine
 		{
 			foreach (var c in Colliders()) if (c.Contains(point)) return c;
 			return null;
+		}
+
+		public static Collider2D[] OverlapPointAll(Vector2 point)
+		{
+			return Colliders().Where(c => c.Contains(point)).ToArray();
 		}
 
 		// A collider containing the origin is hit at once (lowest z first); otherwise the nearest
