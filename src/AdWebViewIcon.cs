@@ -98,6 +98,7 @@ public class AdWebViewIcon : MonoBehaviour
 		Debug.Log( "AdWebViewIcon--->Show" );
 		// Calling Show or Hide before Init throws, because webviewobj is still null.
 		webviewobj.SetVisibility( true );
+		iswebview = true;
 	}
 
 	/// <summary>
@@ -128,5 +129,6 @@ public class AdWebViewIcon : MonoBehaviour
 	{
 		Debug.Log( "AdWebViewIcon--->Hide" );
 		webviewobj.SetVisibility( false );
+		iswebview = false;
 	}
 }

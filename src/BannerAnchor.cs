@@ -89,8 +89,8 @@ public class BannerAnchor : MonoBehaviour
 	
 	void LateUpdate()
 	{
-		// When timing is set, LateUpdate does nothing and the position is set only at Start.
-		if( timing )
+		// When timing is off, LateUpdate does nothing and the position is set only at Start.
+		if( !timing )
 		{
 			return;
 		}

@@ -86,6 +86,7 @@ public class BaseTextSend
 
         // The raw text, including '$' and '#', is kept so a skip can show the whole line at once.
         cache_text = textdata;
+        IsSendStop = false;
 
         // 非表示ならウィンドウを表示する
         if (!textwindow.activeSelf)

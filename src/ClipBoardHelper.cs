@@ -70,12 +70,14 @@ public class ClipBoardHelper
 		Debug.Log( "apilevel->" + apilevel );
 		using( AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer") )
 		{
-			using( AndroidJavaObject activity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity") )
+			AndroidJavaObject activity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			{
 				try
 				{
 					activity.Call("runOnUiThread", new AndroidJavaRunnable(() =>
 					{
+							// activityはUIスレッドでの実行後に解放する
+							using( activity )
 							using( AndroidJavaObject clipboard = activity.Call<AndroidJavaObject>("getSystemService","clipboard") )
 							{
 								try

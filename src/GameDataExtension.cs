@@ -47,7 +47,7 @@ public class GameDataExtension
             sb.Append("------->読み込み成功");
             Debug.Log(sb.ToString());
         }
-        catch (XmlException e)
+        catch (Exception e)
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine(e.Message);
@@ -59,8 +59,8 @@ public class GameDataExtension
 
     public static void LoadSetting()
     {
-        // LoadSetting returns early once LoadXML has set IsLoad, even if that asset load failed.
-        if(IsLoad)
+        // LoadSetting returns early once LoadXML has set IsLoad, unless that asset load failed.
+        if(IsLoad && Data != null)
         {
             return;
         }

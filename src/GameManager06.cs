@@ -31,6 +31,7 @@ public partial class GameManager06 : BaseGameManager
 	[SerializeField] private GameObject game_over;
 	[SerializeField] private TweenAlpha gameover_button; 
 	[SerializeField] private double timelimit = 60.0f; //制限時間
+	private Color timer_color; //制限時間表示の元の色
 	#endregion
 
 	[ContextMenu("Cache")]
@@ -51,6 +52,7 @@ public partial class GameManager06 : BaseGameManager
 		DollActive("体", "左腕", "右腕", "右足");
 
 		TimeLimit = timelimit;
+		timer_color = timer_label.color;
 
 		yield return null;
 	}
@@ -296,6 +298,7 @@ public partial class GameManager06 : BaseGameManager
 		if (gameover) {
 			//時間を初期化
 			TimeLimit = timelimit;
+			timer_label.color = timer_color;
 			Session.SetBoolean("タイマースタート", false);
 
 			GetStageGroup.IsObjColl = true;

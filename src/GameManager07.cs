@@ -74,7 +74,7 @@ public class GameManager07 : BaseGameManager {
 	}
 	
 	protected override IEnumerator IFade () {
-		GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.All);
+		GetUI.GetToolBar.IsToolBarInActive(ToolBar.Type.All);
 		yield return StartCoroutine(base.IFade());
 		if (Singleton<AdManager>.Instance != null) {
 			Singleton<AdManager>.Instance.BannerShow("下段バナー");

@@ -271,7 +271,7 @@ public class Menu : MonoBehaviour
 
     bool HintClose()
     {
-        if (hint.IsVisibility)
+        if (hint != null && hint.IsVisibility)
         {
             AudioController.Play("閉じる");
             hint.IsVisibility = false;

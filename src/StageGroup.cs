@@ -159,16 +159,15 @@ public class StageGroup : Singleton<StageGroup>
 	private void InitLocation()
 	{
 		int num = 0;
-		// IDs are handed out in group order; they equal grouplist indexes only when each
-		// location's groups are contiguous. For example, A,A,B gives A=[0,1] and B=[2], but A,B,A
-		// gives A=[0,1] and B=[2], while grouplist[1] is B.
+		// IDs are the groups' grouplist indexes: A,A,B gives A=[0,1] and B=[2], and A,B,A gives
+		// A=[0,2] and B=[1].
 		List<IGrouping<string, StageEventGroup>> list = grouplist.GroupBy((StageEventGroup g) => g.Location).ToList();
 		foreach (IGrouping<string, StageEventGroup> item in list)
 		{
 			List<int> list2 = new List<int>();
 			foreach (StageEventGroup item2 in item)
 			{
-				list2.Add(num);
+				list2.Add(grouplist.IndexOf(item2));
 				num++;
 			}
 			if (!locationlist.ContainsKey(item.Key))

@@ -178,7 +178,9 @@ public class ToolBar : MonoBehaviour {
     SetLocation(StageGroup.StageTag(EventGroupID));
 
     //ステージ移動時に表示する
-    Singleton<BaseGameManager>.Instance.OnStageMoveed();
+    if (manager != null) {
+      Singleton<BaseGameManager>.Instance.OnStageMoveed();
+    }
   }
 
   public void SetLocation(string location){

@@ -42,23 +42,22 @@ public class VeldeTroWebViewIcon : MonoBehaviour
 		if( GameObject.Find ("webViewObjectIcon") == null )
 		{
 			Debug.Log("AdWebViewIcon==DispStart");
-			// The query string is appended to the field itself, so the URL is only built once per
-			// component.
-			UrlAdWebViewIcon = UrlAdWebViewIcon + 
+			// The query string is added to a copy of the field, so a later call builds the same URL.
+			string url = UrlAdWebViewIcon + 
 				"?bkcolor=000000" +
 					"&os=" + (int)os +
 					"&aid=" + AID + 
 					"&device=" + PlayerPrefs.GetString( "Device" ) + 
 					"&iconsize=" + _size;
 
-			Debug.Log("UrlAdWebViewIcon==" + UrlAdWebViewIcon);
+			Debug.Log("UrlAdWebViewIcon==" + url);
 			
 			webViewObjectIcon = new GameObject("webViewObjectIcon").AddComponent<WebViewObject>();
 			webViewObjectIcon.Init ((msg) => {
 				Debug.Log(string.Format( "CallFromJS[{0}]", msg) );
 			});
 			
-			webViewObjectIcon.LoadURLWithData( UrlAdWebViewIcon );
+			webViewObjectIcon.LoadURLWithData( url );
 			
 			// Margins are the distances from each screen edge to the base object's screen-space
 			// bounds; screen y grows upward, so top uses Screen.height minus max.y.

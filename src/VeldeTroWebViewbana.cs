@@ -42,23 +42,22 @@ public class VeldeTroWebViewbana : MonoBehaviour {
 		if( GameObject.Find ("webViewObjectbana") == null )
 		{
 			Debug.Log("AdWebViewbana==DispStart");
-			// The query is appended to the serialized field, so it is built only once per
-			// component.
-			UrlAdWebViewbana = UrlAdWebViewbana + 
+			// The query is added to a copy of the serialized field, so a later call builds the same URL.
+			string url = UrlAdWebViewbana + 
 				"?bkcolor=000000" +
 					"&os=" + (int)os +
 					"&aid=" + AID + 
 					"&device=" + PlayerPrefs.GetString( "Device" ) + 
 					"&iconsize=" + _size;
 			
-			Debug.Log("UrlAdWebViewbana==" + UrlAdWebViewbana);
+			Debug.Log("UrlAdWebViewbana==" + url);
 			
 			webViewObjectbana = new GameObject("webViewObjectbana").AddComponent<WebViewObject>();
 			webViewObjectbana.Init ((msg) => {
 				Debug.Log(string.Format( "CallFromJS[{0}]", msg) );
 			});
 			
-			webViewObjectbana.LoadURLWithData( UrlAdWebViewbana );
+			webViewObjectbana.LoadURLWithData( url );
 			
 			// Margins map the base object's screen bounds to distances from each screen edge; top
 			// is Screen.height minus the screen y of max.y.

@@ -93,6 +93,17 @@ public class AdsTests
 			Assert.Contains("webview: webViewObjectIcon shown", stage);
 			Assert.Contains("/hotel/webview/veldetro/bana.php?bkcolor=000000&os=1&aid=0&device=SO-01&iconsize=320", stage);
 			Assert.Contains("webview: webViewObjectbana shown", stage);
+			// shown again after their destroy, each loads the same URL
+			var icon = Object.FindObjectOfType<VeldeTroWebViewIcon>();
+			var bana = Object.FindObjectOfType<VeldeTroWebViewbana>();
+			icon.iconDestory();
+			bana.iconDestory();
+			play.Do("wait 0");
+			icon.WebIconDisp();
+			bana.WebIconDisp();
+			var again = play.Do("wait 0");
+			Assert.Matches("(?m)webview: webViewObjectIcon load \\S+/icon\\.php\\?bkcolor=000000&os=1&aid=0&device=SO-01&iconsize=40$", again);
+			Assert.Matches("(?m)webview: webViewObjectbana load \\S+/bana\\.php\\?bkcolor=000000&os=1&aid=0&device=SO-01&iconsize=320$", again);
 			// 100 px of banner plus ToolPos 40 above the screen's bottom (-568 in the stage camera's world)
 			var frame = Host.SceneObjects.First(go => go.name == "BannerFrame");
 			Assert.Equal(-428f, frame.transform.position.y);

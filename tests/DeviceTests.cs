@@ -85,6 +85,7 @@ public class DeviceTests : IDisposable
 		Host.ApiLevel = apilevel;
 
 		ClipBoardHelper.ClipBoard = "ホテルからの脱出";
+		Host.Step();   // runOnUiThread runs on the device's UI thread after ExportString has returned
 
 		Assert.Equal("ホテルからの脱出", Host.Clipboard);
 	}

@@ -1,4 +1,5 @@
 // Jobs 13 (the clear panel) and 14 (the menu), played through the player stand-in on stages 1 and 2.
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,19 @@ public class StageUiTests
 			Assert.Contains("webview: HintWebView hidden", play.Do("tap MenuClose"));
 			Assert.Contains("MenuClose", play.Taps);
 			play.Do("tap MenuClose");
+			Assert.DoesNotContain("MenuClose", play.Taps);
+		}
+	}
+
+	[Fact]
+	public void MenuWithoutAHintViewCloses()
+	{
+		using (var play = new StagePlay())
+		{
+			play.PlayStage2();
+			typeof(Menu).GetField("hint", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Object.FindObjectOfType<Menu>(), null);
+			play.Do("tap MenuButton");
+			Assert.Contains("ad: interstitial", play.Do("tap MenuClose"));
 			Assert.DoesNotContain("MenuClose", play.Taps);
 		}
 	}

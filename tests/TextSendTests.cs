@@ -102,6 +102,22 @@ public class TextSendTests : IDisposable
 	}
 
 	[Fact]
+	public void SkipAfterSendingDoesNotStopTheNextText()
+	{
+		Send("AB", 1.0f);
+		Host.Run(0.5f);
+		sender.SetTextButton(null);
+		Host.Run(1.0f);
+		Assert.Equal(new[] { "end" }, done);
+
+		Send("CD", 1.0f);
+		Host.Run(0.5f);
+		Assert.Equal("CD", sender.TextLabel);
+		Host.Run(1.0f);
+		Assert.Equal(new[] { "end", "end" }, done);
+	}
+
+	[Fact]
 	public void GUITextWindowPlaysItsAnimationForNewTextWhenNotPlaying()
 	{
 		var window = new GUITextWindow();

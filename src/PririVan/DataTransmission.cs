@@ -302,7 +302,7 @@ namespace PririVan
             using (WWW www = new WWW(member_check_url, form))
             {
                 yield return www;
-                if (www.isDone)
+                if (www.isDone && string.IsNullOrEmpty(www.error))
                 {
                     Debug.Log("成功 : " + www.text);
                 }
@@ -319,7 +319,7 @@ namespace PririVan
             using (WWW www = new WWW(member_check_url, form))
             {
                 yield return www;
-                if (www.isDone)
+                if (www.isDone && string.IsNullOrEmpty(www.error))
                 {
                     Debug.Log("成功 : " + www.text);
                 }

@@ -42,6 +42,7 @@ namespace UIInfo
     bool isnext;
     bool istutorialfinish;
     bool isdoolfinish;
+    IEnumerator closeactive;
 
     [SerializeField]
     List<GameObject> pagelist = new List<GameObject>();
@@ -133,7 +134,7 @@ namespace UIInfo
 
       AudioController.Play("タップ");
 
-      StopCoroutine(ICloseActive());
+      StopCoroutine(closeactive);
 
       prev_button.SetActive(false);
       close_button.SetActive(false);
@@ -191,7 +192,7 @@ namespace UIInfo
       prev_button.SetActive(isactive);
 
       if (isactive) {
-        StartCoroutine(ICloseActive());
+        StartCoroutine(closeactive = ICloseActive());
       }
     }
 

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's Android bridge (AndroidJavaClass/Object/Runnable/Exception) and
 // Handheld, answering the Java calls the game makes from a plain device: display metrics from the
 // Host screen settings, the SDK level, a clipboard kept in Host.Clipboard (and said as
-// "clipboard: TEXT"), runOnUiThread running the runnable at once. Any other call throws
-// AndroidJavaException, as a missing method would.
+// "clipboard: TEXT"), runOnUiThread posting the runnable to the UI thread (run at the next frame).
+// A disposed object is released: a call on it throws. Any other call throws AndroidJavaException,
+// as a missing method would.
 using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -21,6 +22,7 @@ namespace UnityEngine
 		internal string m_Class;
 		internal object m_Value;
 		internal readonly Dictionary<string, object> m_Fields = new Dictionary<string, object>();
+		bool m_Released;
 
 		internal AndroidJavaObject() { }
 		public AndroidJavaObject(string className, params object[] args)
@@ -46,8 +48,12 @@ namespace UnityEngine
 			return (T)Convert.ChangeType(v, typeof(T));
 		}
 
-		public void Call(string methodName, params object[] args) { Device.Call(this, methodName, args); }
-		public T Call<T>(string methodName, params object[] args) { return As<T>(Device.Call(this, methodName, args)); }
+		public void Call(string methodName, params object[] args) { Call<object>(methodName, args); }
+		public T Call<T>(string methodName, params object[] args)
+		{
+			if (m_Released) throw new AndroidJavaException("java.lang.NullPointerException: " + m_Class + "." + methodName + " on a released object", "");
+			return As<T>(Device.Call(this, methodName, args));
+		}
 		public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Device.CallStatic(m_Class, methodName, args)); }
 		public T Get<T>(string fieldName)
 		{
@@ -56,7 +62,7 @@ namespace UnityEngine
 			return As<T>(v);
 		}
 		public T GetStatic<T>(string fieldName) { return As<T>(Device.GetStatic(m_Class, fieldName)); }
-		public void Dispose() { }
+		public void Dispose() { m_Released = true; }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
@@ -107,7 +113,7 @@ namespace UnityEngine
 				{
 					var r = args.Length == 1 ? args[0] as AndroidJavaRunnable : null;
 					if (r == null) break;
-					r();
+					Host.PostToUiThread(() => r());
 					return null;
 				}
 				case "android.app.Activity#getSystemService":

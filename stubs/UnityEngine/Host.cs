@@ -95,8 +95,19 @@ namespace UnityEngine.StandIn
 			for (int i = 0; i < n; i++) Step();
 		}
 
+		// ---- the device's UI thread: what runOnUiThread posted runs at the start of the next frame ----
+		static List<Action> uiThread = new List<Action>();
+		internal static void PostToUiThread(Action a) { uiThread.Add(a); }
+
 		public static void Step()
 		{
+			var posted = uiThread.ToArray();
+			uiThread.Clear();
+			foreach (var a in posted)
+			{
+				try { a(); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
 			frameCount++;
 			time = frameCount * (double)FrameTime;
 			touches = queuedTouches.ToArray();
@@ -219,7 +230,7 @@ namespace UnityEngine.StandIn
 		{
 			foreach (var go in objects.ToArray())
 				if (!go.m_Destroyed && (object)go.transform.m_Parent == null) DestroyObject(go);
-			objects.Clear(); scripts.Clear(); coroutines.Clear(); doomed.Clear();
+			objects.Clear(); scripts.Clear(); coroutines.Clear(); doomed.Clear(); uiThread.Clear();
 			queuedTouches.Clear(); touches = new Touch[0];
 			pendingLoad = null; loadedLevelName = "";
 			frameCount = 0; time = 0; levelStart = 0;
