@@ -158,7 +158,6 @@ public class StageGroup : Singleton<StageGroup>
 
 	private void InitLocation()
 	{
-		int num = 0;
 		// IDs are the groups' grouplist indexes: A,A,B gives A=[0,1] and B=[2], and A,B,A gives
 		// A=[0,2] and B=[1].
 		List<IGrouping<string, StageEventGroup>> list = grouplist.GroupBy((StageEventGroup g) => g.Location).ToList();
@@ -168,7 +167,6 @@ public class StageGroup : Singleton<StageGroup>
 			foreach (StageEventGroup item2 in item)
 			{
 				list2.Add(grouplist.IndexOf(item2));
-				num++;
 			}
 			if (!locationlist.ContainsKey(item.Key))
 			{

@@ -179,7 +179,7 @@ public class ToolBar : MonoBehaviour {
 
     //ステージ移動時に表示する
     if (manager != null) {
-      Singleton<BaseGameManager>.Instance.OnStageMoveed();
+      manager.OnStageMoveed();
     }
   }
 

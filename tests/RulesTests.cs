@@ -125,7 +125,7 @@ public class RulesTests
 		{
 			play.SolveStage5Box();
 			play.Talk("ClearButton");
-			foreach (var eye in new[] { 3, 3, 3, 3 })
+			for (int i = 0; i < 4; i++)
 				Assert.Contains("note: 'Eye03' is covered by 'ClearBgColl'", play.Do("tap Eye03"));
 			Assert.Single(Regex.Matches(play.Log, "clearstage=5"));
 			Assert.DoesNotContain("Eye03", play.Taps);
