@@ -1,4 +1,4 @@
-// Job 17 (ads): AdManager's views, the interstitial on menu close, the ad after a resume and its skip
+// Ads: AdManager's views, the interstitial on menu close, the ad after a resume and its skip
 // after an app switch the game started, the store-link confirmation, the act views and BannerAnchor,
 // played through the player stand-in (stage 2). The device is the stand-in's default: 640x1136, 320 dpi.
 using System.Linq;

@@ -1,4 +1,4 @@
-// Job 22 (encrypted prefs): Crypt stores names and values in PlayerPrefs not as plain text and reads
+// Encrypted prefs: Crypt stores names and values in PlayerPrefs not as plain text and reads
 // them back. Crypt is internal to the game's assembly, so it is called by name.
 using System;
 using System.IO;

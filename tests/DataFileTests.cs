@@ -1,4 +1,4 @@
-// Job 21 (stage data file): DataFile's download, loads, get/set and sorted write, and StageLocation's
+// The stage data file: DataFile's download, loads, get/set and sorted write, and StageLocation's
 // grouping of a stage's screens, run on the engine stand-in (downloads from the player's GameServer).
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Job 23 (device metrics: DeviceInfo through the Android bridge stand-in), the clipboard
+// Device metrics (DeviceInfo through the Android bridge stand-in), the clipboard
 // (ClipBoardHelper) and the language list's refresh (LanguageSelection), run on the engine stand-in.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Job 20 (server logging): DataTransmission.LogToServer posts to the game server (the player's
+// Server logging: DataTransmission.LogToServer posts to the game server (the player's
 // GameServer, an HttpListener on 127.0.0.1), run on the engine stand-in.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Job 16 (screenshot, share panel, clipboard), played through the player stand-in from stage 2's menu.
+// Screenshot, share panel and clipboard, played through the player stand-in from stage 2's menu.
 using Xunit;
 
 public class ShareTests

@@ -1,4 +1,4 @@
-// Job 3 (stage 1 from its opening to the clear panel), played through the player stand-in as a user
+// Stage 1 from its opening to the clear panel, played through the player stand-in as a user
 // types it. StagePlay is the small driver the stage and stage-UI tests share.
 using System;
 using System.IO;

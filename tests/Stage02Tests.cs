@@ -1,5 +1,5 @@
-// Jobs 4 and 15 (stage 2 from its opening through the tutorial pages and the doll dialog to the clear
-// panel), played through the player stand-in as a user types it.
+// Stage 2 from its opening through the tutorial pages and the doll dialog to the clear panel,
+// played through the player stand-in as a user types it.
 using System.Linq;
 using Xunit;
 

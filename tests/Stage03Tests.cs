@@ -1,4 +1,4 @@
-// Job 5 (stage 3 from its opening to the clear panel), played through the player stand-in as a user
+// Stage 3 from its opening to the clear panel, played through the player stand-in as a user
 // types it; StageSteps holds the steps stages 3-5 share (opening from the stage select, an elevator ride).
 using Xunit;
 

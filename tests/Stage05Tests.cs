@@ -1,4 +1,4 @@
-// Job 7 (stage 5 from its opening to the clear panel), played through the player stand-in as a user
+// Stage 5 from its opening to the clear panel, played through the player stand-in as a user
 // types it.
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Job 8 (stage 6, the timed rescue), played through the player stand-in as a user types it: the menu
+// Stage 6, the timed rescue, played through the player stand-in as a user types it: the menu
 // pauses the countdown, running out of time shows the game over whose retry starts the timer again;
 // on the way the painting in 2F's elevator hall and 204's plate show Chris's line in place of their own,
 // and reaching 204's unit bath in time leads through the recollection to the clear panel.

@@ -1,4 +1,4 @@
-// Job 9 (stage 7), played through the player stand-in as a user types it: up to 501 by the elevator,
+// Stage 7, played through the player stand-in as a user types it: up to 501 by the elevator,
 // the dish that hints at the clock, the clock's hands set wrong (no clear) and then right, to the clear
 // panel.
 using Xunit;

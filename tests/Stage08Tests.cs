@@ -1,4 +1,4 @@
-// Job 10 (stage 8), played through the player stand-in as a user types it: the door sign turned over,
+// Stage 8, played through the player stand-in as a user types it: the door sign turned over,
 // the can opener taken, up to 602 by the elevator, the fridge's word lock (a wrong word keeps it shut),
 // the coffee can inside and its lid opened with the can opener, to the clear panel.
 using Xunit;

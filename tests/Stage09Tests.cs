@@ -1,4 +1,4 @@
-// Job 11 (stage 9 from its opening to the clear panel, and on to stage 10), played through the player
+// Stage 9 from its opening to the clear panel, and on to stage 10, played through the player
 // stand-in as a user types it: the memo picked up in room 702 lets the dress bag's dial lock check its
 // word; カ メ メ stays locked, カ メ ラ opens it.
 using Xunit;

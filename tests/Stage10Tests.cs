@@ -1,4 +1,4 @@
-// Jobs 12 (stage 10's two endings), played through the player stand-in as a user types it: the doll
+// Stage 10's two endings, played through the player stand-in as a user types it: the doll
 // placed on the rooftop stand turns the 8F door into the bad ending, which is saved; after it, the
 // pendant from the restaurant doll and its three shards (rooms 301, 502's fridge, 704) lead the 8F door
 // to the true ending. Both endings log to the server and end on a result with StageClear's buttons.

@@ -1,4 +1,4 @@
-// Job 2 (stage select), played through the player stand-in.
+// The stage select, played through the player stand-in.
 using System;
 using System.IO;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 13 (the clear panel) and 14 (the menu), played through the player stand-in on stages 1 and 2.
+// The clear panel and the menu, played through the player stand-in on stages 1 and 2.
 using System.Reflection;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 1 (title), 18 (review prompt) and 19 (language list), played through the player stand-in.
+// The title, the review prompt and the language list, played through the player stand-in.
 using System;
 using System.IO;
 using System.Linq;
