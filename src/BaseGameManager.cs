@@ -59,8 +59,8 @@ public class BaseGameManager : Singleton<BaseGameManager> {
         SceneManager.Init();
         // NowSceneID is zero-based, so scene 0 is recorded as stage 1; the clear flag is written
         // as soon as the stage loads, not when it ends.
-        var number = SceneManager.NowSceneID + 1;
-        var cleartag = "ステージ" + number + "_クリア";
+        var stagenumber = SceneManager.NowSceneID + 1;
+        var cleartag = "ステージ" + stagenumber + "_クリア";
         PlayerPrefs.SetInt( cleartag, 1 );
 
         GetUI = Singleton<UIManager>.Instance;
@@ -247,8 +247,7 @@ public class BaseGameManager : Singleton<BaseGameManager> {
     public virtual void OnStageMoveed() {
         // The room-out button is shown only while the location name contains "出入口", which means a
         // room entrance.
-        var flg = GetStageGroup.Location.Contains( "出入口" );
-        GetUI.GetToolBar.GetBottom.IsRoomOutButton = flg;
+        GetUI.GetToolBar.GetBottom.IsRoomOutButton = GetStageGroup.Location.Contains( "出入口" );
     }
 
     public virtual bool OnLeftMove()
@@ -283,7 +282,6 @@ public class BaseGameManager : Singleton<BaseGameManager> {
     }
 
     protected void Cache() {
-        var transform = this.transform;
         if(elevator == null) {
             // Children are sorted by name so the same Elevator is chosen every time when there is
             // more than one.
@@ -308,9 +306,9 @@ public class BaseGameManager : Singleton<BaseGameManager> {
             UpScreenGroup.GetUpObject("右腕").SetActive(false);
 
         for(int i = 0; i < values.Length; i++) {
-            var x = UpScreenGroup.GetUpObject(values[i]);
-            if(x != null)
-                x.SetActive(true);
+            var part = UpScreenGroup.GetUpObject(values[i]);
+            if(part != null)
+                part.SetActive(true);
         }
     }
 
@@ -325,8 +323,7 @@ public class BaseGameManager : Singleton<BaseGameManager> {
         iselevator_button = true;
         AudioController.Play("エレベーター音");
         CoroutineCommon.CallWaitForSeconds(0.5f, () => {
-            var location = GetStageGroup.Location;
-            elevator.OnElevatorButton(location);
+            elevator.OnElevatorButton(GetStageGroup.Location);
         });
     }
 
@@ -338,8 +335,7 @@ public class BaseGameManager : Singleton<BaseGameManager> {
         // The floor label uses two digits without the "F"; for example "3F" becomes "03" and "10F"
         // stays "10".
         elevator.SetFloorLabel(floor.Replace("F", string.Empty).PadLeft(2, '0'));
-        var location = GetStageGroup.Location;
-        elevator.OnElevator(location);
+        elevator.OnElevator(GetStageGroup.Location);
 
         GetStageGroup.SetLocation("ホテル");
         GetStageGroup.ActiveStage("エレベーター内");
