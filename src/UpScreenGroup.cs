@@ -201,11 +201,11 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
                 //閉じるボタンを探す
                 if (upclose_button == null)
                 {
-                    foreach (Transform a in child.Cast<Transform>().OrderBy(t => t.name))
+                    foreach (Transform bgchild in child.Cast<Transform>().OrderBy(t => t.name))
                     {
-                        if (a.gameObject.name == "UpCloseButton")
+                        if (bgchild.gameObject.name == "UpCloseButton")
                         {
-                            upclose_button = a.gameObject;
+                            upclose_button = bgchild.gameObject;
                             break;
                         }
                     }
@@ -345,24 +345,24 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
             }
             
             //アップ画面生成
-            var objects = NGUITools.AddChild(gameObject, upobjevent[i].prefabs);
-            var us = objects.AddComponent<UpScreenEvent>();
+            var up_screen = NGUITools.AddChild(gameObject, upobjevent[i].prefabs);
+            var up_screen_event = up_screen.AddComponent<UpScreenEvent>();
 
             //アップ画面の名前
-            var obj_name = us.name.Replace("(Clone)", string.Empty);  //UpGroceryP1(Clone) をUpGroceryP1に変更
+            var obj_name = up_screen_event.name.Replace("(Clone)", string.Empty);  //UpGroceryP1(Clone) をUpGroceryP1に変更
             // The trimmed name becomes the screenevent key. A second prefab with the same name is
             // still created and hidden, but it is never registered, so it cannot be opened by name
             // and gets no delegates.
-            us.name = obj_name;
+            up_screen_event.name = obj_name;
 
             //アップ画面にイベント登録
-            us.Init();
+            up_screen_event.Init();
 
             //イベント登録
             if (!screenevent.ContainsKey(obj_name))
             {
                 //そのアップ画面にイベントを登録していく
-                screenevent.Add(obj_name,us);
+                screenevent.Add(obj_name,up_screen_event);
 
                 //リストに付けたイベントwksk
                 foreach (KeyValuePair<string, UIEventTrigger> kvp in screenevent[obj_name].EventTrigger)
@@ -404,9 +404,9 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
             // The same key is used both to find the trigger object by name across all views and as
             // the elevator_button key. ElevatorButtonActive and IsElevatorButton must be given
             // keys in this form.
-            string num = PublicMethod.StringBuild(floor, "F");
+            string key = PublicMethod.StringBuild(floor, "F");
             //EFB_1F,2F,3F,4F,5F,6F,7F,8Fを取得
-            var obj = _GetUpObject(num);
+            var obj = _GetUpObject(key);
 
             //エレベーターの色を変える用
             var sprite = obj.GetComponent<UISprite>();
@@ -417,20 +417,19 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
             // none it stays null, which ElevatorButton skips.
             foreach (Transform child in obj.transform.Cast<Transform>().OrderBy(t => t.name))
             {
-                var l = child.GetComponent<UILabel>();
-                if (l != null)
+                var child_label = child.GetComponent<UILabel>();
+                if (child_label != null)
                 {
-                    label = l;
+                    label = child_label;
                     break;
                 }
             }
 
             //階数表示用ボタンリストに加える
-            if (!elevator_button.ContainsKey(num))
+            if (!elevator_button.ContainsKey(key))
             {
                 //EFB_5FのEFB_5F(「5F,5F,5F」のやつ)とNGUIラベルを持たせる
-                var el = new ElevatorButton(sprite, label);
-                elevator_button.Add(num, el);
+                elevator_button.Add(key, new ElevatorButton(sprite, label));
             }
         }
     }
@@ -592,9 +591,9 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
         // The key is built from "Up" and objname, so callers pass the view name without that
         // prefix; GameManager01 passes "UnderBedRightArm". An unknown name logs and returns null,
         // and OnUpScreenName then returns without changing anything.
-        var n = PublicMethod.StringBuild("Up", objname);
+        var key = PublicMethod.StringBuild("Up", objname);
 
-        if (!screenevent.ContainsKey(n))
+        if (!screenevent.ContainsKey(key))
         {
             Debug.Log("アップ画面がセットされていません！");
             return null;
@@ -603,7 +602,7 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
         // CacheGameObject is set by UpScreenEvent.Init before the view is registered. This check
         // is true only if the object has since been destroyed, since Unity's == treats destroyed
         // objects as null.
-        var up_screen = screenevent[n].CacheGameObject;
+        var up_screen = screenevent[key].CacheGameObject;
         if (up_screen == null)
         {
             Debug.Log("アップ画面がセットされていません！");
@@ -629,16 +628,15 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
         // UIEventTrigger can be found.
         foreach (var name in screenevent.Keys)
         {
-            var et = screenevent[name].EventTrigger;
+            var triggers = screenevent[name].EventTrigger;
 
-            if (et.ContainsKey(objname))
+            if (triggers.ContainsKey(objname))
             {
-                return et[objname].gameObject;
+                return triggers[objname].gameObject;
             }
         }
 
-        var s = PublicMethod.StringBuild("アップ画面の中に", objname, "オブジェクトがないよ！！");
-        Debug.LogWarning(s);
+        Debug.LogWarning(PublicMethod.StringBuild("アップ画面の中に", objname, "オブジェクトがないよ！！"));
 
         return null;
     }
