@@ -114,11 +114,9 @@ public class BaseTextSend
                 }
 
                 // 記号'$'は1秒待つ ここが記号の使い道
-                bool wait = textdata[i].ToString() == "$";
-
                 // '$' adds nothing to the label and pauses for 1 s; e.g. "A$B" shows A, waits 1 s,
                 // then shows B.
-                if(wait)
+                if(textdata[i].ToString() == "$")
                 {
                     // ラベル追加してダメ文字覗く
                     textdata.Replace("$", string.Empty);

@@ -57,8 +57,7 @@ public class TextPlate : MonoBehaviour
 			return;
 		}
 
-		var _isname = tyep == TextPlate.PlateType.Name;
-		this.iconplate.IsActive = ! _isname;
+		this.iconplate.IsActive = tyep != TextPlate.PlateType.Name;
 
 		// アクティブになっていた場合
 		if( this.iconplate.IsActive )

@@ -97,9 +97,9 @@ public class TextWindow : Singleton<TextWindow>
 	void Awake()
 	{
 		// ウインドウの文字情報
-		foreach( Transform _k in closebtn.transform.Cast<Transform>().OrderBy( t => t.name ) )
+		foreach( Transform _child in closebtn.transform.Cast<Transform>().OrderBy( t => t.name ) )
 		{
-			var _label = _k.GetComponent<UILabel>();
+			var _label = _child.GetComponent<UILabel>();
 
 			if( _label != null )
 			{
@@ -153,8 +153,7 @@ public class TextWindow : Singleton<TextWindow>
 		// control back right away.
 		if( textlist == null )
 		{
-			string _msg = PublicMethod.StringBuild( "テキストデータがありません " );
-			this.TextLabel = _msg;
+			this.TextLabel = PublicMethod.StringBuild( "テキストデータがありません " );
 			yield break;
 		}
 
@@ -349,7 +348,7 @@ public class TextWindow : Singleton<TextWindow>
 
 		// プレートの色
 		for( int _i = 0, _max = textplate.Count; _i < _max; _i++ )
-			this.textplate[_i].PlateColor( _i != _point ? true : false );
+			this.textplate[_i].PlateColor( _i != _point );
 	}
 
 	// プレートを消す
@@ -503,8 +502,7 @@ public class TextWindow : Singleton<TextWindow>
 
 		if( textlist == null )
 		{
-			string _msg = PublicMethod.StringBuild( "テキストデータがありません " );
-			TextLabel = _msg;
+			TextLabel = PublicMethod.StringBuild( "テキストデータがありません " );
 			yield break;
 		}
 
