@@ -73,20 +73,20 @@ public class TextData
                 // Entries are separated by +, fields by commas: plate name, face, plate type,
                 // pointer side, text. For example "A,smile,有,左,Hi;;there" gives a left-pointing
                 // plate with text on two lines.
-                string[] datas = value.Split('+');
+                string[] entries = value.Split('+');
 
-                for(int i = 0; i < datas.Length; i++)
+                for(int i = 0; i < entries.Length; i++)
                 {
-                    string[] lines = datas[i].Split(',');
+                    string[] fields = entries[i].Split(',');
                     // Entries with fewer than five fields are dropped; commas in the text split it
                     // and anything after the fifth field is lost.
-                    if(lines.Length >= 5)
+                    if(fields.Length >= 5)
                     {
-                        string platename = lines[0];
-                        string face = lines[1];
-                        string platetype = lines[2];
-                        string pointtype = lines[3];
-                        string text = lines[4].Replace(";;", "\n");
+                        string platename = fields[0];
+                        string face = fields[1];
+                        string platetype = fields[2];
+                        string pointtype = fields[3];
+                        string text = fields[4].Replace(";;", "\n");
                         linedata_list.Add(new Line(platename, face, platetype, pointtype, text));
                     }
                 }
@@ -100,30 +100,30 @@ public class TextData
 
         public Dictionary<string , Content> Text { get { return text; } } 
 
-        public Data(string d_data)
+        public Data(string filetext)
         {
-            string[] parantheses = d_data.Split('\n');
+            string[] lines = filetext.Split('\n');
 
-            for(int i = 0; i < parantheses.Length; i++)
+            for(int i = 0; i < lines.Length; i++)
             {
                 // Any line containing // is skipped entirely, so text containing it cannot be
                 // defined.
-                if(parantheses[i].Length == 0 || parantheses[i].Contains("//"))
+                if(lines[i].Length == 0 || lines[i].Contains("//"))
                 {
                     continue;
                 }
 
                 // Lines are key=entries; text after a second = is lost.
-                string[] parantheses2 = parantheses[i].Split('=');
+                string[] keyvalue = lines[i].Split('=');
 
-                if(parantheses2.Length >= 2)
+                if(keyvalue.Length >= 2)
                 {
-                    string key = parantheses2[0];
-                    Content c = new Content(parantheses2[1]);
+                    string key = keyvalue[0];
+                    Content content = new Content(keyvalue[1]);
                     // The first definition of a key wins; later duplicates are ignored.
                     if(!text.ContainsKey(key))
                     {
-                        text.Add(key, c);
+                        text.Add(key, content);
                     }
                 }
 
@@ -138,9 +138,9 @@ public class TextData
         data.Clear();
     }
 
-    public void WriteData(string d_data)
+    public void WriteData(string filetext)
     {
-        data.Add(new Data(d_data));
+        data.Add(new Data(filetext));
     }
 
     public List<Data.Content.Line> GetText(string key)
@@ -156,8 +156,7 @@ public class TextData
         catch (Exception e)
         {
             plate_line = data[data.Count - 1].Text[key].LineData;
-            string log = PublicMethod.StringBuild(new object[] {"GetText key--->", key, "\n", e.Message });
-            Debug.LogWarning(log);
+            Debug.LogWarning(PublicMethod.StringBuild(new object[] {"GetText key--->", key, "\n", e.Message }));
         }
 
         return plate_line;
@@ -174,8 +173,7 @@ public class TextData
         catch (Exception e)
         {
             plate_line = data[data.Count - 1].Text[key].LineData;
-            string log = PublicMethod.StringBuild(new object[] { "GetText key--->", key, "\n", e.Message });
-            Debug.LogWarning(log);
+            Debug.LogWarning(PublicMethod.StringBuild(new object[] { "GetText key--->", key, "\n", e.Message }));
         }
 
         return plate_line;
