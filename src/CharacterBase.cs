@@ -97,14 +97,14 @@ public class CharacterBase : MonoBehaviour {
 	/// </summary>
 	public void PlateChange(TextData.Data.Content.Line linedeta, FaceData facedata)
 	{
-		string playtextplate = linedeta.platename;	// プレートに表示する名前
-		string playfacetag = linedeta.face;			// 表情の文字列
+		string platename = linedeta.platename;	// プレートに表示する名前
+		string facetag = linedeta.face;			// 表情の文字列
 		PointType pointtype = linedeta.pointtype;	// 文字送りタイプ
 		PlateType platetype = linedeta.platetype;	// プレートの切り替えタイプ
 		
 		// プレート名が無し、または「無」なら、プレートを無効にする
-		if(string.IsNullOrEmpty(playtextplate) ||
-		   playtextplate == "無")
+		if(string.IsNullOrEmpty(platename) ||
+		   platename == "無")
 		{
 			IsActive = false;
 			nameplate.Init();
@@ -112,14 +112,13 @@ public class CharacterBase : MonoBehaviour {
 		}
 		
 		// PlateType.Name means the name plate is shown alone, with the character and face hidden.
-		bool isnone = platetype == PlateType.Name;
-		IsActive = !isnone;
+		IsActive = platetype != PlateType.Name;
 		
 		if(IsActive)
 		{
 			PlateColor(false);
 			
-			string charatag = playtextplate;
+			string charatag = platename;
 			// The wrapper is removed before the face lookup, so "？？？(X)" and "無(X)" both look up
 			// faces under "X".
 			if(charatag.Contains("？？？(")) {
@@ -130,25 +129,25 @@ public class CharacterBase : MonoBehaviour {
 				                                  new string[] {"無(", ")"});
 			}
 			
-			SetFace(facedata, charatag, playfacetag);
+			SetFace(facedata, charatag, facetag);
 		}
 		
 		// プレートの切り替え
-		if(playtextplate.Contains("無("))
+		if(platename.Contains("無("))
 		{
 			// For "無(X)" the character and face still show, but the name plate keeps whatever it
 			// displayed before.
 			return;
 		}
 		
-		if(playtextplate.Contains("？？？("))
+		if(platename.Contains("？？？("))
 		{
 			// The name plate shows only "？？？", while the face still comes from the wrapped tag.
-			playtextplate = "？？？";
+			platename = "？？？";
 		}
 		
 		nameplate.IsActive = true;
-		nameplate.NameLabel = playtextplate;
+		nameplate.NameLabel = platename;
 		nameplate.PlateColor(false);
 	}
 	
@@ -159,9 +158,9 @@ public class CharacterBase : MonoBehaviour {
 			return;
 		}
 		
-		Sprite face = facedata.GetCharaFace(charatag, facetag);
-		if(face != null) {
-			this.face.sprite2D = face;
+		Sprite sprite = facedata.GetCharaFace(charatag, facetag);
+		if(sprite != null) {
+			this.face.sprite2D = sprite;
 		}
 	}
 }

@@ -35,17 +35,17 @@ public class CharacterPlate : MonoBehaviour
         bool isfind = false;
 
         // 名前判定用
-        string check = linedeta.platename;
+        string charatag = linedeta.platename;
 
         // 特殊な表記なら取り除く
-        if (check.Contains("？？？("))
+        if (charatag.Contains("？？？("))
         {
             // "？？？(X)" and "無(X)" are reduced to X so they match a character tag.
-            check = MyExtention.MultipleReplace(check, string.Empty, new string[2] { "？？？(", ")" });
+            charatag = MyExtention.MultipleReplace(charatag, string.Empty, new string[2] { "？？？(", ")" });
         }
-        else if(check.Contains("無("))
+        else if(charatag.Contains("無("))
         {
-            check = MyExtention.MultipleReplace(check, string.Empty, new string[2] { "無(", ")" });
+            charatag = MyExtention.MultipleReplace(charatag, string.Empty, new string[2] { "無(", ")" });
         }
 
         // リストを回してタグが一致したらプレート色を明るく表示
@@ -59,7 +59,7 @@ public class CharacterPlate : MonoBehaviour
 
             // キャラクター判定の情報をタグコードで置き換えてすべて暗くして
             // 置き換わった情報を明るくする
-            if (check == charalist[i].tag)
+            if (charatag == charalist[i].tag)
             {
                 charalist[i].character.PlateChange(linedeta, facedata);
             }
