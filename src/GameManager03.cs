@@ -261,8 +261,7 @@ public class GameManager03 : BaseGameManager
     public void OnSoapCase()
     {
         // The bitwise OR lets the combine run when only one of the two items is selected.
-        bool cache = Session.GetBoolean("アイテム(石鹸)", false) | Session.GetBoolean("アイテム(透明ケース)", false);
-        if (!cache) return;
+        if (!(Session.GetBoolean("アイテム(石鹸)", false) | Session.GetBoolean("アイテム(透明ケース)", false))) return;
 
         Session.SetBoolean("石鹸入りケースゲット", true);
 
@@ -324,9 +323,9 @@ public class GameManager03 : BaseGameManager
         AudioController.Play("テンキー音");
         // Steps to the next letter and wraps to 0 after the last; e.g. index 6 (Z) goes back to 0
         // (A).
-        int cache = tapcount[id] >= panellist.Length - 1 ? 0 : tapcount[id] + 1;
-        keylabel_list[id].text = panellist[cache];
-        tapcount[id] = cache;
+        int next = tapcount[id] >= panellist.Length - 1 ? 0 : tapcount[id] + 1;
+        keylabel_list[id].text = panellist[next];
+        tapcount[id] = next;
     }
 
     private void Check() {
