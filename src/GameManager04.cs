@@ -186,7 +186,7 @@ public class GameManager04 : BaseGameManager
             answer = PublicMethod.StringBuild(answer, ",", dir);
         }
         // The input is judged at six presses, e.g. "左,右,左,左,左,右" splits into 6 entries.
-        if (answer.Split(',').Length >= 6) {
+        if (answer.Split(',').Length >= answerlist.Length) {
             GetTextWindow.IsUICollid = true;
 
             // Without both hint flags every six-press entry fails, even the right one.
