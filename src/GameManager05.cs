@@ -16,7 +16,7 @@ public partial class GameManager05 : BaseGameManager
 	private int[] answers = {
 		2, 1, 0, 3
 	};
-	private List<int> count = new List<int>();
+	private List<int> tapcount = new List<int>();
 	#endregion
 
 	[ContextMenu("Cache")]
@@ -39,12 +39,12 @@ public partial class GameManager05 : BaseGameManager
 		upobj.dollboxs.Add(UpScreenGroup.GetUpObject("DollBoxOpen"));
 		upobj.eyes = new List<Transform>();
 
-		// This builds tags Eye01 to Eye04 and keeps one zeroed count entry per eye. Check indexes
-		// count and upobj.eyes together, so both lists must keep the same length and order.
+		// This builds tags Eye01 to Eye04 and keeps one zeroed tapcount entry per eye. Check indexes
+		// tapcount and upobj.eyes together, so both lists must keep the same length and order.
 		for (int i = 1; i <= 4; i++) {
 			string _tag = PublicMethod.StringBuild("Eye", i.ToString("d2"));
 			upobj.eyes.Add(UpScreenGroup.GetUpObject(_tag).transform);
-			count.Add(0);
+			tapcount.Add(0);
 		}
 
 		//人形の体が全て無ければ動かないようにする
@@ -142,8 +142,7 @@ public partial class GameManager05 : BaseGameManager
 	public override void UpRefrigerator()
 	{
 		//透明シートを取っていなければ
-		bool isTrans = (GetStageGroup.Location.Contains("401号室 出入口") && !Session.GetBoolean("透明シートゲット"));
-		upobj.clear_sheet.SetActive(isTrans);
+		upobj.clear_sheet.SetActive(GetStageGroup.Location.Contains("401号室 出入口") && !Session.GetBoolean("透明シートゲット"));
 		base.UpRefrigerator();
 	}
 
@@ -213,11 +212,11 @@ public partial class GameManager05 : BaseGameManager
 	private void Check(int id)
 	{
 		// Each tap steps the dial one index through rotes and wraps from the last index back to 0,
-		// so the sequence is 0,1,2,3,0. For example, at count 3 the next tap sets count to 0 and
+		// so the sequence is 0,1,2,3,0. For example, at tapcount 3 the next tap sets tapcount to 0 and
 		// the rotation to 0 degrees.
-		int set = (count[id] >= rotes.Length - 1) ? 0 : count[id] + 1;
-		upobj.eyes[id].localRotation = Quaternion.Euler(0, 0, rotes[set]);
-		count[id] = set;
+		int next = (tapcount[id] >= rotes.Length - 1) ? 0 : tapcount[id] + 1;
+		upobj.eyes[id].localRotation = Quaternion.Euler(0, 0, rotes[next]);
+		tapcount[id] = next;
 
 		// 箱のカギを取っていないのであれば、解除してもイベントを起こさない
 		if (!Session.GetBoolean("透明シートゲット")) {
@@ -228,9 +227,9 @@ public partial class GameManager05 : BaseGameManager
 		// The loop covers only the indexes that exist in both lists, so if either list is shorter,
 		// the missing entries are not checked. It stops at the first dial that differs from its
 		// answer.
-		for (int i = 0; (i < count.Count && i < answers.Length); i++) {
+		for (int i = 0; (i < tapcount.Count && i < answers.Length); i++) {
 			//全ての値が正解ならクリア
-			isSuccess &= (count[i] == answers[i]);
+			isSuccess &= (tapcount[i] == answers[i]);
 			if (!isSuccess) {
 				break;
 			}
