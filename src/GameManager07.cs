@@ -36,7 +36,7 @@ public class GameManager07 : BaseGameManager {
 	/// Current step index per hand, filled with one zero per arrow in Init so it lines up with
 	/// upobj.arrow.
 	/// </summary>
-	List<int> count = new List<int>();
+	List<int> tapcount = new List<int>();
 	
 	[ContextMenu("Cache")]	
 	void Cache () {
@@ -58,7 +58,7 @@ public class GameManager07 : BaseGameManager {
 		for (int i = 0; i < arrows.Length; i++) {
 			string _tag = PublicMethod.StringBuild("Clock", arrows[i]);
 			upobj.arrow.Add(UpScreenGroup.GetUpObject(_tag).GetComponent<UI2DSprite>());
-			count.Add(0);
+			tapcount.Add(0);
 		}
 		
 		upobj.hands = new List<TweenAlpha>();
@@ -126,8 +126,8 @@ public class GameManager07 : BaseGameManager {
     		StartCoroutine(GetStageTextSend("虫眼鏡アップ"));
     	}
     	else if (itembox.ItemName.Contains("御札")) {
-    		string _s = Session.GetBoolean("ベッド確認") ? "御札アップ(ベッド確認)" : "御札アップ(ベッド未確認)";
-    		StartCoroutine(GetStageTextSend(_s));
+    		string texttag = Session.GetBoolean("ベッド確認") ? "御札アップ(ベッド確認)" : "御札アップ(ベッド未確認)";
+    		StartCoroutine(GetStageTextSend(texttag));
     	}
 	}
 	
@@ -146,8 +146,8 @@ public class GameManager07 : BaseGameManager {
 		GetUpScreen.OnUpScreenName("FrontStandZoom");
 		AudioController.Play("タップ");
 		StopSendMethod("フロントスタンドアップ");
-		string _s = Session.GetBoolean("時計確認") ? "O文字アップ(時計確認)" : "O文字アップ(時計未確認)";
-		StartCoroutine(GetStageTextSend(_s));
+		string texttag = Session.GetBoolean("時計確認") ? "O文字アップ(時計確認)" : "O文字アップ(時計未確認)";
+		StartCoroutine(GetStageTextSend(texttag));
 	}
 	
 	public void OnDish () {
@@ -164,8 +164,8 @@ public class GameManager07 : BaseGameManager {
 			AudioController.Play("タップ");
 			if (!Session.GetBoolean("ベッド確認")) Session.SetBoolean("ベッド確認", true);
 			GetUpScreen.OnUpScreenName("UnderBedSt7");
-			string _s = Session.GetBoolean("御札使用") ? "ベッドアップ(御札使用後)" : "ベッドアップ";
-			StartCoroutine(GetStageTextSend(_s));
+			string texttag = Session.GetBoolean("御札使用") ? "ベッドアップ(御札使用後)" : "ベッドアップ";
+			StartCoroutine(GetStageTextSend(texttag));
 		} else {
 			base.UpUnderBed();
 		}
@@ -179,8 +179,8 @@ public class GameManager07 : BaseGameManager {
 		StartCoroutine(IGetAmulets());
 	}
 	IEnumerator IGetAmulets () {
-		string _tag = Session.GetBoolean("ベッド確認") ? "(ベッド確認)" : string.Empty;
-		string texttag = PublicMethod.StringBuild("御札ゲット", _tag);
+		string suffix = Session.GetBoolean("ベッド確認") ? "(ベッド確認)" : string.Empty;
+		string texttag = PublicMethod.StringBuild("御札ゲット", suffix);
 		yield return StartCoroutine(GetStageTextSend(texttag, isend_uicoll:true));
 		GetTextWindow.IsUICollid = false;
 	}
@@ -248,11 +248,11 @@ public class GameManager07 : BaseGameManager {
 		AudioController.Play("st7時計の針");
 		// Steps the hand one slot clockwise and wraps after the last entry, so index 11 goes back
 		// to 0; each index is 30 degrees per step.
-		int next = count[id] >= rotes.Length - 1 ? 0 : count[id] + 1;
+		int next = tapcount[id] >= rotes.Length - 1 ? 0 : tapcount[id] + 1;
 		// The angle is negated because a positive Z rotation turns counter-clockwise, and the hand
 		// should advance clockwise.
 		upobj.arrow[id].cachedTransform.localRotation = Quaternion.Euler(0f, 0f, -rotes[next]);
-		count[id] = next;
+		tapcount[id] = next;
 		
 		// The hands can be turned freely, but the answer is only checked once the O letters or the
 		// dish have been seen.
@@ -261,8 +261,8 @@ public class GameManager07 : BaseGameManager {
 		bool solved = true;
 		// Compares only as many hands as there are answers; with three arrows and three answers
 		// every hand must match.
-		for (int i = 0; i < count.Count && i < answers.Length; i++) {
-			solved &= count[i] == answers[i];
+		for (int i = 0; i < tapcount.Count && i < answers.Length; i++) {
+			solved &= tapcount[i] == answers[i];
 			if (!solved) break;
 		}
 		if (solved) {
