@@ -127,8 +127,8 @@ public class GameManager08 : BaseGameManager {
 	public override void ItemUpScreen (ItemBox itembox) {
 		base.ItemUpScreen(itembox);
 		if (itembox.ItemName.Contains("缶切り")) {
-			string _s = Session.GetBoolean("缶確認") ? "(缶確認)" : "(缶未確認)";
-			string texttag = PublicMethod.StringBuild("缶切りアップ", _s);
+			string suffix = Session.GetBoolean("缶確認") ? "(缶確認)" : "(缶未確認)";
+			string texttag = PublicMethod.StringBuild("缶切りアップ", suffix);
     		StartCoroutine(GetStageTextSend(texttag));
     	}
     	else if (itembox.ItemName.Contains("コーヒー")) {
@@ -199,8 +199,8 @@ public class GameManager08 : BaseGameManager {
 	}
 	public void OnCanOpener () {
 		AudioController.Play("タップ");
-		string _s = Session.GetBoolean("缶確認") ? "(缶確認)" : "(缶未確認)";
-		string texttag = PublicMethod.StringBuild("缶切りゲット", _s);
+		string suffix = Session.GetBoolean("缶確認") ? "(缶確認)" : "(缶未確認)";
+		string texttag = PublicMethod.StringBuild("缶切りゲット", suffix);
 		obj.canopener.SetActive(false);
 		GetItem.OnItemGetTwoString("アイテム(缶切り)", "CanOpener");
 		GetUpScreen.OnUpScreenName("CanOpener");
@@ -210,8 +210,8 @@ public class GameManager08 : BaseGameManager {
 	
 	public void OnLockInput () {
 		AudioController.Play("タップ");
-		string _s = Session.GetBoolean("ドアサイン確認") ? "(ドアサイン確認)" : "(ドアサイン未確認)";
-		string texttag = PublicMethod.StringBuild("鍵アップ", _s);
+		string suffix = Session.GetBoolean("ドアサイン確認") ? "(ドアサイン確認)" : "(ドアサイン未確認)";
+		string texttag = PublicMethod.StringBuild("鍵アップ", suffix);
 		StopSendMethod("冷蔵庫アップ");
 		GetUpScreen.OnUpScreenName("LockInput");
 		StartCoroutine(GetStageTextSend(texttag));
