@@ -16,7 +16,7 @@ public class GameManager09 : BaseGameManager
         public GameObject memo;
         public List<GameObject> bag;
     }
-    [SerializeField] private GameManager09.Obj obj;
+    [SerializeField] private Obj obj;
 
     [Serializable]
     private struct UpObj
@@ -25,7 +25,7 @@ public class GameManager09 : BaseGameManager
         public GameObject baglock_open;
         public List<UILabel> panellabels;
     }
-    private GameManager09.UpObj upobj;
+    private UpObj upobj;
 
     private string[] panellist = {"オ", "カ", "ク", "ネ", "ミ", "メ", "ラ"} ;
 
@@ -62,10 +62,10 @@ public class GameManager09 : BaseGameManager
             // stops. Each panel therefore adds exactly one label.
             foreach (Transform child in panel.Cast<Transform>().OrderBy(t => t.name))
             {
-                UILabel component = child.GetComponent<UILabel>();
-                if (!upobj.panellabels.Contains(component))
+                UILabel label = child.GetComponent<UILabel>();
+                if (!upobj.panellabels.Contains(label))
                 {
-                    upobj.panellabels.Add(component);
+                    upobj.panellabels.Add(label);
                     break;
                 }
             }
@@ -186,8 +186,8 @@ public class GameManager09 : BaseGameManager
             // The memo's text depends on whether the diary has been picked up yet. OnMemo picks
             // its text the same way.
             string suffix = Session.GetBoolean("日記ゲット", false) ? "(日記確認)" : "(日記未確認)";
-            string text = PublicMethod.StringBuild("メモアップ", suffix);
-            StartCoroutine(GetStageTextSend(text, .035f, false, null, null));
+            string texttag = PublicMethod.StringBuild("メモアップ", suffix);
+            StartCoroutine(GetStageTextSend(texttag, .035f, false, null, null));
         }
         else if (itembox.ItemName.Contains("日記"))
         {
@@ -213,8 +213,8 @@ public class GameManager09 : BaseGameManager
         GetItem.OnItemGetTwoString("アイテム(メモ)", "Memo");
         GetUpScreen.OnUpScreenName("Memo");
         string suffix = Session.GetBoolean("日記ゲット", false) ? "(日記確認)" : "(日記未確認)";
-        string text = PublicMethod.StringBuild("メモゲット", suffix);
-        StartCoroutine(GetStageTextSend(text, .035f, false, null, null));
+        string texttag = PublicMethod.StringBuild("メモゲット", suffix);
+        StartCoroutine(GetStageTextSend(texttag, .035f, false, null, null));
     }
 
     public void OnDressBag()
@@ -263,20 +263,20 @@ public class GameManager09 : BaseGameManager
             return;
         }
 
-        bool answer = true;
+        bool solved = true;
         // Every dial must match its answer letter in order, and the loop stops at the first
         // mismatch. panellabels[i] has to be the label of Panel(i+1), which Init guarantees by
         // adding exactly one label per panel in order.
         for (int i = 0; i < upobj.panellabels.Count && i < answer_list.Length; i++)
         {
-            answer &= (upobj.panellabels[i].text == answer_list[i]);
-            if (!answer)
+            solved &= (upobj.panellabels[i].text == answer_list[i]);
+            if (!solved)
             {
                 break;
             }
         }
 
-        if (answer)
+        if (solved)
         {
             // This is set before the success sequence starts and is never cleared here.
             GetTextWindow.IsUICollid = true;
