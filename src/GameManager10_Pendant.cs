@@ -75,8 +75,8 @@ public partial class GameManager10 : BaseGameManager
     GetItem.ResonanceLight.Stop();
     getcount++;
     GetUpScreen.OnUpScreenName("PendantShard");
-    string str = "アイテム(四葉のクローバー)" + getcount.ToString("d2");
-    GetItem.OnItemGetTwoString(str, "PendantShard");
+    string itemname = "アイテム(四葉のクローバー)" + getcount.ToString("d2");
+    GetItem.OnItemGetTwoString(itemname, "PendantShard");
     if (getcount == 1)
     {
       StartCoroutine(PendantShard1());
