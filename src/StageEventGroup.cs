@@ -98,13 +98,13 @@ public class StageEventGroup : MonoBehaviour
 		// name order.
 		if (background == null)
 		{
-			foreach (Transform item in from t in CacheTransform.Cast<Transform>()
+			foreach (Transform child in from t in CacheTransform.Cast<Transform>()
 				orderby t.name
 				select t)
 			{
-				if (item.tag == "BackGround")
+				if (child.tag == "BackGround")
 				{
-					background = item;
+					background = child;
 					break;
 				}
 			}
@@ -122,23 +122,22 @@ public class StageEventGroup : MonoBehaviour
 	/// </summary>
 	public void Init()
 	{
-		Transform transform = base.transform;
 		list.Clear();
-		foreach (Transform item in from t in transform.Cast<Transform>()
+		foreach (Transform child in from t in base.transform.Cast<Transform>()
 			orderby t.name
 			select t)
 		{
-			AddList(item);
-			foreach (Transform item2 in from t in item.Cast<Transform>()
+			AddList(child);
+			foreach (Transform grandchild in from t in child.Cast<Transform>()
 				orderby t.name
 				select t)
 			{
-				AddList(item2);
-				foreach (Transform item3 in from t in item2.Cast<Transform>()
+				AddList(grandchild);
+				foreach (Transform greatgrandchild in from t in grandchild.Cast<Transform>()
 					orderby t.name
 					select t)
 				{
-					AddList(item3);
+					AddList(greatgrandchild);
 				}
 			}
 		}
@@ -146,29 +145,29 @@ public class StageEventGroup : MonoBehaviour
 
 	public void AnchorInit()
 	{
-		foreach (Transform item in from t in CacheTransform.Cast<Transform>()
+		foreach (Transform child in from t in CacheTransform.Cast<Transform>()
 			orderby t.name
 			select t)
 		{
-			tk2dCameraAnchor component = item.GetComponent<tk2dCameraAnchor>();
-			if (component != null)
+			tk2dCameraAnchor anchor = child.GetComponent<tk2dCameraAnchor>();
+			if (anchor != null)
 			{
 				// Pins each anchored child to the centre of the main camera with no pixel offset.
-				component.AnchorCamera = Camera.main;
-				component.AnchorOffsetPixels = Vector2.zero;
-				component.AnchorPoint = tk2dBaseSprite.Anchor.MiddleCenter;
-				component.ForceUpdateTransform();
+				anchor.AnchorCamera = Camera.main;
+				anchor.AnchorOffsetPixels = Vector2.zero;
+				anchor.AnchorPoint = tk2dBaseSprite.Anchor.MiddleCenter;
+				anchor.ForceUpdateTransform();
 			}
 		}
 	}
 
 	private void AddList(Transform obj)
 	{
-		StageObjEvent component = obj.GetComponent<StageObjEvent>();
-		if (!(component == null) && !list.Contains(component))
+		StageObjEvent objevent = obj.GetComponent<StageObjEvent>();
+		if (objevent != null && !list.Contains(objevent))
 		{
-			component.Init();
-			list.Add(component);
+			objevent.Init();
+			list.Add(objevent);
 		}
 	}
 }

@@ -67,15 +67,15 @@ public class StageGroup : Singleton<StageGroup>
 
 	private void Awake()
 	{
-		foreach (Transform item in from t in base.transform.Cast<Transform>()
+		foreach (Transform child in from t in base.transform.Cast<Transform>()
 			orderby t.name
 			select t)
 		{
 			// Only the first child tagged "ObjColl" in name order is used; IsObjColl throws if
 			// there is none.
-			if (item.tag == "ObjColl" && ObjColl == null)
+			if (child.tag == "ObjColl" && ObjColl == null)
 			{
-				ObjColl = item.gameObject;
+				ObjColl = child.gameObject;
 			}
 		}
 		// InitLocation must run before any Get*Location call, because those index
@@ -86,23 +86,22 @@ public class StageGroup : Singleton<StageGroup>
 
 	public void Init()
 	{
-		Transform transform = base.transform;
 		grouplist.Clear();
-		foreach (Transform item in from t in transform.Cast<Transform>()
+		foreach (Transform child in from t in base.transform.Cast<Transform>()
 			orderby t.name
 			select t)
 		{
-			AddList(item);
-			foreach (Transform item2 in from t in item.Cast<Transform>()
+			AddList(child);
+			foreach (Transform grandchild in from t in child.Cast<Transform>()
 				orderby t.name
 				select t)
 			{
-				AddList(item2);
-				foreach (Transform item3 in from t in item2.Cast<Transform>()
+				AddList(grandchild);
+				foreach (Transform greatgrandchild in from t in grandchild.Cast<Transform>()
 					orderby t.name
 					select t)
 				{
-					AddList(item3);
+					AddList(greatgrandchild);
 				}
 			}
 		}
@@ -143,15 +142,15 @@ public class StageGroup : Singleton<StageGroup>
 
 	private void AddList(Transform obj)
 	{
-		StageEventGroup component = obj.GetComponent<StageEventGroup>();
-		if (!(component == null))
+		StageEventGroup group = obj.GetComponent<StageEventGroup>();
+		if (group != null)
 		{
 			// The group is re-initialised even when it is already listed, so its event list is
 			// always rebuilt.
-			component.Init();
-			if (!grouplist.Contains(component))
+			group.Init();
+			if (!grouplist.Contains(group))
 			{
-				grouplist.Add(component);
+				grouplist.Add(group);
 			}
 		}
 	}
@@ -160,21 +159,20 @@ public class StageGroup : Singleton<StageGroup>
 	{
 		// IDs are the groups' grouplist indexes: A,A,B gives A=[0,1] and B=[2], and A,B,A gives
 		// A=[0,2] and B=[1].
-		List<IGrouping<string, StageEventGroup>> list = grouplist.GroupBy((StageEventGroup g) => g.Location).ToList();
-		foreach (IGrouping<string, StageEventGroup> item in list)
+		foreach (IGrouping<string, StageEventGroup> location in grouplist.GroupBy((StageEventGroup g) => g.Location).ToList())
 		{
-			List<int> list2 = new List<int>();
-			foreach (StageEventGroup item2 in item)
+			List<int> ids = new List<int>();
+			foreach (StageEventGroup group in location)
 			{
-				list2.Add(grouplist.IndexOf(item2));
+				ids.Add(grouplist.IndexOf(group));
 			}
-			if (!locationlist.ContainsKey(item.Key))
+			if (!locationlist.ContainsKey(location.Key))
 			{
-				locationlist.Add(item.Key, list2);
+				locationlist.Add(location.Key, ids);
 			}
 			else
 			{
-				locationlist[item.Key] = list2;
+				locationlist[location.Key] = ids;
 			}
 		}
 		// An empty key falls back to the first location without logging a warning.
@@ -216,8 +214,7 @@ public class StageGroup : Singleton<StageGroup>
 			{
 				if (enumerator.MoveNext())
 				{
-					string current = enumerator.Current;
-					locationname = current;
+					locationname = enumerator.Current;
 				}
 			}
 		}
@@ -231,7 +228,7 @@ public class StageGroup : Singleton<StageGroup>
 	{
 		for (int i = 0; i < grouplist.Count; i++)
 		{
-			if (!(nowobj == null) && nowobj == grouplist[i].CacheGameObject)
+			if (nowobj != null && nowobj == grouplist[i].CacheGameObject)
 			{
 				return i;
 			}
@@ -248,9 +245,9 @@ public class StageGroup : Singleton<StageGroup>
 		}
 		for (int i = 0; i < grouplist.Count; i++)
 		{
-			bool flag = grouplist[i].Location == locationkey && grouplist[i].Tag == stagetag;
-			grouplist[i].CacheGameObject.SetActive(flag);
-			if (flag)
+			bool active = grouplist[i].Location == locationkey && grouplist[i].Tag == stagetag;
+			grouplist[i].CacheGameObject.SetActive(active);
+			if (active)
 			{
 				nowobj = grouplist[i].CacheGameObject;
 				locationname = grouplist[i].Location;
@@ -268,9 +265,9 @@ public class StageGroup : Singleton<StageGroup>
 		}
 		for (int i = 0; i < grouplist.Count; i++)
 		{
-			bool flag = grouplist[i].Tag == stagetag;
-			grouplist[i].CacheGameObject.SetActive(flag);
-			if (flag)
+			bool active = grouplist[i].Tag == stagetag;
+			grouplist[i].CacheGameObject.SetActive(active);
+			if (active)
 			{
 				nowobj = grouplist[i].CacheGameObject;
 				locationname = grouplist[i].Location;
@@ -285,8 +282,7 @@ public class StageGroup : Singleton<StageGroup>
 		nowobj.SetActive(false);
 		nowobj = grouplist[id].CacheGameObject;
 		nowobj.SetActive(true);
-		string location = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
-		Location = location;
+		Location = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
 	}
 
 	private void _FirstEventGroupActive(int id)
@@ -337,18 +333,17 @@ public class StageGroup : Singleton<StageGroup>
 
 	private string _StageTag(int id)
 	{
-		string text = string.Empty;
+		string stagetag = string.Empty;
 		// A negative id is not caught here and will throw.
 		if (id < grouplist.Count)
 		{
-			text = grouplist[id].Tag;
-			string location = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
-			Location = location;
+			stagetag = grouplist[id].Tag;
+			Location = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
 		}
 		else
 		{
-			text = "バグです";
+			stagetag = "バグです";
 		}
-		return text;
+		return stagetag;
 	}
 }

@@ -32,23 +32,22 @@ public class StageLocation : MonoBehaviour
 
 	public void Init()
 	{
-		Transform transform = base.transform;
 		grouplist.Clear();
-		foreach (Transform item in from t in transform.Cast<Transform>()
+		foreach (Transform child in from t in base.transform.Cast<Transform>()
 			orderby t.name
 			select t)
 		{
-			AddList(item);
-			foreach (Transform item2 in from t in item.Cast<Transform>()
+			AddList(child);
+			foreach (Transform grandchild in from t in child.Cast<Transform>()
 				orderby t.name
 				select t)
 			{
-				AddList(item2);
-				foreach (Transform item3 in from t in item2.Cast<Transform>()
+				AddList(grandchild);
+				foreach (Transform greatgrandchild in from t in grandchild.Cast<Transform>()
 					orderby t.name
 					select t)
 				{
-					AddList(item3);
+					AddList(greatgrandchild);
 				}
 			}
 		}
@@ -56,13 +55,13 @@ public class StageLocation : MonoBehaviour
 
 	private void AddList(Transform obj)
 	{
-		StageEventGroup component = obj.GetComponent<StageEventGroup>();
-		if (!(component == null))
+		StageEventGroup group = obj.GetComponent<StageEventGroup>();
+		if (group != null)
 		{
-			component.Init();
-			if (!grouplist.Contains(component))
+			group.Init();
+			if (!grouplist.Contains(group))
 			{
-				grouplist.Add(component);
+				grouplist.Add(group);
 			}
 		}
 	}
@@ -72,30 +71,29 @@ public class StageLocation : MonoBehaviour
 	/// </summary>
 	private void InitLocation()
 	{
-		int num = 0;
-		List<IGrouping<string, StageEventGroup>> list = grouplist.GroupBy((StageEventGroup g) => g.Location).ToList();
-		foreach (IGrouping<string, StageEventGroup> item in list)
+		int nextid = 0;
+		foreach (IGrouping<string, StageEventGroup> location in grouplist.GroupBy((StageEventGroup g) => g.Location).ToList())
 		{
-			List<int> list2 = new List<int>();
-			foreach (StageEventGroup item2 in item)
+			List<int> ids = new List<int>();
+			foreach (StageEventGroup group in location)
 			{
-				list2.Add(num);
-				num++;
+				ids.Add(nextid);
+				nextid++;
 			}
-			if (!locationlist.ContainsKey(item.Key))
+			if (!locationlist.ContainsKey(location.Key))
 			{
-				locationlist.Add(item.Key, list2);
+				locationlist.Add(location.Key, ids);
 			}
 			else
 			{
-				locationlist[item.Key] = list2;
+				locationlist[location.Key] = ids;
 			}
 		}
-		foreach (KeyValuePair<string, List<int>> item3 in locationlist)
+		foreach (KeyValuePair<string, List<int>> pair in locationlist)
 		{
-			foreach (int item4 in item3.Value)
+			foreach (int id in pair.Value)
 			{
-				Debug.Log(item3.Key + "=" + item4);
+				Debug.Log(pair.Key + "=" + id);
 			}
 		}
 	}
@@ -156,16 +154,16 @@ public class StageLocation : MonoBehaviour
 
 	public string StageTag(int id)
 	{
-		string result = string.Empty;
+		string stagetag = string.Empty;
 		// Ids past the end give a placeholder tag; negative ids throw.
 		if (id < grouplist.Count)
 		{
-			result = grouplist[id].Tag;
+			stagetag = grouplist[id].Tag;
 		}
 		else
 		{
-			result = "バグです";
+			stagetag = "バグです";
 		}
-		return result;
+		return stagetag;
 	}
 }
