@@ -80,19 +80,19 @@ public class StageClear : Singleton<StageClear>
 	private void Awake()
 	{
 		// Each setting is stored as "min,max" and a random duration is picked between them; an
-		// unparsable half becomes 0, and a value with no comma throws on array[1].
-		string[] array = PlayerPrefs.GetString("fadetime", "1,1.5").Split(',');
-		float result = 0f;
-		float result2 = 0f;
-		float.TryParse(array[0], out result);
-		float.TryParse(array[1], out result2);
-		fadetime = UnityEngine.Random.Range(result, result2);
-		array = PlayerPrefs.GetString("firstfadetime", "1,1.5").Split(',');
-		result = 0f;
-		result2 = 0f;
-		float.TryParse(array[0], out result);
-		float.TryParse(array[1], out result2);
-		firstfadetime = UnityEngine.Random.Range(result, result2);
+		// unparsable half becomes 0, and a value with no comma throws on range[1].
+		string[] range = PlayerPrefs.GetString("fadetime", "1,1.5").Split(',');
+		float min = 0f;
+		float max = 0f;
+		float.TryParse(range[0], out min);
+		float.TryParse(range[1], out max);
+		fadetime = UnityEngine.Random.Range(min, max);
+		range = PlayerPrefs.GetString("firstfadetime", "1,1.5").Split(',');
+		min = 0f;
+		max = 0f;
+		float.TryParse(range[0], out min);
+		float.TryParse(range[1], out max);
+		firstfadetime = UnityEngine.Random.Range(min, max);
 		clearanima = (PlayerPrefs.GetString("clearanima", "off") == "on");
 		// Panel and joint both start hidden; hiding the joint this way also shows the clear button
 		// through IsJointActive.
@@ -126,10 +126,10 @@ public class StageClear : Singleton<StageClear>
 		}
 		// NowSceneID looks zero-based: scene 0 writes "ステージ2_クリア" here and shows sprite "メニュー1",
 		// while the server log gets 1.
-		int num = SceneManager.NowSceneID + 1;
-		string key = PublicMethod.StringBuild("ステージ", num + 1, "_クリア");
+		int stageno = SceneManager.NowSceneID + 1;
+		string key = PublicMethod.StringBuild("ステージ", stageno + 1, "_クリア");
 		PlayerPrefs.SetInt(key, 1);
-		stagenumber.spriteName = PublicMethod.StringBuild("メニュー", num);
+		stagenumber.spriteName = PublicMethod.StringBuild("メニュー", stageno);
 		IsActive = true;
 		bgcoll.SetActive(true);
 		// Only the first two tweens start here; the third waits for OnClear unless clearanima is
@@ -232,12 +232,12 @@ public class StageClear : Singleton<StageClear>
 	public void OnReport()
 	{
 		AudioController.Play("タップ");
-		string text = "bugreport@support.example";
-		string text2 = PublicMethod.StringBuild("脱出ホテル", "：不具合報告");
+		string address = "bugreport@support.example";
+		string subject = PublicMethod.StringBuild("脱出ホテル", "：不具合報告");
 		// The subject is URL-escaped before the version is appended, so the version text itself is
 		// not escaped.
-		text2 = PublicMethod.StringBuild(PublicMethod.MyEscapeURL(text2), "ver", "102");
-		string URL = PublicMethod.StringBuild("mailto:", text, "?subject=", text2);
+		subject = PublicMethod.StringBuild(PublicMethod.MyEscapeURL(subject), "ver", "102");
+		string URL = PublicMethod.StringBuild("mailto:", address, "?subject=", subject);
 		Application.OpenURL(URL);
 		// Marks the app switch as one the app started, for AdManager.
 		AdManager.IsExclusion = true;
@@ -284,11 +284,11 @@ public class StageClear : Singleton<StageClear>
 		{
 			Singleton<AdManager>.Instance.RectangleHide(string.Empty);
 		}
-		string text = SceneManager.NextSceneName;
+		string scenename = SceneManager.NextSceneName;
 		// "None" means no next stage, so the ending scene loads instead.
-		text = ((!(text == "None")) ? text : "ED");
+		scenename = ((scenename != "None") ? scenename : "ED");
 		FadeManager.SetColor(Color.black);
-		StartCoroutine(Singleton<FadeManager>.Instance.Darkly(text, 0.25f, null));
+		StartCoroutine(Singleton<FadeManager>.Instance.Darkly(scenename, 0.25f, null));
 	}
 
 	public void OnReview()
