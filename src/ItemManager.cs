@@ -34,10 +34,10 @@ public class ItemManager : Singleton<ItemManager>
         // Sorting by name makes the fill order independent of hierarchy order.
         foreach (var t in itembox_obj.Cast<Transform>().OrderBy(t => t.name))
         {
-            var obj = t.GetComponent<ItemBox>();
-            if (obj != null)
+            var itembox = t.GetComponent<ItemBox>();
+            if (itembox != null)
             {
-                itembox_list.Add(obj);
+                itembox_list.Add(itembox);
             }
 
             var lightobj = t.GetComponent<DollResonance>();

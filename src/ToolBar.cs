@@ -85,8 +85,8 @@ public class ToolBar : MonoBehaviour {
     // The first active group between min and max (both inclusive) becomes current; if none is
     // active, EventGroupID keeps its previous value, which is zero on the first call.
     for (int i = MinEventGroupNum; i <= MaxEventGroupNum; ++i) {
-      StageEventGroup obj = Singleton<StageGroup>.Instance.GroupList[i];
-      if (obj.CacheGameObject.activeSelf) {
+      StageEventGroup group = Singleton<StageGroup>.Instance.GroupList[i];
+      if (group.CacheGameObject.activeSelf) {
         EventGroupID = i;
         break;
       }
@@ -346,9 +346,9 @@ public class ToolBar : MonoBehaviour {
       }
       else{
         arrow.SetColor(Color.gray);
-        Transform a = arrow.cachedTransform;
-        for (int i = 0; i < a.childCount; ++i) {
-          UILabel label = a.GetChild(i).GetComponent<UILabel>();
+        Transform arrowtransform = arrow.cachedTransform;
+        for (int i = 0; i < arrowtransform.childCount; ++i) {
+          UILabel label = arrowtransform.GetChild(i).GetComponent<UILabel>();
           if (label != null) {
             label.SetColor(Color.gray);
           }

@@ -22,7 +22,7 @@ namespace StageSelect
         /// <summary>
         /// クリアしているか
         /// </summary>
-        bool flag = false;
+        bool is_clear = false;
 
         /// <summary>
         /// 当たり判定のenebledの取得
@@ -68,13 +68,13 @@ namespace StageSelect
             string stageclear = PublicMethod.StringBuild("ステージ", Number, "_クリア");
             // A stage counts as cleared only when its key holds exactly 1; a missing key reads as
             // 0. Stage 1 is seeded with 1 above, so it is always selectable.
-            flag = PlayerPrefs.GetInt(stageclear, 0) == 1;
+            is_clear = PlayerPrefs.GetInt(stageclear, 0) == 1;
             // Uncleared stages get their 2D collider disabled so they cannot be tapped; with no
             // collider this does nothing.
-            IsCollider = flag;
+            IsCollider = is_clear;
 
             //クリアしていたらreturn
-            if (flag)
+            if (is_clear)
                 return;
 
             //UIsprite,Uilabelをすべてグレー指定
