@@ -20,7 +20,7 @@ public class ActPackage : MonoBehaviour
 	/// <summary>
 	/// プラグイン
 	/// </summary>
-	private InstallCheckPlugin ic;
+	private InstallCheckPlugin installcheck;
 	
 	/// <summary>
 	/// The frame must start hidden; it is shown only by Display.
@@ -37,7 +37,7 @@ public class ActPackage : MonoBehaviour
 		rate      = PlayerPrefs.GetInt( "veldetroRate", 0 );
 		installed = PlayerPrefs.GetString( "veldetroPackage", string.Empty );
 		
-		ic = gameObject.AddComponent<InstallCheckPlugin>();
+		installcheck = gameObject.AddComponent<InstallCheckPlugin>();
 	}
 
 	void Start ()
@@ -58,7 +58,7 @@ public class ActPackage : MonoBehaviour
 		}
 		
 		// インストールされているかどうか
-		if( ic.isInstalled(installed) == true )
+		if( installcheck.isInstalled(installed) == true )
 		{
 			Debug.LogWarning( "VeldeTro: already installed : package=" + installed );
 			return false;

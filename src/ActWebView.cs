@@ -63,33 +63,30 @@ public class ActWebView : MonoBehaviour
 			{
 				// Margins come from this object's renderer bounds seen through the ad camera; left
 				// and bottom are distances from the left and bottom edges.
-				int _lt = Mathf.CeilToInt( Singleton<AdManager>.Instance.AdCamera.WorldToScreenPoint(new Vector3(renderer.bounds.min.x,0,0)).x );
-				int _lb = Mathf.CeilToInt( Singleton<AdManager>.Instance.AdCamera.WorldToScreenPoint(new Vector3(0,renderer.bounds.min.y,0)).y );
+				int _left = Mathf.CeilToInt( Singleton<AdManager>.Instance.AdCamera.WorldToScreenPoint(new Vector3(renderer.bounds.min.x,0,0)).x );
+				int _bottom = Mathf.CeilToInt( Singleton<AdManager>.Instance.AdCamera.WorldToScreenPoint(new Vector3(0,renderer.bounds.min.y,0)).y );
 				
-				int _rt = Screen.width - Mathf.CeilToInt( Singleton<AdManager>.Instance.AdCamera.WorldToScreenPoint(new Vector3(renderer.bounds.max.x,0,0)).x );
+				int _right = Screen.width - Mathf.CeilToInt( Singleton<AdManager>.Instance.AdCamera.WorldToScreenPoint(new Vector3(renderer.bounds.max.x,0,0)).x );
 				// Screen y grows upward, so the top margin is Screen.height minus the screen y of
 				// max.y.
-				int _rb = Screen.height - Mathf.CeilToInt( Singleton<AdManager>.Instance.AdCamera.WorldToScreenPoint(new Vector3(0,renderer.bounds.max.y,0)).y );
+				int _top = Screen.height - Mathf.CeilToInt( Singleton<AdManager>.Instance.AdCamera.WorldToScreenPoint(new Vector3(0,renderer.bounds.max.y,0)).y );
 				
-				Debug.Log("ActWebView-->/_left=" + _lt + "/_top=" + _rb + "/_right=" + _rt + "/_bottom=" + _lb);
-				// Argument order is left, top, right, bottom; _rb holds the top margin and _lb the
-				// bottom one.
-				webviewobj.SetMargins( _lt, _rb, _rt, _lb );
+				Debug.Log("ActWebView-->/_left=" + _left + "/_top=" + _top + "/_right=" + _right + "/_bottom=" + _bottom);
+				// Argument order is left, top, right, bottom.
+				webviewobj.SetMargins( _left, _top, _right, _bottom );
 			}
 			catch( Exception e )
 			{
 				// On failure the whole game object, including the web view, is destroyed at once,
 				// so this component cannot be reused.
 				DestroyImmediate( gameObject );
-				string str = PublicMethod.StringBuild("ActWebView----->SetMargins Err!!!\n", e.Message);
-				Debug.LogError( str );
+				Debug.LogError( PublicMethod.StringBuild("ActWebView----->SetMargins Err!!!\n", e.Message) );
 			}
 		}
 		catch( Exception e )
 		{
 			DestroyImmediate( gameObject );
-			string str = PublicMethod.StringBuild("ActWebView----->LoadURLWithData Err!!!\n", e.Message);
-			Debug.LogError( str );
+			Debug.LogError( PublicMethod.StringBuild("ActWebView----->LoadURLWithData Err!!!\n", e.Message) );
 		}
 	}
 }

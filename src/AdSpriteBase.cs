@@ -25,10 +25,9 @@ public class AdSpriteBase : MonoBehaviour
 
 		// Children are sorted by name so the list order is stable across runs regardless of
 		// hierarchy order.
-		foreach ( var item in transform.Cast<Transform>().OrderBy(t => t.name) )
+		foreach ( var child in transform.Cast<Transform>().OrderBy(t => t.name) )
 		{
-			BaseObj _t = new BaseObj( item );
-			baseobj_list.Add( _t );
+			baseobj_list.Add( new BaseObj( child ) );
 		}
 	}
 
