@@ -35,7 +35,7 @@ public class AdWebViewBanner : MonoBehaviour
 	public void BannerInit( AdSetting.WebView.BannerList param )
 	{
 		AdSetting.WebView.Margin t_margin = param.margin;
-		string t_type = string.Empty;
+		string t_url = string.Empty;
 
 		// The web view is created once per game object; later calls reuse it and only reload the
 		// URL and margins.
@@ -50,13 +50,13 @@ public class AdWebViewBanner : MonoBehaviour
 		}
 
 		// Footer page is the default; TOP swaps in the header page below.
-		t_type = PublicMethod.StringBuild( ServerExamination.BaseURL, "webview/banner/footer.php", 
+		t_url = PublicMethod.StringBuild( ServerExamination.BaseURL, "webview/banner/footer.php", 
 							  "?os=", "android", 
 							  "&aid=", "YOUR_AD_APP_ID", 
 							  "&type=", param.TypeToString );
 		if( param.gravity == AdSetting.WebView.Gravity.TOP )
 		{
-			t_type = PublicMethod.StringBuild( ServerExamination.BaseURL, "webview/banner/header.php", 
+			t_url = PublicMethod.StringBuild( ServerExamination.BaseURL, "webview/banner/header.php", 
 								  "?os=", "android", 
 								  "&aid=", "YOUR_AD_APP_ID", 
 								  "&type=", param.TypeToString );
@@ -84,11 +84,10 @@ public class AdWebViewBanner : MonoBehaviour
 
 		// The URL is loaded before margins are set; visibility is only turned on afterwards when
 		// automaticDisplay is set.
-		webviewobj.LoadURLWithData( t_type );
+		webviewobj.LoadURLWithData( t_url );
 
-		Debug.Log( "WebViewURL->" + t_type );
-		string t_str = PublicMethod.StringBuild( "AdWebViewBanner-->RectangleInit ", t_margin.ToString() );
-		Debug.Log( t_str );
+		Debug.Log( "WebViewURL->" + t_url );
+		Debug.Log( PublicMethod.StringBuild( "AdWebViewBanner-->RectangleInit ", t_margin.ToString() ) );
 		webviewobj.SetMargins( t_margin.Left, t_margin.Top, t_margin.Right, t_margin.Bottom );
 		if( param.automaticDisplay == true )
 		{
@@ -102,8 +101,7 @@ public class AdWebViewBanner : MonoBehaviour
 	/// <param name="param">AdSetting.WebView.BannerList型になります</param>
 	public void RectangleInit( AdSetting.WebView.BannerList param )
 	{
-		string t_customURL = string.Empty;
-		t_customURL = PublicMethod.StringBuild( ServerExamination.BaseURL, "webview/banner/rectangle.php", 
+		string t_customURL = PublicMethod.StringBuild( ServerExamination.BaseURL, "webview/banner/rectangle.php", 
 								   "?os=", "android", 
 								   "&aid=", "YOUR_AD_APP_ID", 
 								   "&type=", param.TypeToString );
@@ -120,8 +118,7 @@ public class AdWebViewBanner : MonoBehaviour
 
 		// Rectangle ads use the configured margins unchanged, without density scaling.
 		AdSetting.WebView.Margin margin = param.margin;
-		string t_str = PublicMethod.StringBuild( "AdWebViewBanner-->RectangleInit ", margin.ToString() );
-		Debug.Log( t_str );
+		Debug.Log( PublicMethod.StringBuild( "AdWebViewBanner-->RectangleInit ", margin.ToString() ) );
 		webviewobj.SetMargins( margin.Left, margin.Top, margin.Right, margin.Bottom );
 		if( param.automaticDisplay == true )
 		{

@@ -28,8 +28,8 @@ public class BannerAnchor : MonoBehaviour
 	void Init()
 	{
 		float dpi_ratio = DeviceInfo.WebDpiRatio;
-		float fix = ( dpi_ratio <= 0.5f ) ? 100 : 50 * dpi_ratio;
-		banner_point.y = fix + PlayerPrefs.GetInt( "ToolPos", 0 );
+		float banner_height = ( dpi_ratio <= 0.5f ) ? 100 : 50 * dpi_ratio;
+		banner_point.y = banner_height + PlayerPrefs.GetInt( "ToolPos", 0 );
 	}
 	
 	void UpdatePosition()
@@ -70,21 +70,21 @@ public class BannerAnchor : MonoBehaviour
 			pos = main_camera.ScreenToWorldPoint( banner_point );
 		}
 		
-		Vector3 res = transform.position;
+		Vector3 new_pos = transform.position;
 		if( type == Type.NGUI )
 		{
 			// NGUI
 			Vector3 s_pos = main_camera.WorldToScreenPoint( pos );
 			// NGUI objects go through screen space to convert from the main camera's world to the
 			// UI camera's world.
-			res.y = ui_camera.ScreenToWorldPoint( s_pos ).y;
+			new_pos.y = ui_camera.ScreenToWorldPoint( s_pos ).y;
 		}
 		else
 		{
 			// Sprite2D
-			res.y = pos.y;
+			new_pos.y = pos.y;
 		}
-		transform.position = res;
+		transform.position = new_pos;
 	}
 	
 	void LateUpdate()

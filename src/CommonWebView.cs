@@ -132,8 +132,7 @@ public class CommonWebView : Singleton<CommonWebView>
             confirmation.Init();
             confirmation.IsActive = false;
         }
-        string url = string.Empty;
-        url = ServerExamination.BaseURL + "webview/veldetro/webview.php" + "?os=" + "android";
+        string url = ServerExamination.BaseURL + "webview/veldetro/webview.php" + "?os=" + "android";
         if (webviewobj == null)
         {
             webviewobj = gameObject.AddComponent<WebViewObject>();
@@ -145,8 +144,7 @@ public class CommonWebView : Singleton<CommonWebView>
                 Confirmation();
             });
         }
-        string log = "CommonWebView-->URL:" + url + "\nCommonWebView-->Init " + margin.ToString();
-        Debug.Log(log);
+        Debug.Log("CommonWebView-->URL:" + url + "\nCommonWebView-->Init " + margin.ToString());
         webviewobj.LoadURLWithData(url);
         webviewobj.SetMargins(margin.Left, margin.Top, margin.Right, margin.Bottom);
         if (automatic)
