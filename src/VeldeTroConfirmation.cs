@@ -61,9 +61,9 @@ public class VeldeTroConfirmation : MonoBehaviour
             return;
 
         isopenurl = true;
-        var obj = AudioController.Play("タップ");
+        var tapsound = AudioController.Play("タップ");
         // The URL opens after the tap sound's clip length, so the sound can finish first.
-        CoroutineCommon.CallWaitForSeconds(obj.clipLength, ()=>CommonWebView.OnOpenURL());
+        CoroutineCommon.CallWaitForSeconds(tapsound.clipLength, ()=>CommonWebView.OnOpenURL());
     }
 
     /// <summary>

@@ -87,6 +87,6 @@ public class VeldeTroWebViewIcon : MonoBehaviour
 	{
 		// Destroys by name, so it removes whichever "webViewObjectIcon" is found, not necessarily
 		// this component's.
-		Destroy( (GameObject.Find("webViewObjectIcon") as GameObject) );
+		Destroy( GameObject.Find("webViewObjectIcon") );
 	}
 }

@@ -86,6 +86,6 @@ public class VeldeTroWebViewbana : MonoBehaviour {
 	public void iconDestory()
 	{
 		// Destroys by name, whichever "webViewObjectbana" is found first.
-		Destroy( (GameObject.Find("webViewObjectbana") as GameObject) );
+		Destroy( GameObject.Find("webViewObjectbana") );
 	}
 }
