@@ -38,8 +38,7 @@ namespace PririVan
         {
             // Formats as "&key=value" so that entries can be appended straight after the hash and
             // os parameters of a query string.
-            string data = PublicMethod.StringBuild("&", Key, "=", Value.ToString());
-            return data;
+            return PublicMethod.StringBuild("&", Key, "=", Value.ToString());
         }
     }
 
@@ -82,23 +81,23 @@ namespace PririVan
                 ishash = true;
                 // Range with ints excludes the upper bound, so each half is an eight-digit number
                 // from 11111111 to 99999998 and the hash is 16 digits.
-                var str = UnityEngine.Random.Range(11111111, 99999999).ToString();
-                str += UnityEngine.Random.Range(11111111, 99999999).ToString();
-                PlayerPrefs.SetString("hash", str);
+                var hash = UnityEngine.Random.Range(11111111, 99999999).ToString();
+                hash += UnityEngine.Random.Range(11111111, 99999999).ToString();
+                PlayerPrefs.SetString("hash", hash);
             }
         }
 
         public static IEnumerator IPostRequest(string url, bool ostype, params PostData[] postdata)
         {
-            WWWForm adddata = new WWWForm();
+            WWWForm form = new WWWForm();
             // When no hash is stored, a fixed default is sent instead. LogToServer calls SetHash
             // first, so the default is not used on that path.
-            adddata.AddField("hash", PlayerPrefs.GetString("hash", "000000000000"));
+            form.AddField("hash", PlayerPrefs.GetString("hash", "000000000000"));
             // ostype false sends os as 1; true sends "android".
             if (!ostype)
-            { adddata.AddField("os", 1); }
+            { form.AddField("os", 1); }
             else
-            { adddata.AddField("os", "android"); }
+            { form.AddField("os", "android"); }
             // Values of any other type are skipped without notice. A null value throws from
             // GetType before the request starts.
             for (int i = 0; i < postdata.Length; i++)
@@ -106,11 +105,11 @@ namespace PririVan
                 Type type = postdata[i].Value.GetType();
                 if (type == typeof(string))
                 {
-                    adddata.AddField(postdata[i].Key, postdata[i].Value.ToString());
+                    form.AddField(postdata[i].Key, postdata[i].Value.ToString());
                 }
                 else if (type == typeof(int))
                 {
-                    adddata.AddField(postdata[i].Key, (int)postdata[i].Value);
+                    form.AddField(postdata[i].Key, (int)postdata[i].Value);
                 }
             }
 
@@ -119,9 +118,8 @@ namespace PririVan
             // while the coroutine waits. Exceptions from the callbacks are caught, so
             // StopActivityIndicator is still reached.
             Handheld.StartActivityIndicator();
-            string log = PublicMethod.StringBuild("DataTransmission-->IPostRequest：", url);
-            Debug.Log(log);
-            using (WWW www = new WWW(url, adddata))
+            Debug.Log(PublicMethod.StringBuild("DataTransmission-->IPostRequest：", url));
+            using (WWW www = new WWW(url, form))
             {
                 yield return www;
                 try
@@ -135,8 +133,7 @@ namespace PririVan
                         {
                             if (ErrAction != null)
                                 ErrAction();
-                            string err = PublicMethod.StringBuild("DataTransmission-->IPostRequest Warning!!!\n", www.error);
-                            Debug.LogWarning(err);
+                            Debug.LogWarning(PublicMethod.StringBuild("DataTransmission-->IPostRequest Warning!!!\n", www.error));
                         }
                         else
                         {
@@ -147,8 +144,7 @@ namespace PririVan
                 }
                 catch (Exception ex)
                 {
-                    string err = PublicMethod.StringBuild("DataTransmission-->IPostRequest Err!!!\n", ex);
-                    Debug.LogError(err);
+                    Debug.LogError(PublicMethod.StringBuild("DataTransmission-->IPostRequest Err!!!\n", ex));
                 }
             }
             Handheld.StopActivityIndicator();
@@ -156,26 +152,25 @@ namespace PririVan
 
         public static IEnumerator IGetRequest(string url, bool ostype, params GetData[] getdata)
         {
-            StringBuilder adddata = new StringBuilder();
-            adddata.Append(url);
+            StringBuilder urlbuilder = new StringBuilder();
+            urlbuilder.Append(url);
             // The query starts with hash and os, and each GetData then adds its own "&key=value".
             // Example: hash 1234, ostype true and GetData("s", 5) give
             // url?hash=1234&os=android&s=5.
-            adddata.Append(string.Format("?hash={0}", PlayerPrefs.GetString("hash", "000000000000")));
+            urlbuilder.Append(string.Format("?hash={0}", PlayerPrefs.GetString("hash", "000000000000")));
             if (!ostype)
-            { adddata.Append(string.Format("&os={0}", 1)); }
+            { urlbuilder.Append(string.Format("&os={0}", 1)); }
             else
-            { adddata.Append(string.Format("&os={0}", "android")); }
+            { urlbuilder.Append(string.Format("&os={0}", "android")); }
 
             for (int i = 0; i < getdata.Length; i++)
             {
-                adddata.Append(getdata[i].ToString());
+                urlbuilder.Append(getdata[i].ToString());
             }
             Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Small);
             Handheld.StartActivityIndicator();
-            string requesturl = adddata.ToString();
-            string log = PublicMethod.StringBuild("DataTransmission-->IGetRequest：", requesturl);
-            Debug.Log(log);
+            string requesturl = urlbuilder.ToString();
+            Debug.Log(PublicMethod.StringBuild("DataTransmission-->IGetRequest：", requesturl));
             using (WWW www = new WWW(requesturl))
             {
                 yield return www;
@@ -187,8 +182,7 @@ namespace PririVan
                         {
                             if (ErrAction != null)
                                 ErrAction();
-                            string err = PublicMethod.StringBuild("DataTransmission-->IGetRequest Warning!!!\n", www.error);
-                            Debug.LogWarning(err);
+                            Debug.LogWarning(PublicMethod.StringBuild("DataTransmission-->IGetRequest Warning!!!\n", www.error));
                         }
                         else
                         {
@@ -199,8 +193,7 @@ namespace PririVan
                 }
                 catch (Exception ex)
                 {
-                    string err = PublicMethod.StringBuild("DataTransmission-->IGetRequest Err!!!\n", ex);
-                    Debug.LogError(err);
+                    Debug.LogError(PublicMethod.StringBuild("DataTransmission-->IGetRequest Err!!!\n", ex));
                 }
             }
             Handheld.StopActivityIndicator();
