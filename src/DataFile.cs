@@ -71,8 +71,7 @@ public class DataFile : MonoBehaviour
 
     public static void DataLoad()
     {
-        string path = string.Empty;
-        path = Application.persistentDataPath + "/StageData/StageData.txt";
+        string path = Application.persistentDataPath + "/StageData/StageData.txt";
         string dir = Path.GetDirectoryName(path);
         if (!Directory.Exists(dir))
         {
@@ -91,10 +90,10 @@ public class DataFile : MonoBehaviour
             // Each '&' segment must contain '='. A segment without one throws, and a repeated key
             // throws from Add. Only the text between the first and second '=' is kept as the
             // value.
-            string a = loadStrings[i].Split('=')[0];
-            string d = loadStrings[i].Split('=')[1];
-            mapinfo.Add(a, d);
-            Debug.Log("Load C = " + a + " : D = " + d);
+            string key = loadStrings[i].Split('=')[0];
+            string value = loadStrings[i].Split('=')[1];
+            mapinfo.Add(key, value);
+            Debug.Log("Load C = " + key + " : D = " + value);
         }
     }
 
@@ -113,17 +112,17 @@ public class DataFile : MonoBehaviour
             {
                 while (sr.Peek() >= 0)
                 {
-                    var st = sr.ReadLine();
+                    var line = sr.ReadLine();
                     Debug.Log(" ロード ");
                     // Each line is parsed on its own, so entries may be spread over several lines.
                     // An empty line has no '=' and throws.
-                    string[] loadStrings = st.Split('&');
+                    string[] loadStrings = line.Split('&');
                     for (int i = 0; i < loadStrings.Length; i++)
                     {
-                        string a = loadStrings[i].Split('=')[0];
-                        string d = loadStrings[i].Split('=')[1];
-                        mapinfo.Add(a, d);
-                        Debug.Log("Load C = " + a + " : D = " + d);
+                        string key = loadStrings[i].Split('=')[0];
+                        string value = loadStrings[i].Split('=')[1];
+                        mapinfo.Add(key, value);
+                        Debug.Log("Load C = " + key + " : D = " + value);
                     }
                 }
             }
@@ -139,9 +138,9 @@ public class DataFile : MonoBehaviour
         string path = string.Empty;
         // Copying into a SortedDictionary writes the entries in key order. Example: {b=2, a=1}
         // becomes "a=1&b=2&", and the trailing '&' is then trimmed to give "a=1&b=2".
-        SortedDictionary<string, string> inboxDic = new SortedDictionary<string, string>(mapinfo);
+        SortedDictionary<string, string> sortedDic = new SortedDictionary<string, string>(mapinfo);
         StringBuilder data = new StringBuilder();
-        foreach (KeyValuePair<string, string> item in inboxDic)
+        foreach (KeyValuePair<string, string> item in sortedDic)
         {
             data.Append(item.Key.ToString());
             data.Append("=");
@@ -159,10 +158,10 @@ public class DataFile : MonoBehaviour
 
     public static void CommandInfo()
     {
-        foreach (string item in mapinfo.Keys)
+        foreach (string key in mapinfo.Keys)
         {
-            Debug.Log("Key=" + item);
-            Debug.Log("Data=" + mapinfo[item].ToString());
+            Debug.Log("Key=" + key);
+            Debug.Log("Data=" + mapinfo[key].ToString());
         }
     }
 

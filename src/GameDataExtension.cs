@@ -77,13 +77,12 @@ public class GameDataExtension
     {
         LoadSetting();
 
-        var textasset = Resources.LoadAll<TextAsset>(path);
-        for(int i = 0; i < textasset.Length; i++)
+        var textassets = Resources.LoadAll<TextAsset>(path);
+        for(int i = 0; i < textassets.Length; i++)
         {
             // A line starting with + continues the previous line, so the newline is removed to
             // join them into one entry.
-            string data = textasset[i].text.Replace("\n+", "+");
-            Data.StageText.WriteData(data);
+            Data.StageText.WriteData(textassets[i].text.Replace("\n+", "+"));
         }
     }
 
@@ -91,11 +90,10 @@ public class GameDataExtension
     {
         LoadSetting();
 
-        var textasset = Resources.LoadAll<TextAsset>(path);
-        for (int i = 0; i < textasset.Length; i++)
+        var textassets = Resources.LoadAll<TextAsset>(path);
+        for (int i = 0; i < textassets.Length; i++)
         {
-            string data = textasset[i].text.Replace("\n+", "+");
-            Data.CommonText.WriteData(data);
+            Data.CommonText.WriteData(textassets[i].text.Replace("\n+", "+"));
         }
     }
 
@@ -148,8 +146,7 @@ public class GameDataExtension
     }
     static string StringParse(string tag)
     {
-        string text = Replace(param.SelectNodes(tag)[0].InnerText);
-        return text;
+        return Replace(param.SelectNodes(tag)[0].InnerText);
     }
 
     /// <summary>
@@ -187,8 +184,7 @@ public class GameDataExtension
     }
     static string[] StringParses(string tag)
     {
-        string[] texts = Replace(param.SelectNodes(tag)[0].InnerText).Split(',');
-        return texts;
+        return Replace(param.SelectNodes(tag)[0].InnerText).Split(',');
     }
     /// <summary>
     /// Strips newlines, ASCII and full-width spaces and tabs, so values may not contain spaces.
