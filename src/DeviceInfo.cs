@@ -53,23 +53,23 @@ public class DeviceInfo
         DpiRatio = 0.5f;
         WebDpiRatio = 2.0f;
         IsTablet = false;
-        using (AndroidJavaObject disoObj = new AndroidJavaObject("android.util.DisplayMetrics"))
+        using (AndroidJavaObject metrics = new AndroidJavaObject("android.util.DisplayMetrics"))
         using (AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         using (AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
         using (AndroidJavaObject windowManager = currentActivity.Call<AndroidJavaObject>("getWindowManager"))
         using (AndroidJavaObject defaultDisplay = windowManager.Call<AndroidJavaObject>("getDefaultDisplay"))
             try
             {
-                defaultDisplay.Call("getMetrics", disoObj);
-                int densitydpi = disoObj.Get<int>("densityDpi");
+                defaultDisplay.Call("getMetrics", metrics);
+                int densitydpi = metrics.Get<int>("densityDpi");
                 GetAndroidRatio(densitydpi);
                 PlayerPrefs.SetInt("Dpi", densitydpi);
 
-                int widthPixels = disoObj.Get<int>("widthPixels");
-                int heightPixels = disoObj.Get<int>("heightPixels");
+                int widthPixels = metrics.Get<int>("widthPixels");
+                int heightPixels = metrics.Get<int>("heightPixels");
 
-                float xdpi = disoObj.Get<float>("xdpi");
-                float ydpi = disoObj.Get<float>("ydpi");
+                float xdpi = metrics.Get<float>("xdpi");
+                float ydpi = metrics.Get<float>("ydpi");
 
                 // Pixels divided by dots per inch give inches. Example: 1080x1920 at 400 dpi each
                 // way is 2.7 by 4.8 inches, a diagonal of about 5.5, so it is not a tablet; a
@@ -78,7 +78,7 @@ public class DeviceInfo
                 double heightInches = heightPixels / ydpi;
                 double diagonalInches = System.Math.Sqrt(System.Math.Pow(widthInches, 2) + System.Math.Pow(heightInches, 2));
 
-                IsTablet = (diagonalInches > 6.5) ? true : false;
+                IsTablet = diagonalInches > 6.5;
             }
             catch (AndroidJavaException e)
             {

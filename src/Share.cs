@@ -76,10 +76,10 @@ public class Share : MonoBehaviour
 		{
 			if( _child.name == "Frame" )
 			{
-				foreach( var _k in _child.Cast<Transform>().OrderBy( t => t.name ) )
+				foreach( var _grandchild in _child.Cast<Transform>().OrderBy( t => t.name ) )
 				{
-					if( _k.name == "ClipBoard" )
-						_k.SetActive( false );
+					if( _grandchild.name == "ClipBoard" )
+						_grandchild.SetActive( false );
 				}
 			}
 		}

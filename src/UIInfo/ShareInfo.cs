@@ -92,25 +92,17 @@ namespace UIInfo
 		public void OnShare()
 		{
 			//スクリーンショットテクスチャー
-			Texture _screenshot = null;
-
 			// Reads back the most recently saved capture without taking a new one.
-			_screenshot = ScreenShot.LoadScreenShot( 480 );
-
-			ShareOpne( _screenshot );
+			ShareOpne( ScreenShot.LoadScreenShot( 480 ) );
 		}
 
 		/// <summary> スクリーンショットを撮る </summary>
 		public void OnScreenShotShare()
 		{
-			Texture _screenshot = null;
-
 			StartCoroutine( ScreenShot.ITakeScreenShot( () => {
 			
 				// Runs only once the new capture has been saved, so this read sees the new image.
-				_screenshot = ScreenShot.LoadScreenShot( 480 );
-
-				ShareOpne( _screenshot );
+				ShareOpne( ScreenShot.LoadScreenShot( 480 ) );
 
 			}, 480 ) ); // スクリーンショットを撮る
 		}
