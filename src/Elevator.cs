@@ -45,14 +45,14 @@ public class Elevator : MonoBehaviour {
 		foreach(StageEventGroup parent in parents) {
 			
 			// 子供から取得するときはひと手間必要
-			IEnumerable<Transform>query2 = from Transform child
+			IEnumerable<Transform>sortedchildren = from Transform child
 				in parent.BackGround
 					orderby child.name
 					select child;
 			
 			// Children are visited in name order, so the choice of door stays stable when a group
 			// holds several.
-			foreach(Transform child in query2) {
+			foreach(Transform child in sortedchildren) {
 				
 				ElevatorDoor elevatordoor =
 					child.GetComponent<ElevatorDoor>();

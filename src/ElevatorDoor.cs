@@ -27,13 +27,11 @@ public class ElevatorDoor : MonoBehaviour {
 	[ContextMenu("Cache")]
 	private void Cache()
 	{
-		Transform mycache = transform;
-		
-		IEnumerable<Transform> query2 = from Transform child in mycache
+		IEnumerable<Transform> sortedchildren = from Transform child in transform
 			orderby child.name
 				select child;
 		
-		foreach (Transform child in query2)
+		foreach (Transform child in sortedchildren)
 		{
 			TweenPosition tpos = child.GetComponent<TweenPosition>();
 			// Duplicates are skipped, so repeated Cache runs don't grow the list.
