@@ -32,11 +32,11 @@ public class BlueBird : MonoBehaviour
 
     StageGroup stage;
 
-    float time;
+    float starttime;
 
     int rate;
 
-    float update = -1;
+    float delay = -1;
 
     public void Init()
     {
@@ -62,13 +62,13 @@ public class BlueBird : MonoBehaviour
         t.rotation = Quaternion.identity;
         t.localScale = Vector3.one;
 
-        time = Time.timeSinceLevelLoad;
+        starttime = Time.timeSinceLevelLoad;
 
         // The delay and rate are read from PlayerPrefs once, defaulting to 10 seconds and 100
         // percent.
-        if (update < 0f)
+        if (delay < 0f)
         {
-            update = PlayerPrefs.GetFloat("birdupdate", 10);
+            delay = PlayerPrefs.GetFloat("birdupdate", 10);
             rate = PlayerPrefs.GetInt("birdrate", 100);
         }
 
@@ -112,10 +112,10 @@ public class BlueBird : MonoBehaviour
             kirakira.gameObject.SetActive(false);
         }
 
-        float nowtime = Time.timeSinceLevelLoad - time;
+        float nowtime = Time.timeSinceLevelLoad - starttime;
         // With rate 100 the bird flies on the first frame after the delay; isanima keeps it to one
         // flight until CompletedDestroy.
-        if(nowtime >= update && Random.Range(0 , 100) < rate && !isanima)
+        if(nowtime >= delay && Random.Range(0 , 100) < rate && !isanima)
         {
             isanima = true;
 
@@ -129,7 +129,7 @@ public class BlueBird : MonoBehaviour
     public void CompletedDestroy()
     {
         Init();
-        time = Time.timeSinceLevelLoad;
+        starttime = Time.timeSinceLevelLoad;
         isanima = false;
         anima.Play("待機");
     }
