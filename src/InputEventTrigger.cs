@@ -48,35 +48,35 @@ public class InputEventTrigger : MonoBehaviour
  
         for (int i = 0; i < length; i++)
         {
-            var point = Input.GetTouch(i);
-            TapPoint = viewcamera.ScreenToWorldPoint(point.position);
+            var touch = Input.GetTouch(i);
+            TapPoint = viewcamera.ScreenToWorldPoint(touch.position);
 
             // The overlap test guards the raycast below; the collider hit is taken from the
             // downward ray, which starts inside the overlapped collider.
-            var pointwire = Physics2D.OverlapPoint(TapPoint);
-            if (pointwire != null)
+            var overlapped = Physics2D.OverlapPoint(TapPoint);
+            if (overlapped != null)
             {
                 var dir = -Vector2.up;
                 var distance = float.PositiveInfinity;
-                var ray = Physics2D.Raycast(TapPoint, dir, distance);
-                var go = ray.collider.gameObject;
+                var hit = Physics2D.Raycast(TapPoint, dir, distance);
+                var go = hit.collider.gameObject;
                 var layermask = 1 << go.layer;
 
                 // Exact equality, so only a mask holding exactly this one layer matches; a mask
                 // with several layers never does.
                 if (layermask == taplayers.value)
                 {
-                    if (point.phase == TouchPhase.Began)
+                    if (touch.phase == TouchPhase.Began)
                     {
-                        ButtonDown(ray.transform);
+                        ButtonDown(hit.transform);
                     }
-                    else if (point.phase == TouchPhase.Moved)
+                    else if (touch.phase == TouchPhase.Moved)
                     {
-                        ButtonMove(ray.transform);
+                        ButtonMove(hit.transform);
                     }
-                    else if (point.phase == TouchPhase.Ended)
+                    else if (touch.phase == TouchPhase.Ended)
                     {
-                        ButtonUp(ray.transform);
+                        ButtonUp(hit.transform);
                     }
                 }
                 else
