@@ -85,12 +85,12 @@ public class HintWebView : MonoBehaviour
 
     void Start()
     {
-        Camera UICamera = GameObject.FindGameObjectWithTag("UICamera").camera;
-        Vector3 p = UICamera.WorldToScreenPoint(transform.position);
+        Camera uicamera = GameObject.FindGameObjectWithTag("UICamera").camera;
+        Vector3 screenpoint = uicamera.WorldToScreenPoint(transform.position);
 
         // The margin is the distance from the top of the screen down to this object, rounded up,
         // so the web view starts below it.
-        top = Mathf.CeilToInt(Screen.height - p.y);
+        top = Mathf.CeilToInt(Screen.height - screenpoint.y);
     }
 
     /// <summary>
@@ -122,14 +122,12 @@ public class HintWebView : MonoBehaviour
                 }
                 catch (System.Exception e)
                 {
-                    string ex = PublicMethod.StringBuild("HintWebView---->Init SetMargins Err!!\n", e.Message);
-                    Debug.LogWarning(ex);
+                    Debug.LogWarning(PublicMethod.StringBuild("HintWebView---->Init SetMargins Err!!\n", e.Message));
                 }
             }
             catch (System.Exception e)
             {
-                string ex = PublicMethod.StringBuild("HintWebView---->Init LoadURLWithData Err!!\n", e.Message);
-                Debug.LogWarning(ex);
+                Debug.LogWarning(PublicMethod.StringBuild("HintWebView---->Init LoadURLWithData Err!!\n", e.Message));
             }
         }
     }
