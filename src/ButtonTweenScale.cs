@@ -61,8 +61,7 @@ public class ButtonTweenScale : BaseObject
 			diff = Time.timeSinceLevelLoad - starttime;
 			// Lerp clamps t, so each half ends exactly on its target; with interval 0.1 each half
 			// lasts 0.05 s.
-			Vector2 scale = Vector2.Lerp(initscale, pressed, diff / half);
-			this.LocalScale = scale;
+			this.LocalScale = Vector2.Lerp(initscale, pressed, diff / half);
 			yield return null;
 		}
 		
@@ -71,8 +70,7 @@ public class ButtonTweenScale : BaseObject
 		
 		while(diff <= half) {
 			diff = Time.timeSinceLevelLoad - starttime;
-			Vector2 scale = Vector2.Lerp(pressed, initscale, diff / half);
-			this.LocalScale = scale;
+			this.LocalScale = Vector2.Lerp(pressed, initscale, diff / half);
 			yield return null;
 		}
 		

@@ -68,8 +68,7 @@ public class RandomGhost : MonoBehaviour
 		}
 		
 		// Range(0, 100) on ints yields 0–99, so values 0–29 give 30 hits out of 100.
-		int rate = UnityEngine.Random.Range(0, 100);
-		if(rate < 30){		// 30%
+		if(UnityEngine.Random.Range(0, 100) < 30){		// 30%
 			Init();
 			CoroutineCommon.CallWaitForOneFrame(TweenPosStart);	// OnEnableの直後TweenPosがVector3.zero 1フレ待つと描画されているときのポジションが入る
 		}
