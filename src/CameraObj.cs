@@ -65,7 +65,7 @@ public class CameraObj : MonoBehaviour
             IsActive = true;
 
             // スクショ取得
-            Texture2D tex = (Texture2D)ScreenShot.LoadScreenShot(480);
+            Texture2D tex = (Texture2D)ScreenShot.LoadScreenShot(size);
 
             // 画面比率に合わせた幅
             int width = (int)((float)size / Mathf.Max(Screen.width, Screen.height) * Screen.width);
