@@ -183,10 +183,6 @@ public class BaseGameManager : Singleton<BaseGameManager> {
         return GetCommonTextSend(data, sendtime, isend_uicoll, startmetod, endmetod);
     }
 
-    // GameManager05/06 の呼び方（IsFadeFinish = isend_uicoll, ListEndEvent = endmetod）
-    protected IEnumerator GetStageTextSend(string texttag, bool IsFadeFinish, Func<IEnumerator> ListEndEvent = null) => GetStageTextSend(texttag, isend_uicoll: IsFadeFinish, endmetod: ListEndEvent);
-    protected IEnumerator GetCommonTextSend(string texttag, bool IsFadeFinish, Func<IEnumerator> ListEndEvent = null) => GetCommonTextSend(texttag, isend_uicoll: IsFadeFinish, endmetod: ListEndEvent);
-
     protected IEnumerator GetBadEndTextSend(List<TextData.Data.Content.Line> data, float sendtime = 0.035f, bool isend_uicoll = false, Func<IEnumerator> startmetod = null,
         Func<IEnumerator> endmetod = null)
         => GetTextWindow.TextSend(data, sendtime, isend_uicoll, startmetod, endmetod);

@@ -72,7 +72,7 @@ public partial class GameManager05 : BaseGameManager
 
 	private IEnumerator IEventStrat()
 	{
-		yield return StartCoroutine(GetStageTextSend("ステージ開始イベント", IsFadeFinish: true));
+		yield return StartCoroutine(GetStageTextSend("ステージ開始イベント", isend_uicoll: true));
 
 		//NGUIを表示してタップできるようにする
 		GetTextWindow.IsUICollid = false;
@@ -85,7 +85,7 @@ public partial class GameManager05 : BaseGameManager
 		GetUI.GetToolBar.IsToolBarInActive(ToolBar.Type.All);
 
 		GetUpScreen.OnUpScreenName("DollBox");
-		yield return StartCoroutine(GetStageTextSend("ステージクリア", IsFadeFinish: true, ListEndEvent: IStageClearEnd));
+		yield return StartCoroutine(GetStageTextSend("ステージクリア", isend_uicoll: true, endmetod: IStageClearEnd));
 
 		GetStageGroup.IsObjColl = true;
 		GetStageClear.EventStart();
@@ -247,7 +247,7 @@ public partial class GameManager05 : BaseGameManager
 	private IEnumerator ISuccess()
 	{
 		AudioController.Play("箱開ける音");
-		yield return StartCoroutine(GetCommonTextSend("鍵開く", IsFadeFinish: true));
+		yield return StartCoroutine(GetCommonTextSend("鍵開く", isend_uicoll: true));
 
 		// Index 0 is the closed box and index 1 is the open box, following the order in which they
 		// were added in Init.

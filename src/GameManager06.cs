@@ -97,8 +97,8 @@ public partial class GameManager06 : BaseGameManager
 
 		GetUpScreen.OnUpScreenName("DollHead");
 		yield return StartCoroutine(GetStageTextSend("ステージクリア"
-			, IsFadeFinish: true
-			, ListEndEvent: IStageClearEnd
+			, isend_uicoll: true
+			, endmetod: IStageClearEnd
 			));
 
 		GetStageGroup.IsObjColl = true;
@@ -332,7 +332,7 @@ public partial class GameManager06 : BaseGameManager
 	{
 		AudioController.StopMusic(0.5f);
 
-		yield return StartCoroutine(GetStageTextSend("クリス探しまわる", IsFadeFinish: true));
+		yield return StartCoroutine(GetStageTextSend("クリス探しまわる", isend_uicoll: true));
 
 		GetStageGroup.IsObjColl = true;
 
