@@ -159,7 +159,7 @@ public class StageGroup : Singleton<StageGroup>
 	{
 		// IDs are the groups' grouplist indexes: A,A,B gives A=[0,1] and B=[2], and A,B,A gives
 		// A=[0,2] and B=[1].
-		foreach (IGrouping<string, StageEventGroup> location in grouplist.GroupBy((StageEventGroup g) => g.Location).ToList())
+		foreach (IGrouping<string, StageEventGroup> location in grouplist.GroupBy((StageEventGroup g) => g.Location))
 		{
 			List<int> ids = new List<int>();
 			foreach (StageEventGroup group in location)

@@ -72,7 +72,7 @@ public class StageLocation : MonoBehaviour
 	private void InitLocation()
 	{
 		int nextid = 0;
-		foreach (IGrouping<string, StageEventGroup> location in grouplist.GroupBy((StageEventGroup g) => g.Location).ToList())
+		foreach (IGrouping<string, StageEventGroup> location in grouplist.GroupBy((StageEventGroup g) => g.Location))
 		{
 			List<int> ids = new List<int>();
 			foreach (StageEventGroup group in location)
